@@ -1,0 +1,13 @@
+namespace Renlerix.Solsavel.Shared.ChannelPlugIn
+{
+	/// <summary>
+	/// Kinds of failure a channel can report for a command.
+	/// </summary>
+	public enum ChannelErrorType
+	{
+		NotFound,
+		Unknown,
+		NotAllowed,
+		InvalidParameters
+	}
+}

@@ -1,0 +1,11 @@
+namespace Renlerix.Solsavel.Shared.ChannelPlugIn
+{
+	/// <summary>
+	/// Summary description for CommandOriginators.
+	/// </summary>
+	public enum CommandOriginator
+	{
+		Preview,
+		Air
+	}
+}

@@ -1,0 +1,16 @@
+namespace Renlerix.Solsavel.Shared.RepositoryCommon
+{
+	/// <summary>
+	/// ElementContent enumerates the types of video elements available.
+	/// </summary>
+	public enum ElementContent
+	{		
+		/// <summary>
+		/// NoValue is first, so a default or unset field reads as NoValue.
+		/// </summary>
+		NoValue,
+		Video,
+		Key,
+		VideoAndKey
+	}
+}

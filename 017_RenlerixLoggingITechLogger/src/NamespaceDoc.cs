@@ -1,0 +1,12 @@
+namespace Renlerix.Logging.ITechLogger
+{
+	/// <summary>
+	/// Summary description for NamespaceDoc.
+	/// </summary>
+	public class NamespaceDoc
+	{
+		public NamespaceDoc()
+		{
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace Renlerix.Lyric {
+	/// <summary>
+	/// Given to the mediator to execute.
+	/// </summary>
+	public delegate LoadResult LoadDelegate(LoadArgs theArgs);
+}

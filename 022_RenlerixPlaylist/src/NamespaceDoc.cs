@@ -1,0 +1,6 @@
+namespace Renlerix.Playlist
+{
+	public class NamespaceDoc
+	{
+	}
+}
