@@ -4,6 +4,7 @@ using System.Configuration;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using iTechSoftware.ITLogLib2;
+using Renlerix.Utility.Logging;
 
 namespace Renlerix.Logging.ITechLogger
 {
@@ -297,7 +298,7 @@ namespace Renlerix.Logging.ITechLogger
 
                 // Each message gets a "pid: thread id: " prefix, e.g. "4120: 7788: Logging
                 // configured".
-                if (!ITLogLib.QuickLog(theModule, theCase, PrepareDefaultString() + message, logLevel))
+                if (!ITLogLib.QuickLog(theModule, theCase, PrepareDefaultString() + message, (LogItemType)logLevel))
                 {
                     throw new LoggingException(LoggingExceptionType.General, ITLogLib.LastErrorDescription);
                 }

@@ -30,7 +30,10 @@ namespace Renlerix.Utility.Logging
 		/// <summary>
 		///	An Unknown Error has occured
 		/// </summary>
-		UnknownError
+		UnknownError,
+
+		Initialization = InitializeFail,
+		General = MessageFailed
 	}
 
 	/// <summary>
