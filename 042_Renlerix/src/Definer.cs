@@ -82,7 +82,13 @@ namespace Renlerix
 
 		#region Protected Functions
 
-		protected abstract IDefiner CreateNew();
+		/// <summary>
+		/// A blank definer of the same type; subclasses with state of their own build it themselves.
+		/// </summary>
+		protected virtual IDefiner CreateNew()
+		{
+			return (IDefiner)MemberwiseClone();
+		}
 
 		/// <summary>
 		/// Takes this definer's name and description over into the copy.
