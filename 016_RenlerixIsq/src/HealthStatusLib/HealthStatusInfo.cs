@@ -9,10 +9,17 @@ namespace Renlerix.Isq.HealthStatusLib
     {
         /// <summary>
         /// Declaration order matters. Red &lt; Yellow &lt; Green, so a lower value means a worse
-        /// state.
+        /// state. The plugins' names for the states share those values.
         /// </summary>
-        public enum HealthState { Red, Yellow, Green }
-        public enum SystemName { Ingest, Output, Destination }
+        public enum HealthState
+        {
+            Red, Yellow, Green,
+            Critical = Red, Error = Red, Warning = Yellow, Caution = Yellow, warning = Yellow, Normal = Green, ok = Green
+        }
+        /// <summary>
+        /// The plugins' names for their systems share the values of the ingest and output groups.
+        /// </summary>
+        public enum SystemName { Ingest, Output, Destination, ISQ = Ingest, none = Ingest, LyricPlugin = Output, eISQPlugin = Output }
 
         private string mObjectName;
         private SystemName mSystemName;

@@ -94,7 +94,7 @@ namespace Renlerix.Isq.Plugin
         /// <param name="cmd">name of the command in the plugin</param>
         /// <param name="args">generic object args</param>
 
-        void SubmitCommand(string cmd, object[] args);
+        void SubmitCommand(string cmd, params object[] args);
 
         /// <summary>
         /// Asks the plugin to do a "query".  Semantically queries should act
@@ -103,7 +103,7 @@ namespace Renlerix.Isq.Plugin
         /// <param name="cmd">name of the command in the plugin</param>
         /// <param name="args">generic object args</param>
         /// <returns>object returned by the plugin...</returns>
-        object SubmitQuery(string cmd, object[] args);
+        object SubmitQuery(string cmd, params object[] args);
 
     }
 

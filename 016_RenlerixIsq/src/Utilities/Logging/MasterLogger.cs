@@ -23,12 +23,12 @@ namespace Renlerix.Isq.Utilities.Logging
         /// </summary>
         public string ConfigurationFile
         {
-            set { ITechLogger.Logger.ConfigFile = value; }
+            set { Renlerix.Logging.ITechLogger.Logger.ConfigFile = value; }
         }
 
         public string ApplicationName
         {
-            set { ITechLogger.Logger.ApplicationName = value; }
+            set { Renlerix.Logging.ITechLogger.Logger.ApplicationName = value; }
         }
 
         // Keep loggers in a dictionary based on the method the logger was called from, i.e.
@@ -64,46 +64,20 @@ namespace Renlerix.Isq.Utilities.Logging
         }
 
         /// <summary>
-        /// The caller's frame is read from a text stack trace. Index 4 has to line up with the
-        /// caller of the public Log* method: Environment.StackTrace adds its own frames, then come
-        /// this method and the Log* method. Adding or removing a wrapper level, or inlining, shifts
-        /// which frame is read.
+        /// The caller's frame is the one above the public Log* method: frame 0 is this method and
+        /// frame 1 the Log* method. The module is the caller's namespace and the case its class
+        /// name; a stack too shallow to hold a caller gives empty names.
         /// </summary>
         private void GetLoggerInfo(out string module, out string @case)
         {
-            // We use a stack trace to get the module and case of the logging
-            string trace = Environment.StackTrace;
-            string[] lines = trace.Split('\n');
-
-            // We should have gotten past the first 4 or so lines which are only helpers
-            // we could have gone up with a stack frame, but that calls the JIT... so we use
-            // STRING PARSING!
-            string line = lines[4];
-
-            // Lines are of form: 'at <method> in <file>'
-            int index = line.IndexOf("at ");
-            line = line.Remove(0, index + 3);
-            // Without file info, for example when no PDB is present, "in " is missing and the
-            // whole remainder is kept.
-            index = line.IndexOf("in ");
-            if (index > -1) line = line.Substring(0, index);
-
-            // Strip the method name, then the module is everything before the last period
-            // and the case is the last period-separated item
-            index = line.LastIndexOf('.');
-            line = line.Substring(0, index);
-            // A trailing period is trimmed before the second split.
-            if (line.EndsWith(".")) line = line.Substring(0, line.Length - 1);
-            index = line.LastIndexOf('.');
-            if (index > -1)
+            System.Reflection.MethodBase method = new System.Diagnostics.StackFrame(2, false).GetMethod();
+            if (method != null && method.DeclaringType != null)
             {
-                module = line.Substring(0, index);
-                @case = line.Substring(index + 1);
+                module = method.DeclaringType.Namespace ?? string.Empty;
+                @case = method.DeclaringType.Name;
             }
             else
             {
-                // With no period left, both parts are empty, so all such callers share one logger
-                // under empty names.
                 module = string.Empty;
                 @case = string.Empty;
             }
