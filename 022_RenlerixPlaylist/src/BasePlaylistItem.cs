@@ -117,7 +117,7 @@ namespace Renlerix.Playlist
 		{
             // These calls repeat the ones in the id constructor and replace the same two options;
             // the result is unchanged.
-            this.UpdateOption((AlignmentIndexOption as ICloneable).Clone() as IOption);
+            this.UpdateOption(AlignmentIndexOption.Clone());
             this.UpdateOption((TwoStageTakeOption as ICloneable).Clone() as IOption);
             // Adding options flags the item as changed, so the flag is cleared again so that a new
             // item does not report an update.
@@ -142,7 +142,7 @@ namespace Renlerix.Playlist
 
             this.mAvailable = true;
 
-            this.UpdateOption((AlignmentIndexOption as ICloneable).Clone() as IOption);
+            this.UpdateOption(AlignmentIndexOption.Clone());
             this.UpdateOption((TwoStageTakeOption as ICloneable).Clone() as IOption);
             this.mNeedsUpdate = false;
         }

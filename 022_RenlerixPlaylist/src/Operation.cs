@@ -6,7 +6,10 @@ namespace Renlerix.Playlist
     public enum OperationDirection
     {
         Forward,
-        Backward
+        Backward,
+        Up = Forward,
+        Forwards = Forward,
+        Down = Backward
     }
 
     /// <summary>

@@ -336,18 +336,18 @@ namespace Renlerix.Playlist
 		#region ISerializable Members
 
 		/// <summary>
-		/// The hashtable is restored as serialized, so the Synchronized wrapper is whatever was
-		/// stored.
+		/// A plain copy of the hashtable is serialized (Mono can't serialize the Synchronized
+		/// wrapper), and it is wrapped again here.
 		/// </summary>
 		protected PlaylistItemStatus(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
 		{
-			mStatusCollections = info.GetValue(PlaylistItemName, typeof(Hashtable)) as Hashtable;				
+			mStatusCollections = Hashtable.Synchronized(info.GetValue(PlaylistItemName, typeof(Hashtable)) as Hashtable);				
 			mLocation = info.GetValue( LocationName, typeof(Location)) as Location;
 		}
 
 		public void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
 		{
-			info.AddValue(PlaylistItemName, mStatusCollections);
+			info.AddValue(PlaylistItemName, new Hashtable(mStatusCollections));
 			info.AddValue(LocationName, this.Location );
 		}
 

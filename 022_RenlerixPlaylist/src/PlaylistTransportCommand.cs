@@ -166,7 +166,7 @@ namespace Renlerix.Playlist
 
 		public OperationDirection Direction {
 			get {
-				Renlerix.OperationDirection theDir = (Renlerix.OperationDirection)this.CommandParams;
+				OperationDirection theDir = (OperationDirection)this.CommandParams;
 				return theDir;
 			}
 
@@ -244,7 +244,7 @@ namespace Renlerix.Playlist
 			}
 			else if (id == OperationDirectionCommand) {
 				this.mCommandID = id;
-				this.CommandParams = (Renlerix.OperationDirection)commandArgs;
+				this.CommandParams = (OperationDirection)commandArgs;
 			}
 			else if (id == LoopEnabledCommand) {
 				this.mCommandID = id;

@@ -53,7 +53,7 @@ namespace Renlerix.Playlist.PlaylistService
         /// <summary>
         /// Untyped extension points; argument meaning depends on the command or query name.
         /// </summary>
-        void SubmitCommand(string commandName, object[] args);
+        void SubmitCommand(string commandName, params object[] args);
         object SubmitQuery(string queryName, object[] args);
     }
 

@@ -260,7 +260,7 @@ namespace Renlerix.Playlist.PlaylistService
 		/// </summary>
 		/// <param name="args">The status changes to apply.</param>
 		public void UpdateCursorStatus(
-			PlaylistStatusChangeArgs[] args)
+			params PlaylistStatusChangeArgs[] args)
 		{
 			RefreshStatus(args, ResetCursorStatus);
 		}
@@ -270,7 +270,7 @@ namespace Renlerix.Playlist.PlaylistService
 		/// </summary>
 		/// <param name="args">The status changes to apply.</param>
 		public void UpdateTakeStageStatus(
-			PlaylistStatusChangeArgs[] args)
+			params PlaylistStatusChangeArgs[] args)
 		{
 			RefreshStatus(args, ResetTakeStageStatus);
 		}

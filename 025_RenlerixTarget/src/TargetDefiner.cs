@@ -83,9 +83,9 @@ namespace Renlerix.Target
 		{
 			mTargetTypeID = info.GetString(TargetTypeIDName);
 			mMediaTypes = info.GetValue(MediaTypeName, typeof(MediaTypeCollection)) as MediaTypeCollection;
-			// The restored table is not wrapped with Hashtable.Synchronized, unlike the one built
-			// by the constructors.
-			mSupportedTransitions = info.GetValue(TransitionTypeName, typeof(Hashtable)) as Hashtable;
+			// A plain copy of the table is serialized (Mono can't serialize the Synchronized
+			// wrapper), so it is wrapped again as the constructors do.
+			mSupportedTransitions = Hashtable.Synchronized(info.GetValue(TransitionTypeName, typeof(Hashtable)) as Hashtable);
 			mDefaultTransition = info.GetValue(DefaultTransitionName, typeof(ITransitionType)) as ITransitionType;
 			mDefaultOptions = info.GetValue(DefaultOptionsName, typeof(OptionCollection)) as OptionCollection;
 		}
@@ -95,7 +95,7 @@ namespace Renlerix.Target
 			base.GetObjectData (info, context);  // We need to call the BaesObjectDefiner
 			info.AddValue(TargetTypeIDName, TargetTypeID);
 			info.AddValue(MediaTypeName, MediaTypes);
-			info.AddValue(TransitionTypeName, mSupportedTransitions);
+			info.AddValue(TransitionTypeName, new Hashtable(mSupportedTransitions));
 			info.AddValue(DefaultTransitionName, DefaultTransition);
 			info.AddValue(DefaultOptionsName, DefaultOptions);
 		}

@@ -48,7 +48,9 @@ namespace Renlerix.Isq.Utilities
         public enum FrequencyMethod
         {
             IntervalBased,
-            EventBased
+            EventBased,
+            Interval = IntervalBased,
+            Event = EventBased
         }
 
         #endregion
