@@ -31,7 +31,12 @@ namespace Renlerix.Playlist.PlaylistService
 
 		public override ICommandServiceFactory CommandServiceFactory
 		{
-			get { return ServiceManagerMO.Instance.GetServiceFactory(CommandUtility.CommandServiceDefiner) as ICommandServiceFactory; }
+			get
+			{
+				ICommandServiceFactory retFactory = ServiceManagerMO.Instance.GetServiceFactory(CommandUtility.CommandServiceDefiner) as ICommandServiceFactory;
+				retFactory.CommandQueueID = ID;
+				return retFactory;
+			}
 		}
 
 

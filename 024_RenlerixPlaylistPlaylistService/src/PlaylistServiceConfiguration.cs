@@ -141,5 +141,13 @@ namespace Renlerix.Playlist.PlaylistService
             // Stays true after a legacy conversion even when the base load failed.
             return resultOfBaseLoad;
         }
+
+        /// <summary>
+        /// Saves in the XML format that Load reads.
+        /// </summary>
+        public override bool Save()
+        {
+            return Save(Formats.Xml, false);
+        }
     }
 }
