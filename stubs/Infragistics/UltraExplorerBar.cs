@@ -110,29 +110,6 @@ namespace Infragistics.Win.UltraWinExplorerBar
 			member.mChanged = mChanged;
 			mChanged();
 		}
-
-		protected override void SetItem(int index, T member)
-		{
-			this[index].mChanged = null;
-			base.SetItem(index, member);
-			member.mChanged = mChanged;
-			mChanged();
-		}
-
-		protected override void RemoveItem(int index)
-		{
-			this[index].mChanged = null;
-			base.RemoveItem(index);
-			mChanged();
-		}
-
-		protected override void ClearItems()
-		{
-			foreach (T member in this)
-				member.mChanged = null;
-			base.ClearItems();
-			mChanged();
-		}
 	}
 
 	/// <summary>
