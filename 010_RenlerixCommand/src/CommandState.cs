@@ -36,6 +36,13 @@ namespace Renlerix.Command
 		/// <summary>
 		/// The command encountered an error during processing either during submittal, processing or on completion.
 		/// </summary>
-		Error
+		Error,
+
+		/// <summary>
+		/// Other names of Submitted, Completed and Error, as the command queue and agents use them.
+		/// </summary>
+		SUBMITTED = Submitted,
+		COMPLETED = Completed,
+		FAILED = Error
 	}
 }

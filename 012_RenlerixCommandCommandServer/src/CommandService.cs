@@ -97,6 +97,8 @@ namespace Renlerix.Command.CommandServer
 		public static void ExposeToRemoting(BaseRemotingServer theServer)
 		{
 			theServer.ExposeService(typeof(CommandService), new CommandServerFactory());
+			// The heartbeat service that HeartbeatServiceFactory points clients at.
+			HeartbeatService.RegisterAsSingleCall();
 		}
 
 		/// <summary>

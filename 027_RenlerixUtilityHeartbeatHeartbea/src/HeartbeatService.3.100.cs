@@ -22,6 +22,7 @@ namespace Renlerix.Utility.Heartbeat.HeartbeatService
 	/// <summary>
 	/// Summary description for HeartbeatServiceFactory.
 	/// </summary>
+	[Serializable]
 	public class HeartbeatServiceFactory : BaseRemotingFactory, IHeartbeatServiceFactory
 	{
 
