@@ -70,6 +70,8 @@ namespace Renlerix.Communications.Services
 			// the agent is built.
 			mConnection = theFactory.Connection;
 			mFactory = theFactory;
+			mModule = theModule;
+			mCase = theCase;
 
 			// The tick handler is attached only in Start, so an agent built here does not ping
 			// until it is started.
@@ -88,6 +90,8 @@ namespace Renlerix.Communications.Services
 		{
 			mConnection = theConnection;
 			mFactory = theFactory;
+			mModule = theModule;
+			mCase = theCase;
 
 			mTimer = new ThreadTimer();
 			mTimer.Duration = pingInterval;
