@@ -218,7 +218,7 @@ namespace Renlerix.Solsavel.BackEnd.SolsavelServer
 				ElementGroup existingGroup = null;
 				try
 				{
-					existingGroup = mRepoClient.GetGroupByGuid(remoteGroup.Identifier,TimeCode.FrameRates.Unknown);
+					existingGroup = mRepoClient.GetGroupByGuid(remoteGroup.Identifier,Renlerix.Utility.TimeCode.FrameRates.Unknown);
 					
 					if(remoteGroup.DateModified == existingGroup.DateModified)
 					{
@@ -270,7 +270,7 @@ namespace Renlerix.Solsavel.BackEnd.SolsavelServer
 		{
 			try
 			{
-				mRepoClient.GetGroupByUserDefinedID(groupToCopy.Label,TimeCode.FrameRates.Unknown);
+				mRepoClient.GetGroupByUserDefinedID(groupToCopy.Label,Renlerix.Utility.TimeCode.FrameRates.Unknown);
 				mTransferErrorCause = TransferErrorCause.ElementAlreadyExists;
 				mLastErrorMessage = "A group with the same ID already exists on Destination system";
 				return TransferResult.ErrorException;

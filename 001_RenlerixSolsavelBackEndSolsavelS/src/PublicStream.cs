@@ -10,7 +10,7 @@ using Renlerix.Solsavel.Shared.PublicStreams;
 using Renlerix.Solsavel.Shared.ElementEngineCommon;
 using Renlerix.Solsavel.Shared.RepositoryCommon;
 using Renlerix.Solsavel.Shared.BackEndCommon;
-using Renlerix.Utility.TimeCode;
+using static Renlerix.Utility.TimeCode;
 using Renlerix.InformationDataStructures;
 using Renlerix.InformationServices;
 

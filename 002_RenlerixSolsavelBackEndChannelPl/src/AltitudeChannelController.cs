@@ -16,7 +16,7 @@ using Renlerix.Solsavel.Shared.RepositoryCommon;
 using Renlerix.InformationDataStructures;
 using Renlerix.InformationServices;
 using Renlerix.Utility;
-using Renlerix.Utility.TimeCode;
+using static Renlerix.Utility.TimeCode;
 
 namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 {

@@ -1,7 +1,7 @@
 using Renlerix.Solsavel.Shared.ChannelPlugIn;
 using ALTITUDEIMPORTERLib;
 using Renlerix.Solsavel.Shared.RepositoryCommon;
-using Renlerix.Utility.TimeCode;
+using static Renlerix.Utility.TimeCode;
 using System.Drawing;
 using Renlerix.Utility;
 

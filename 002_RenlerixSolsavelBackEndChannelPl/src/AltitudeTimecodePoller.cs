@@ -17,7 +17,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 	{
         public event EmptyDelegate TimeCodeUpdateEvent;
 
-        protected Renlerix.Utility.ThreadTimer mTimer;
+        protected Renlerix.Time.ThreadTimer mTimer;
         protected Renlerix.Utility.ILogger mLogger;
         protected Int32 mTimeInterval = 15;
 
@@ -81,9 +81,9 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
         /// </summary>
         private void Initialize()
         {
-            mTimer = new Renlerix.Utility.ThreadTimer();
+            mTimer = new Renlerix.Time.ThreadTimer();
             // The handler is attached before any Start, so no tick can run without it.
-            mTimer.Tick +=new Renlerix.Utility.Tick(mTimer_Tick);
+            mTimer.Tick +=new Renlerix.Time.Tick(mTimer_Tick);
 
             mLogger = Utility.EmptyLoggerFactory.GetFromMORepo().CreateNewLogger("EFXPlugIn", "EFXTimeCodePoller");
             mLogger.LogInfo("EFX Time Code Poller Created.");

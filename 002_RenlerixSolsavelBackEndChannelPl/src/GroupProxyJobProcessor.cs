@@ -247,17 +247,17 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 				ExportSpec spec = new ExportSpecClass();
 				// The group is looked up by its label, since CreateGroupProxyJob stores eg.Label
 				// as GroupID.
-				mCurrentGroup = this.RepoClient.GetGroupByUserDefinedID (mJobProcessing.GroupID.ToString(), TimeCode.FrameRates.TC2997Drop);
+				mCurrentGroup = this.RepoClient.GetGroupByUserDefinedID (mJobProcessing.GroupID.ToString(), Renlerix.Utility.TimeCode.FrameRates.TC2997Drop);
 				spec.OutputFilePath = mJobProcessing.OutputFile;
 				spec.videoFilePath = mJobProcessing.VideoProxyFile;
 				if (mJobProcessing.VideoProxyFile != String.Empty)
 				{
 					// Converts the start frame to seconds. For example, StartFrame 300 at 29.97
 					// fps gives about 10.01 s.
-					spec.VideoStartTime = mCurrentGroup.PrimaryVideo.StartFrame / TimeCode.GetFrameRateAsDouble(mCurrentGroup.PrimaryVideo.FrameRate);
+					spec.VideoStartTime = mCurrentGroup.PrimaryVideo.StartFrame / Renlerix.Utility.TimeCode.GetFrameRateAsDouble(mCurrentGroup.PrimaryVideo.FrameRate);
 					// EndFrame is inclusive, hence the +1. For example, frames 0 to 299 are 300
 					// frames, which is about 10.01 s at 29.97 fps.
-					spec.VideoDuration = (mCurrentGroup.PrimaryVideo.EndFrame - mCurrentGroup.PrimaryVideo.StartFrame + 1) / (TimeCode.GetFrameRateAsDouble(mCurrentGroup.PrimaryVideo.FrameRate));
+					spec.VideoDuration = (mCurrentGroup.PrimaryVideo.EndFrame - mCurrentGroup.PrimaryVideo.StartFrame + 1) / (Renlerix.Utility.TimeCode.GetFrameRateAsDouble(mCurrentGroup.PrimaryVideo.FrameRate));
 				}
 				spec.CompressAudio = true;
 				spec.AudioFrequency = (int) mJobProcessing.Frequency;
@@ -479,7 +479,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
             get { return mWidth; }
             set { mWidth = value; }
 		}
-        public TimeCode.FrameRates FrameRate
+        public Renlerix.Utility.TimeCode.FrameRates FrameRate
 		{
             get { return mFrameRate; }
             set { mFrameRate = value; }
@@ -563,7 +563,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
         protected bool mIsHighDefinition = true;
         protected int mHeight = 1080;
         protected int mWidth = 1920;
-        protected TimeCode.FrameRates mFrameRate = TimeCode.FrameRates.TC2997Drop;
+        protected Renlerix.Utility.TimeCode.FrameRates mFrameRate = Renlerix.Utility.TimeCode.FrameRates.TC2997Drop;
 		protected bool mIsProgressive;
 		protected bool mCompressVideo;
 		protected int mBitDepth;

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Threading;
 using Renlerix.Utility.Logging;
-using Renlerix.Utility.TimeCode;
+using static Renlerix.Utility.TimeCode;
 using ALTITUDEIMPORTERLib;
 using Renlerix.Jobframework;
 using Renlerix.Solsavel.Shared.ChannelPlugIn;

@@ -581,7 +581,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
                     else if (v.FrameRate == FrameRates.NIFPS60)
                         MEJ.ExportFrameRate = 59.94d;
                     else
-                        MEJ.ExportFrameRate = TimeCode.GetFrameRateAsDouble(v.FrameRate);
+                        MEJ.ExportFrameRate = Renlerix.Utility.TimeCode.GetFrameRateAsDouble(v.FrameRate);
                 }
                 else
                 {

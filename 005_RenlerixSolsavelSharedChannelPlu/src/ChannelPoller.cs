@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using Renlerix.Utility;
 using System.Threading;
+using Renlerix.Time;
 
 
 namespace Renlerix.Solsavel.Shared.ChannelPlugIn

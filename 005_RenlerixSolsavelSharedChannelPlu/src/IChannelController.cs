@@ -53,7 +53,7 @@ namespace Renlerix.Solsavel.Shared.ChannelPlugIn
 
 		//properties
 		StreamStatus Status{get;}
-		TimeCode.FrameRates FrameRate{get;} 
+		Renlerix.Utility.TimeCode.FrameRates FrameRate{get;} 
 		string WipeFileLocation{get;}
 
 		//public event

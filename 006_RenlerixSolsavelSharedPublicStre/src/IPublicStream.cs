@@ -1,6 +1,6 @@
 using System.Runtime.InteropServices;
 using System.Collections;
-using Renlerix.Utility.TimeCode;
+using static Renlerix.Utility.TimeCode;
 using Renlerix.Solsavel.Shared.RepositoryCommon;
 
 

@@ -1,5 +1,5 @@
 using System;
-using Renlerix.Utility.TimeCode;
+using static Renlerix.Utility.TimeCode;
 
 namespace Renlerix.Solsavel.Shared.RepositoryCommon
 {

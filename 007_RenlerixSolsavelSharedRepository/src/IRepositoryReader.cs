@@ -1,6 +1,6 @@
 using System.Collections;
 
-using Renlerix.Utility.TimeCode;
+using static Renlerix.Utility.TimeCode;
 
 namespace Renlerix.Solsavel.Shared.RepositoryCommon
 {

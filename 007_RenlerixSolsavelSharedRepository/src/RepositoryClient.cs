@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using Renlerix.Utility;
-using Renlerix.Utility.TimeCode;
+using static Renlerix.Utility.TimeCode;
 
 namespace Renlerix.Solsavel.Shared.RepositoryCommon
 {

@@ -533,7 +533,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 			return mLoopInFrame;
 		}
 
-		public void LoopInFrame(int inFrame, TimeCode.FrameRates frameRate)
+		public void LoopInFrame(int inFrame, Renlerix.Utility.TimeCode.FrameRates frameRate)
 		{
 			// Bounds are checked only when looping is enabled and a primary clip exists; otherwise
 			// any value is stored as given.
@@ -561,7 +561,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 			return mLoopOutFrame;
 		}
 
-		public void LoopOutFrame(int outFrame, TimeCode.FrameRates frameRate)
+		public void LoopOutFrame(int outFrame, Renlerix.Utility.TimeCode.FrameRates frameRate)
 		{
 			if(PrimaryElement.Element == null || !mLoopEnabled)
 			{
@@ -642,7 +642,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 				return NumVideoElements < mMaxVideoElements;
 			}
 		}
-        public int Frames(TimeCode.FrameRates frameRate)
+        public int Frames(Renlerix.Utility.TimeCode.FrameRates frameRate)
 		{
 			try
 			{
@@ -954,7 +954,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 			return base.Equals(group);
 		}
 
-		public bool FrameInRange(int frame, TimeCode.FrameRates frameRate)
+		public bool FrameInRange(int frame, Renlerix.Utility.TimeCode.FrameRates frameRate)
 		{
 			if (PrimaryElement.Element == null)
 				return false;
@@ -971,7 +971,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 			return true;
 		}
 
-		public int GetLongestAudioLength(TimeCode.FrameRates frameRate)
+		public int GetLongestAudioLength(Renlerix.Utility.TimeCode.FrameRates frameRate)
 		{
 			GroupAudioElement elem = GetLongestAudioElement();
 			if (elem == null)
@@ -987,7 +987,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 			{
 				// Lengths are compared at NTSC whatever frame rate callers use later; on a tie the
 				// first element is kept.
-				if(longest == null || element.LengthInGroup(TimeCode.FrameRates.NTSC) > longest.LengthInGroup(TimeCode.FrameRates.NTSC))
+				if(longest == null || element.LengthInGroup(Renlerix.Utility.TimeCode.FrameRates.NTSC) > longest.LengthInGroup(Renlerix.Utility.TimeCode.FrameRates.NTSC))
 					longest = element;
 			}
 			return longest;
@@ -1054,7 +1054,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 			}
 		}
 
-		public int StartFrame(TimeCode.FrameRates frameRate)
+		public int StartFrame(Renlerix.Utility.TimeCode.FrameRates frameRate)
 		{
 			if (mPrimaryElement is GroupVideoElement)
 			{
@@ -1069,7 +1069,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 				return 0;
 		}
 
-		public int EndFrame(TimeCode.FrameRates frameRate)
+		public int EndFrame(Renlerix.Utility.TimeCode.FrameRates frameRate)
 		{
 			if (mPrimaryElement is GroupVideoElement)
 			{
@@ -1083,13 +1083,13 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 				return 0;
 		}
 
-		public int Length(TimeCode.FrameRates frameRate)
+		public int Length(Renlerix.Utility.TimeCode.FrameRates frameRate)
 		{
 			// When the total frame count is 0, Length is 0 regardless of start and end frames.
 			return TotalLength(frameRate) != 0 ? (EndFrame(frameRate) - StartFrame(frameRate)) : 0;
 		}
 
-		public int TotalLength(TimeCode.FrameRates frameRate)
+		public int TotalLength(Renlerix.Utility.TimeCode.FrameRates frameRate)
 		{
 			if (mPrimaryElement is GroupVideoElement)
 			{
@@ -1103,7 +1103,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 				return 0;
 		}
 
-		public TimeCode.FrameRates FrameRate
+		public Renlerix.Utility.TimeCode.FrameRates FrameRate
 		{
 			get
 			{
@@ -1112,7 +1112,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 					return ((GroupVideoElement)(mPrimaryElement)).FrameRate;
 				}
 				else
-					return default(TimeCode.FrameRates);
+					return default(Renlerix.Utility.TimeCode.FrameRates);
 			}
 		}
 	}

@@ -39,7 +39,7 @@ namespace Renlerix.Utility.Options
 
                 // Matches text such as "A=255, R=10, G=20, B=30". Anything else is read as hex.
                 Match color = Regex.Match(val, @"A=(?<A>\d+).*R=(?<R>\d+).*G=(?<G>\d+).*B=(?<B>\d+)");
-                if (color.Groups.Count > 1)
+                if (color.Success)
                 {
 
                     int iA = Convert.ToInt32(color.Groups["A"].Value);

@@ -16,6 +16,11 @@ namespace Renlerix.Utility.Options
         { 
         }
 
+        protected DirectoryOption(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         /// <summary>
         /// Copies must stay DirectoryOption so the folder editor carries over.
         /// </summary>

@@ -25,6 +25,7 @@ namespace Renlerix.Utility.Options
 		{
 			mObjectValue = info.GetValue("Obj",typeof(object));
 			mStringObjectMap = info.GetValue("Strings",typeof(Hashtable)) as Hashtable;
+			mValue = info.GetString("Value");
 		}
 
         public void GetObjectData(SerializationInfo info, StreamingContext context)

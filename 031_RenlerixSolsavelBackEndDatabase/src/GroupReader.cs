@@ -2,7 +2,7 @@ using System;
 using System.Data.Odbc;
 using System.Data.SqlClient;
 using System.Linq;
-using Renlerix.Utility.TimeCode;
+using static Renlerix.Utility.TimeCode;
 using Renlerix.Solsavel.Shared.RepositoryCommon;
 
 namespace Renlerix.Solsavel.BackEnd.Database

@@ -3,7 +3,7 @@ using System.Data.Odbc;
 using System.Data.SqlClient;
 using System.Linq;
 using Renlerix.Solsavel.Shared.RepositoryCommon;
-using Renlerix.Utility.TimeCode;
+using static Renlerix.Utility.TimeCode;
 
 namespace Renlerix.Solsavel.BackEnd.Database
 {

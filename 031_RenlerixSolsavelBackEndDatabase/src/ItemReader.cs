@@ -388,7 +388,7 @@ namespace Renlerix.Solsavel.BackEnd.Database
             // FrameRate is stored as a double and converted to the enum. A missing column passes
             // 0.0 to GetFrameRateAsEnum.
             element.FrameRate = 
-                TimeCode.GetFrameRateAsEnum( GetDouble( reader, mColumnData[22].Index ) );
+                Renlerix.Utility.TimeCode.GetFrameRateAsEnum( GetDouble( reader, mColumnData[22].Index ) );
 
             element.IsProgressive = GetBool( reader, mColumnData[23].Index );
         }

@@ -20,7 +20,7 @@ namespace Renlerix.Solsavel.Shared.ElementEngineCommon
         /// <summary>
         /// Gets the default frame rate
         /// </summary>
-        TimeCode.FrameRates DefaultFrameRate { get;}
+        Renlerix.Utility.TimeCode.FrameRates DefaultFrameRate { get;}
         /// <summary>
         /// Gets a stream by ID
         /// </summary>

@@ -15,7 +15,7 @@ namespace Renlerix.Solsavel.Shared.ElementEngineCommon
     public class RemoteStream : IStream
     {
         #region Data members
-        private TimeCode.FrameRates		mFrameRate;
+        private Renlerix.Utility.TimeCode.FrameRates		mFrameRate;
         Stream mRemoteStream;
         StreamPoller mPoller;
         Renlerix.Utility.Logging.Logger mLogger = new Renlerix.Utility.Logging.Logger("ElementEngineCommon", "RemoteStream");
@@ -174,7 +174,7 @@ namespace Renlerix.Solsavel.Shared.ElementEngineCommon
         /// <summary>
         /// The setter ignores the value; the frame rate comes from the poller.
         /// </summary>
-        public TimeCode.FrameRates FrameRate
+        public Renlerix.Utility.TimeCode.FrameRates FrameRate
         {
             get { return mPoller.FrameRate; }
             set { }

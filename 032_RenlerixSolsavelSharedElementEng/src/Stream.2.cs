@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using Renlerix.Utility ;
 using Renlerix.Utility.Logging;
-using Renlerix.Utility.TimeCode;
+using static Renlerix.Utility.TimeCode;
 using Renlerix.Solsavel.Shared.RepositoryCommon;
 using Renlerix.Solsavel.Shared.PublicStreams;
 using Renlerix.Solsavel.Shared.AppUtility;
@@ -56,7 +56,7 @@ namespace Renlerix.Solsavel.Shared.ElementEngineCommon
 
         int Frame { get; }
         int SpeedPercent { get; set; }
-        TimeCode.FrameRates FrameRate { get; set; }
+        Renlerix.Utility.TimeCode.FrameRates FrameRate { get; set; }
         RecordBundle RecordInfo { get; set; }
     
 		StreamStatus Status{get;}

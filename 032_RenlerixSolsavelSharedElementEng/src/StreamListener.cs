@@ -2,7 +2,7 @@ using System;
 using Renlerix.Solsavel.Shared.ChannelPlugIn;
 using Renlerix.Solsavel.Shared.PublicStreams;
 using Renlerix.Solsavel.Shared.RepositoryCommon; 
-using Renlerix.Utility.TimeCode;
+using static Renlerix.Utility.TimeCode;
 
 namespace Renlerix.Solsavel.Shared.ElementEngineCommon
 {

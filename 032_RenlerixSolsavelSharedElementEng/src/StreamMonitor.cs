@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using Renlerix.Solsavel.Shared.PublicStreams;
 using Renlerix.Solsavel.Shared.ChannelPlugIn;
 using Renlerix.Solsavel.Shared.RepositoryCommon;
-using Renlerix.Utility.TimeCode;
+using static Renlerix.Utility.TimeCode;
 
 
 namespace Renlerix.Solsavel.Shared.ElementEngineCommon

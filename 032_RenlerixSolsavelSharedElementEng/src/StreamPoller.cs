@@ -3,8 +3,9 @@ using Renlerix.Utility;
 using Renlerix.Utility.Logging;
 using Renlerix.Solsavel.Shared.RepositoryCommon;
 using Renlerix.Solsavel.Shared.PublicStreams;
-using Renlerix.Utility.TimeCode;
+using static Renlerix.Utility.TimeCode;
 using Renlerix.Solsavel.Shared.ChannelPlugIn;
+using Renlerix.Time;
 
 namespace Renlerix.Solsavel.Shared.ElementEngineCommon
 {

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 
 using Renlerix.Utility.Logging;
-using Renlerix.Utility.TimeCode;
+using static Renlerix.Utility.TimeCode;
 
 using Renlerix.Solsavel.Shared.ChannelPlugIn;
 using Renlerix.Solsavel.Shared.RepositoryCommon;

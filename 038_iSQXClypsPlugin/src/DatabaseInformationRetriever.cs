@@ -3,7 +3,7 @@ using System.Data.SqlClient;
 using System.Data;
 using Renlerix.Solsavel.BackEnd.Database;
 using Renlerix.Solsavel.Shared.RepositoryCommon;
-using Renlerix.Utility.TimeCode;
+using static Renlerix.Utility.TimeCode;
 using Renlerix.Utility.Logging;
 
 namespace iSQXClypsPlugin
@@ -61,7 +61,7 @@ namespace iSQXClypsPlugin
 
         #region public methods
 
-        public ElementGroup GetElementGroupByUserDefinedId(string id, TimeCode.FrameRates frameRate)
+        public ElementGroup GetElementGroupByUserDefinedId(string id, Renlerix.Utility.TimeCode.FrameRates frameRate)
         {
             bool success = true;
             bool autoInitiatedTransaction = false;
@@ -172,7 +172,7 @@ namespace iSQXClypsPlugin
             return element;
         }
 
-        private static ElementGroup ReadElementGroupDetails(SqlDataReader reader, TimeCode.FrameRates frameRate)
+        private static ElementGroup ReadElementGroupDetails(SqlDataReader reader, Renlerix.Utility.TimeCode.FrameRates frameRate)
         {
             if (mGroupReader == null)
             {

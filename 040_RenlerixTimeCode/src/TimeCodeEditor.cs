@@ -19,6 +19,7 @@ namespace Renlerix.TimeCode
   public event EmptyDelegate		LostFocus;
   public event EmptyDelegate		GotFocus;
   public event EmptyDelegate		EscPressed;
+  public event EventHandler		NewTimeCode;
 
   #endregion Events
 
@@ -37,7 +38,19 @@ namespace Renlerix.TimeCode
    FR50,
    FR60,
    FR60D,
-   FR23
+   FR23,
+   FR_FILM = FR24,
+   FR_PAL = FR25,
+   FR_FRAMECOUNT = FRUnspecified,
+   FR_NTSC = FR30,
+   RATE_30FPS = FR30,
+   FPS_30 = FR30,
+   FR_NDF_2997 = FR30,
+   FR_DF_29_97 = FR30D,
+   DF30 = FR30D,
+   FR_NDF_5994 = FR60,
+   FR_DF_59_94 = FR60D,
+   FR_NDF_23976 = FR23
   }
 
   public TimeCodeEditor()
@@ -93,6 +106,8 @@ namespace Renlerix.TimeCode
    // A null delegate means no subscriber. The same check guards every forwarded event below.
    if(this.ValueChanged != null)
     this.ValueChanged();
+   if(this.NewTimeCode != null)
+    this.NewTimeCode(this, e);
   }
 
   private void Editor_EnterPressed(object sender, System.EventArgs e)
