@@ -93,12 +93,12 @@ namespace Renlerix.Lyric
 			get { return mLyricMessageMediaTypes; }
 		}
 
-		protected override Renlerix.Utility.IDefiner CreateCopy(Renlerix.Utility.IDefiner theCopy)
+		protected override IDefiner CreateCopy(IDefiner theCopy)
 		{
 			return base.CreateCopy(theCopy);
 		}
 
-		protected override Renlerix.Utility.IDefiner CreateNew()
+		protected override IDefiner CreateNew()
 		{
 			return new LyricMessage(ID);
 		}

@@ -118,7 +118,7 @@ namespace Renlerix.Playlist
             // These calls repeat the ones in the id constructor and replace the same two options;
             // the result is unchanged.
             this.UpdateOption(AlignmentIndexOption.Clone());
-            this.UpdateOption((TwoStageTakeOption as ICloneable).Clone() as IOption);
+            this.UpdateOption(TwoStageTakeOption.Clone());
             // Adding options flags the item as changed, so the flag is cleared again so that a new
             // item does not report an update.
             this.mNeedsUpdate = false;
@@ -143,7 +143,7 @@ namespace Renlerix.Playlist
             this.mAvailable = true;
 
             this.UpdateOption(AlignmentIndexOption.Clone());
-            this.UpdateOption((TwoStageTakeOption as ICloneable).Clone() as IOption);
+            this.UpdateOption(TwoStageTakeOption.Clone());
             this.mNeedsUpdate = false;
         }
 

@@ -61,6 +61,17 @@ namespace Renlerix
 			}
 		}
 
+		/// <summary>
+		/// The service of this system that items belong to when no service of their own is named.
+		/// </summary>
+		public static IServiceDefiner DefaultServiceDefiner
+		{
+			get
+			{
+				return new BaseServiceDefiner(DefaultServiceID, DefaultServiceID);
+			}
+		}
+
 		#endregion
 
 		#region Public Functions
@@ -85,6 +96,7 @@ namespace Renlerix
 
 		#region Private Members
 
+		private const string DefaultServiceID = "DefaultService";
 		private const string ServiceNameName = "ServiceName";
 		private const string SystemDefinerName = "SystemDefiner";
 

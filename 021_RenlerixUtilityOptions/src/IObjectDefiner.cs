@@ -1,0 +1,13 @@
+namespace Renlerix.Utility.Options
+{
+    /// <summary>
+    /// A definer that belongs to a service.
+    /// </summary>
+    public interface IObjectDefiner : IDefiner
+    {
+        IServiceDefiner ServiceDefiner
+        {
+            get;
+        }
+    }
+}
