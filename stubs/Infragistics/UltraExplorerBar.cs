@@ -138,6 +138,11 @@ namespace Infragistics.Win.UltraWinExplorerBar
 	/// </summary>
 	public class ItemAppearances
 	{
+		public ItemAppearances()
+		{
+			Appearance = new Infragistics.Win.Appearance();
+		}
+
 		public Infragistics.Win.Appearance Appearance { get; set; }
 	}
 
