@@ -2,7 +2,8 @@
 // designer code loads (no art). Run under mono: MakeResources.exe <output folder>.
 //  - 028 ListBoxEx Properties/Resources: its four 16x16 button bitmaps;
 //  - 040 TimeCodeEditor (the ActiveX state, none) and TimeCodeSampleEditor (its button image);
-//  - 009 IconFactory's DefaultIcon, which every icon of the catalogue falls back to.
+//  - 009 IconFactory's DefaultIcon, which every icon of the catalogue falls back to;
+//  - 039 iSQService's form and tray icons (embedded by the service's project).
 using System.Drawing;
 using System.IO;
 using System.Resources;
@@ -48,6 +49,12 @@ class MakeResources
 			{
 				theIcon.Write((byte)0xFF);
 			}
+		}
+		using (ResourceWriter theWriter = new ResourceWriter(Path.Combine(theFolder, "Renlerix.Isq.Service.iSQService.resources")))
+		{
+			Icon theBlankIcon = new Icon(Path.Combine(theFolder, "Renlerix.NorreNor.Icons._16x16.16x16Group.ico"));
+			theWriter.AddResource("mNotifyIcon.Icon", theBlankIcon);
+			theWriter.AddResource("$this.Icon", theBlankIcon);
 		}
 	}
 }
