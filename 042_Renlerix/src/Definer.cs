@@ -121,9 +121,9 @@ namespace Renlerix
 
 		#region Private Members
 
-		private const string IDName = "ID";
-		private const string NameName = "Name";
-		private const string DescriptionName = "Description";
+		private const string IDName = "Definer.ID";
+		private const string NameName = "Definer.Name";
+		private const string DescriptionName = "Definer.Description";
 
 		private string mID;
 		private string mName;

@@ -46,7 +46,7 @@ namespace Renlerix.Tests
 			AppDomain.Unload(mServerDomain);
 		}
 
-		private static int FreePort()
+		internal static int FreePort()
 		{
 			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 			listener.Start();
@@ -55,7 +55,7 @@ namespace Renlerix.Tests
 			return port;
 		}
 
-		private static AppDomain NewDomain(string name, int port)
+		internal static AppDomain NewDomain(string name, int port)
 		{
 			string dir = Path.GetDirectoryName(new Uri(typeof(RemotingFixture).Assembly.CodeBase).LocalPath);
 			string config = Path.Combine(Path.GetTempPath(), name + "-" + Guid.NewGuid() + ".config");
@@ -133,7 +133,7 @@ namespace Renlerix.Tests
 
 	public class ClientSide : MarshalByRefObject
 	{
-		private SystemDefiner mServerSystem;
+		protected SystemDefiner mServerSystem;
 		private RemotingServiceProviderFactory mProvider;
 
 		/// <summary>
