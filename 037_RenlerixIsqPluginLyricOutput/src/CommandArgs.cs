@@ -6,6 +6,8 @@ namespace Renlerix.Isq.Plugin.LyricOutput
 	{
 		EffectIn			= 0,
         Other = 1,
+        Working = EffectIn,
+        None = Other,
 	}
 
 	/// <summary>

@@ -120,7 +120,7 @@ namespace Renlerix.Isq.Plugin.LyricOutput
 
             foreach(IPlaylistItem playlistItem in playlist.PlaylistItems)
             {
-                AssetStatus status = new AssetStatus();
+                IStatus status = AssetStatus.UnknownStatus;
                 // Duplicate item IDs make Add throw, so the constructor fails.
                 mAvailableStatuses.Add(playlistItem.ID, status);
                 counter++;

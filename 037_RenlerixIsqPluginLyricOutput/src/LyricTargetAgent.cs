@@ -45,7 +45,7 @@ namespace Renlerix.Isq.Plugin.LyricOutput
 		//A ilst of the current playlists
         Hashtable mAgentPlaylist = null;
 
-        Guid      mTargetAgentName;
+        Guid      mTargetAgentName = new Guid("{8FB38E1E-CA37-43A7-83CA-113D40BCC395}");
 
         LyricRecoveryManager mRecoveryManager = null;
 		
@@ -86,10 +86,6 @@ namespace Renlerix.Isq.Plugin.LyricOutput
             // Setup the recovery Event Handlers
             mRecoveryManager.RestartLyricRequest += new LyricRecoveryManager.LyricInformationDelegate(mRecoveryManager_RestartLyricRequest);
             mRecoveryManager.LyricProcessUnavailable += new LyricRecoveryManager.LyricInformationDelegate(mRecoveryManager_LyricProcessUnavailable);
-
-			// If StartPluginApplication failed before assigning the interface, this throws and the
-			// constructor fails.
-			mLyricInterface.LyricPolled += new EventHandler(mLyricInterface_LyricPolled);
 		}
 
         private void mRecoveryManager_LyricProcessUnavailable(object sender)
@@ -230,9 +226,7 @@ namespace Renlerix.Isq.Plugin.LyricOutput
 
         public void ExecuteMacro(Macro macro, int channel)
         {
-            // The channel here is passed through as given, without the one-based to zero-based
-            // conversion used by the other commands.
-            mLyricTransportQueue.SetCommand("ExecuteMacro", macro.ID, 0, string.Empty, channel);
+            mLyricTransportQueue.SetCommand("ExecuteMacro", macro.ID, 0, string.Empty, ChannelIndex(channel));
         }
 
         public void Take( IPlaylistItem theItem )
@@ -511,6 +505,7 @@ namespace Renlerix.Isq.Plugin.LyricOutput
             {
                 // The configuration decides whether a running instance is killed first.
                 mLyricInterface = new LyricInterface(Configuration.PluginConfiguration.Instance.General_KillLyricOnStart);
+                mLyricInterface.LyricPolled += new EventHandler(mLyricInterface_LyricPolled);
                 ILyricTransportTool transportTool = null;
 
                 // Check to see if we're dealing with StandardLyric or LyricPro via COM

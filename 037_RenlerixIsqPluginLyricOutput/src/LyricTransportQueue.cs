@@ -259,6 +259,7 @@ namespace Renlerix.Isq.Plugin.LyricOutput
                 switch (args.LyricCommand)
                 {
                     case "Take":
+                    case "EffectTake":
                         if (args.theItem != "")
                         {
                             mLyricTransport.Take(args.theItem, args.Channel);
@@ -284,6 +285,7 @@ namespace Renlerix.Isq.Plugin.LyricOutput
                         break;
 
                     case "LoadItem":
+                    case "ForceLoadItem":
                         // Unassigned (-8888888) is a channel that was never resolved; loading into
                         // it is skipped.
                         if ((args.theItem != "") && (args.Channel != Unassigned) && (args.file != ""))
@@ -301,6 +303,7 @@ namespace Renlerix.Isq.Plugin.LyricOutput
                         break;
 
                     case "EffectLoad":
+                    case "LoadItemEffect":
                         // Both effect names must be non-empty and both durations non-zero,
                         // otherwise the load is skipped entirely.
                         if ((args.theItem != "") && (args.inEffectName != "") && (args.outEffectName != "") &&

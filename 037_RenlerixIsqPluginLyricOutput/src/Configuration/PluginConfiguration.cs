@@ -259,7 +259,7 @@ namespace Renlerix.Isq.Plugin.LyricOutput.Configuration
 		{
 			// The binary load runs first so that Version holds the version of the file just read
 			// before the legacy check below.
-			Boolean success = Load(Formats.Binary);
+			Boolean success = Load(Formats.Flat);
 			//legacy support...
 
 			if (Version < new Version(2, 0, 21, 38) && Version.Major != 0)

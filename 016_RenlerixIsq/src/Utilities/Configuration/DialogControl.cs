@@ -7,12 +7,19 @@ namespace Renlerix.Isq.Utilities.Configuration
     /// </summary>
     public class DialogControl : UserControl
     {
+        /// <summary>
+        /// The page's content area; the pages' designers lay their controls out on it.
+        /// </summary>
+        protected Panel mBody = new Panel();
+
         //------------------------------------------------------------------------------------
         /// <summary>
         /// Default constructor.
         /// </summary>
         public DialogControl()
         {
+            mBody.Dock = DockStyle.Fill;
+            Controls.Add(mBody);
         }
 
         //------------------------------------------------------------------------------------
@@ -23,6 +30,7 @@ namespace Renlerix.Isq.Utilities.Configuration
         /// The name of the page.
         /// </param>
         public DialogControl(string name)
+            : this()
         {
             Name = name;
         }
