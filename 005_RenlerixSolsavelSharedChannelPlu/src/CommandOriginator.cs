@@ -6,6 +6,7 @@ namespace Renlerix.Solsavel.Shared.ChannelPlugIn
 	public enum CommandOriginator
 	{
 		Preview,
-		Air
+		Air,
+		COMMAND_FROM_CLIENT = Air, COMMAND_FROM_REMOVECLIENT = Air
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using Renlerix.Solsavel.Shared.RepositoryCommon;
 
 namespace Renlerix.Solsavel.Shared.PublicStreams
 {

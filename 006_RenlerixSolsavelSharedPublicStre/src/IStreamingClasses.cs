@@ -20,7 +20,8 @@ namespace Renlerix.Solsavel.Shared.PublicStreams
     {
         Air,
         Preview,
-        VirtualProxy // This is a virtual stream that takes cues and relays them to a real physical stream
+        VirtualProxy, // This is a virtual stream that takes cues and relays them to a real physical stream
+        File = Air
     };
 
     /// <summary>
@@ -38,7 +39,31 @@ namespace Renlerix.Solsavel.Shared.PublicStreams
         Jogging,
         Transitioning,
         Unavailable,
-        Unknown
+        Unknown,
+        // The names the stream, its poller, its views and the clip plugin read, as aliases; the
+        // states no name above covers get values of their own.
+        Loading,
+        TransitionComplete,
+        PlayException,
+        Stopping,
+        Checking,
+        StartedUpdating,
+        GoingToStand,
+        STATUS_IDLE = Idle, STATUS_OK = Idle, Connected = Idle,
+        STATUS_PRECUE = PlayCued, eCued = PlayCued, Queued = PlayCued, PlayingCue = PlayCued, StartingStream = PlayCued,
+        STATUS_PLAYING = Playing, PLAYING = Playing, PlayingOut = Playing, Ready = Playing,
+        STATUS_STOPPED = Stopped, CLEARED = Stopped,
+        RecordingCue = RecordCued,
+        PAUSED = Paused, Park = Paused,
+        ParentalLock = Jogging,
+        TRANSITIONING = Transitioning,
+        STATUS_OFFLINE = Unavailable, Offline = Unavailable, NotConnected = Unavailable,
+        UNKNOWN = Unknown, None = Unknown,
+        LOADING = Loading, LoadingCue = Loading, STATUS_PREFLIGHT = Loading,
+        TRANSITIONCOMPLETE = TransitionComplete,
+        PLAY_EXCEPTION = PlayException,
+        STATUS_STOP_REQ = Stopping,
+        STATUS_CHECKING = Checking
     };
 
     /// <summary>

@@ -11,6 +11,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 		NoValue,
 		Video,
 		Key,
-		VideoAndKey
+		VideoAndKey,
+		VideoContent = Video, KeyContent = Key, VideoAndKeyContent = VideoAndKey
 	}
 }

@@ -12,6 +12,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 		Nothing,
 		Added,
 		Removed,
-		Active
+		Active,
+		Loaded = Active
 	}
 }

@@ -143,7 +143,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 
 				IRepositoryReader reader = mRemoteObjectFactory.GetRepositoryReader();
 
-				RepositoryReaderResult result = reader.GetGroupIdListFifo(out ids);
+				RepositoryReaderResult result = reader.GetGroupIdListFifo(ref ids);
 				GetReaderResult(result);
 				return ids;
 			}
@@ -167,7 +167,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 
 				IRepositoryReader reader = mRemoteObjectFactory.GetRepositoryReader();
 
-				RepositoryReaderResult result = reader.GetGroupByUserDefinedID(out grp, theUserDefinedID, frameRate);
+				RepositoryReaderResult result = reader.GetGroupByUserDefinedID(ref grp, theUserDefinedID, frameRate);
 				// The reader's out value is returned only on Success; any other result throws
 				// RepositoryException from GetReaderResult.
 				GetReaderResult(result);
@@ -239,7 +239,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 				
 				IRepositoryReader reader = mRemoteObjectFactory.GetRepositoryReader();
 
-				RepositoryReaderResult result = reader.GetNumGroupsForAudio(element, out num);
+				RepositoryReaderResult result = reader.GetNumGroupsForAudio(element, ref num);
 				GetReaderResult(result);
 				return num;
 			}
@@ -260,7 +260,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 				
 				IRepositoryReader reader = mRemoteObjectFactory.GetRepositoryReader();
 
-				RepositoryReaderResult result = reader.GetNumGroupsForVideo(element, out num);
+				RepositoryReaderResult result = reader.GetNumGroupsForVideo(element, ref num);
 				GetReaderResult(result);
 				return num;
 			}
@@ -285,7 +285,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 				IRepositoryReader reader = mRemoteObjectFactory.GetRepositoryReader();
 				ArrayList elements = new ArrayList();
 
-				RepositoryReaderResult result = reader.GetVideoElements(out elements);
+				RepositoryReaderResult result = reader.GetVideoElements(ref elements);
 
 				GetReaderResult(result);
 			
@@ -315,7 +315,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 
 				IRepositoryReader reader = mRemoteObjectFactory.GetRepositoryReader();
 
-				RepositoryReaderResult result = reader.GetVideoElementByGuid(out element, theGuid);
+				RepositoryReaderResult result = reader.GetVideoElementByGuid(ref element, theGuid);
 				GetReaderResult(result);
 				return element;
 			}
@@ -359,7 +359,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 				IRepositoryReader reader = mRemoteObjectFactory.GetRepositoryReader();
 				ArrayList groups = new ArrayList();
 
-				RepositoryReaderResult result = reader.GetElementGroups(out groups, getDetails, frameRate);
+				RepositoryReaderResult result = reader.GetElementGroups(ref groups, getDetails, frameRate);
 
 				GetReaderResult(result);
 			
@@ -388,7 +388,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 				IRepositoryReader reader = mRemoteObjectFactory.GetRepositoryReader();
 				ArrayList elements = new ArrayList();
 
-				RepositoryReaderResult result = reader.GetAudioElements(out elements);
+				RepositoryReaderResult result = reader.GetAudioElements(ref elements);
 
 				GetReaderResult(result);
 			
@@ -417,7 +417,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 
 				IRepositoryReader reader = mRemoteObjectFactory.GetRepositoryReader();
 
-				RepositoryReaderResult result = reader.GetGroupByGuid(out group, theGuid, frameRate);
+				RepositoryReaderResult result = reader.GetGroupByGuid(ref group, theGuid, frameRate);
 				GetReaderResult(result);
 				return group;
 			}
@@ -444,7 +444,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 
 				IRepositoryReader reader = mRemoteObjectFactory.GetRepositoryReader();
 
-				RepositoryReaderResult result = reader.GetAudioElementByGuid(out element, theGuid);
+				RepositoryReaderResult result = reader.GetAudioElementByGuid(ref element, theGuid);
 				GetReaderResult(result);
 				return element;
 			}
@@ -693,7 +693,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 				int i = 0;
 				IRepositoryReader reader = mRemoteObjectFactory.GetRepositoryReader();
 
-				RepositoryReaderResult result = reader.GetElementGroupTransactionCount(out i);
+				RepositoryReaderResult result = reader.GetElementGroupTransactionCount(ref i);
 				GetReaderResult(result);
 				return i;
 			}

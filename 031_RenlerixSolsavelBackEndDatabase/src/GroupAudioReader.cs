@@ -1,5 +1,6 @@
 using System;
 using System.Data.SqlClient;
+using SqlDataReader = System.Data.Common.DbDataReader;
 using Renlerix.Solsavel.Shared.RepositoryCommon;
 using Renlerix.Utility.Logging;
 

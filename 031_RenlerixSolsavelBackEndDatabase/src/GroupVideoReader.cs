@@ -1,6 +1,7 @@
 using System;
 using System.Data.Odbc;
 using System.Data.SqlClient;
+using SqlDataReader = System.Data.Common.DbDataReader;
 using System.Linq;
 using Renlerix.Solsavel.Shared.RepositoryCommon;
 using static Renlerix.Utility.TimeCode;

@@ -1,5 +1,6 @@
 using System;
 using System.Data.SqlClient;
+using SqlDataReader = System.Data.Common.DbDataReader;
 using System.Data.SqlTypes;
 using Renlerix.Solsavel.Shared.RepositoryCommon;
 using Renlerix.Utility.Logging;
@@ -198,7 +199,7 @@ namespace Renlerix.Solsavel.BackEnd.Database
             try
             {
                 if (reader[index] is System.Byte[]) {
-                    return (byte[])reader.GetSqlBinary(index);
+                    return (byte[])reader[index];
                 }
 
                 return null;

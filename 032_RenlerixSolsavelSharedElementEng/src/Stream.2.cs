@@ -146,7 +146,8 @@ namespace Renlerix.Solsavel.Shared.ElementEngineCommon
         UseGroup,
         AlwaysHideFirstFrame,
         AlwaysShowFirstFrame,
-        ShowFirstFrameWithID
+        ShowFirstFrameWithID,
+        NeverChange = UseGroup
     }
 
 }

@@ -35,7 +35,7 @@ namespace Renlerix.Solsavel.Shared.ElementEngineCommon {
 		/// Reading this property writes the control values back and unsubscribes from change
 		/// notifications, so a read is also a detach.
 		/// </summary>
-		public Renlerix.Solsavel.Shared.Stream Stream {
+		public ElementEngineCommon.Stream Stream {
 			get {
 				if( mStream != null ) {
 					GetControlValues( );

@@ -326,7 +326,7 @@ namespace Renlerix.Solsavel.Shared.ElementEngineCommon
 
 		#region IProxyProvider Members
 
-		public event UpdateProxy UpdateProxyEvent;
+		public event ChannelPlugIn.UpdateProxy UpdateProxyEvent;
 
 		public byte[] ProxyThumbnail
 		{

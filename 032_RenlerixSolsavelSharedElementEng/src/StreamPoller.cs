@@ -291,7 +291,7 @@ namespace Renlerix.Solsavel.Shared.ElementEngineCommon
     #endregion
 
     #region PlugIn Interface Events
-    public event UpdateProxy UpdateProxyEvent;
+    public event ChannelPlugIn.UpdateProxy UpdateProxyEvent;
     #endregion
 
     public StreamPoller(IStream stream)

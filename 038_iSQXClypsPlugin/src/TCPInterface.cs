@@ -109,10 +109,8 @@ namespace iSQXClypsPlugin
             {
                 //try to grab the IP address for connect
                 string hostname = Dns.GetHostName(); //get the hostname
-                // The connection target comes from the first address of the local host entry, not
-                // from mAddress, which is used only for logging. If that first entry is IPv6, the
-                // InterNetwork socket below cannot use it.
-                String aHostInfo = Dns.GetHostEntry(hostname).AddressList[0].ToString(); //use this to build the address
+                // The connection target is the configured address (127.0.0.1 by default).
+                String aHostInfo = mAddress; //use this to build the address
 
                 IPEndPoint rEndPoint = new IPEndPoint(IPAddress.Parse( aHostInfo ), mPortNumber);
                 mSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);

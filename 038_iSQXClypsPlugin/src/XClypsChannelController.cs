@@ -24,6 +24,7 @@ using Renlerix.Logging.ITechLogger;
 using Renlerix.Isq.Plugin.OutputPlugin;
 using Renlerix.Utility.Logging;
 using Renlerix.Isq.HealthStatusLib;
+using Logger = Renlerix.Logging.ITechLogger.Logger;
 
 namespace iSQXClypsPlugin
 {

@@ -1,5 +1,6 @@
 using System;
 using Renlerix.Logging;
+using ITechLogger = Renlerix.Logging.ITechLogger;
 using Renlerix.Playlist;
 using Renlerix.Lyric;
 using Renlerix.Lyric.Playlist;

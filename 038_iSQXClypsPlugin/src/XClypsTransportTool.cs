@@ -2,6 +2,7 @@ using System;
 using Renlerix.Time;
 using Renlerix.Logging;
 using Renlerix.Logging.ITechLogger;
+using ITechLogger = Renlerix.Logging.ITechLogger;
 using Renlerix.Playlist;
 
 namespace iSQXClypsPlugin

@@ -1,6 +1,6 @@
 // Stand-in for the Star.SettingsXpress settings library, which can't be had here. It holds only
-// the members that the old-settings upgrade paths call (024 PlaylistServiceConfiguration, 037
-// PluginConfiguration). The settings are a tree of keys kept in an XML file of this stand-in's
+// the members that the old-settings upgrade paths (024 PlaylistServiceConfiguration, 037
+// PluginConfiguration) and the clip server's parts (005, 032, 038) call. The settings are a tree of keys kept in an XML file of this stand-in's
 // own form:
 //   <Settings><Key Name="Debug"><Setting Name="EventPollingFrequency" Value="5000" /></Key></Settings>
 using System.ComponentModel;
@@ -20,13 +20,27 @@ namespace Star.SettingsXpress
 		/// </summary>
 		public static SettingsKey Settings { get; private set; }
 
+		private static string mPath;
+		private static XDocument mDocument;
+
 		/// <summary>
 		/// Opens the settings file at path and reads its keys; a missing file gives an empty tree.
 		/// </summary>
 		public static void Create(string path)
 		{
-			XElement root = File.Exists(path) ? XDocument.Load(path).Root : new XElement("Settings");
-			Settings = new SettingsKey(root);
+			mPath = path;
+			mDocument = File.Exists(path) ? XDocument.Load(path) : new XDocument(new XElement("Settings"));
+			Settings = new SettingsKey(mDocument.Root);
+		}
+
+		/// <summary>
+		/// Writes the tree back to the file last opened by Create.
+		/// </summary>
+		public static void Update()
+		{
+			string folder = Path.GetDirectoryName(Path.GetFullPath(mPath));
+			Directory.CreateDirectory(folder);
+			mDocument.Save(mPath);
 		}
 	}
 
@@ -40,6 +54,48 @@ namespace Star.SettingsXpress
 		internal SettingsKey(XElement element)
 		{
 			mElement = element;
+		}
+
+		public string Name
+		{
+			get { return (string)mElement.Attribute("Name") ?? ""; }
+		}
+
+		/// <summary>
+		/// The names of the keys from the root down to this one, joined by '\'.
+		/// </summary>
+		public string FullName
+		{
+			get
+			{
+				return string.Join("\\", mElement.AncestorsAndSelf("Key").Reverse().Select(e => (string)e.Attribute("Name")));
+			}
+		}
+
+		public string[] GetSubKeyNames()
+		{
+			return mElement.Elements("Key").Select(e => (string)e.Attribute("Name")).ToArray();
+		}
+
+		public void DeleteSubKey(string name)
+		{
+			XElement child = Find("Key", name);
+			if (child != null)
+				child.Remove();
+		}
+
+		/// <summary>
+		/// Stores the value (invariant culture) under the name, replacing any earlier one.
+		/// </summary>
+		public void StoreSetting<T>(string name, T value)
+		{
+			XElement setting = Find("Setting", name);
+			if (setting == null)
+			{
+				setting = new XElement("Setting", new XAttribute("Name", name));
+				mElement.Add(setting);
+			}
+			setting.SetAttributeValue("Value", TypeDescriptor.GetConverter(typeof(T)).ConvertToInvariantString(value));
 		}
 
 		/// <summary>
