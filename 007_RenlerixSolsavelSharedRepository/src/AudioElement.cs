@@ -40,7 +40,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 
 		static AudioElement()
 		{
-			mDrive = Directory.GetDirectoryRoot(Environment.SystemDirectory);
+			mDrive = Directory.GetDirectoryRoot(Environment.SystemDirectory + Path.DirectorySeparatorChar);
 		}
 
 		public AudioElement()

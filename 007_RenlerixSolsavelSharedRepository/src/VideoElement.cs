@@ -195,7 +195,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 		{
 			if (string.IsNullOrEmpty(mDrive))
 			{
-				mDrive = Directory.GetDirectoryRoot(Environment.SystemDirectory);
+				mDrive = Directory.GetDirectoryRoot(Environment.SystemDirectory + Path.DirectorySeparatorChar);
 			}
 		}
 

@@ -1,0 +1,95 @@
+using System;
+using System.Data;
+using System.Threading;
+using Renlerix.Solsavel.BackEnd.Database;
+using Renlerix.Solsavel.Shared.ElementEngineCommon;
+using Renlerix.Solsavel.Shared.PublicStreams;
+using Renlerix.Solsavel.Shared.RepositoryCommon;
+using Xunit;
+using FrameRates = Renlerix.Utility.TimeCode.FrameRates;
+
+namespace Renlerix.Tests
+{
+	/// <summary>
+	/// The clip server's client side: the database readers (on DataTable readers, as SQL Server
+	/// does not run here) and the remote stream's status polling.
+	/// </summary>
+	public class ClipServerTests
+	{
+		static DataTable Table(params object[] columnsAndValues)
+		{
+			DataTable table = new DataTable();
+			DataRow row = table.NewRow();
+			for (int i = 0; i < columnsAndValues.Length; i += 2)
+				table.Columns.Add((string)columnsAndValues[i], columnsAndValues[i + 1].GetType());
+			row = table.NewRow();
+			for (int i = 0; i < columnsAndValues.Length; i += 2)
+				row[(string)columnsAndValues[i]] = columnsAndValues[i + 1];
+			table.Rows.Add(row);
+			return table;
+		}
+
+		static readonly object[] ItemColumns = { "Identifier", "id-1", "Title", "Opener", "Description", "", "Author", "user",
+			"DateCreated", new DateTime(2024, 1, 2), "DateModified", new DateTime(2024, 1, 3), "SystemID", "S1", "Metadata", "" };
+
+		[Fact]
+		public void ReadersFillAGroupAndItsVideoFromTheProcedureColumns()
+		{
+			object[] group = { "ElementGroupID", 42, "Label", "NEWS01", "ExpirationDate", new DateTime(2030, 5, 6),
+				"LoopEnabled", false, "LoopInFrame", 0, "LoopOutFrame", 0, "NumLoops", 0, "FirstFrameOnCue", true,
+				"IDOnCueFrame", false, "Icon", new byte[0], "ThumbFrame", 0, "AudioPreset", "a", "VideoPreset", "v",
+				"CamioVirtualChannel", "B" };
+			object[] video = { "VideoElementID", 7, "Filename", "clip.ltv", "Frames", 250, "Width", 1920, "Height", 1080,
+				"RegionX", 0, "RegionY", 0, "Icon", new byte[0], "ThumbFrame", 0, "NumGroups", 1, "MediaGuid", "M",
+				"MediaName", "HD", "ElementContentGuid", "CA3606D5-8CB9-4fc4-A3A2-256351F0F1F8", "FrameRate", 29.97,
+				"IsProgressive", false, "StartFrame", 10, "EndFrame", 200, "UseKey", true, "HoldLastFrame", false,
+				"PrimaryVideo", true, "GroupWidth", 1920, "GroupHeight", 1080, "GroupX", 0, "GroupY", 0, "Offset", 0, "Channel", 1 };
+
+			ElementGroup theGroup = new ElementGroup();
+			using (DataTableReader reader = Table(Concat(ItemColumns, group)).CreateDataReader())
+			{
+				reader.Read();
+				GroupReader.CreateReader(reader).FillGroup(reader, theGroup, FrameRates.FR29_97);
+			}
+			GroupVideoElement element = new GroupVideoElement();
+			using (DataTableReader reader = Table(Concat(ItemColumns, video)).CreateDataReader())
+			{
+				reader.Read();
+				GroupVideoReader.CreateReader(reader).FillGroupElement(reader, element);
+			}
+			element.ElementState = GroupElementState.Loaded;
+			theGroup.AddVideoClip(element);
+
+			Assert.Equal(42, theGroup.ID);
+			Assert.Equal("NEWS01", theGroup.Label);
+			Assert.Equal("B", theGroup.CamioVirtualChannel);
+			Assert.Equal("Opener", theGroup.Name);
+			Assert.Equal(FrameRates.FR29_97, element.FrameRate);
+			Assert.Equal(ElementContent.VideoAndKey, element.ElementContent);
+			Assert.Equal(190, element.EndFrame - element.StartFrame);
+			Assert.Same(element, theGroup.GetVideoElement(element));
+			Assert.Equal(GroupElementState.Loaded, element.ElementState);
+		}
+
+		static object[] Concat(object[] a, object[] b)
+		{
+			object[] all = new object[a.Length + b.Length];
+			a.CopyTo(all, 0);
+			b.CopyTo(all, a.Length);
+			return all;
+		}
+
+		[Fact]
+		public void RemoteStreamPollsTheStatusOfItsStream()
+		{
+			Stream stream = new Stream(new StreamSettings(new StreamConfiguration()));
+			RemoteStream remote = new RemoteStream(stream);
+			// A status change on a stream with no channel leaves it offline; the poller picks that
+			// up by the changed status number, and the plugin reads it as not connected.
+			stream.StatusChange(StreamStatus.Idle);
+			Assert.True(SpinWait.SpinUntil(() => remote.StatusNumber == stream.StatusNumber, 2000));
+			Assert.Equal(StreamStatus.NotConnected, remote.Status);
+			Assert.Equal(StreamStatus.STATUS_OFFLINE, remote.Status);
+		}
+	}
+}
