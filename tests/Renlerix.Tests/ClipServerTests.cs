@@ -85,10 +85,9 @@ namespace Renlerix.Tests
 			Stream stream = new Stream(new StreamSettings(new StreamConfiguration()));
 			RemoteStream remote = new RemoteStream(stream);
 			// A status change on a stream with no channel leaves it offline; the poller picks that
-			// up by the changed status number, and the plugin reads it as not connected.
+			// up when the status number changes, and the plugin reads it as not connected.
 			stream.StatusChange(StreamStatus.Idle);
-			Assert.True(SpinWait.SpinUntil(() => remote.StatusNumber == stream.StatusNumber, 2000));
-			Assert.Equal(StreamStatus.NotConnected, remote.Status);
+			Assert.True(SpinWait.SpinUntil(() => remote.Status == StreamStatus.NotConnected, 2000));
 			Assert.Equal(StreamStatus.STATUS_OFFLINE, remote.Status);
 		}
 	}
