@@ -221,7 +221,7 @@ namespace Renlerix.Playlist.PlaylistService
 					IPlaylistItem playlistStateItem = pState.FindItemById(pi.ID);
 					//if the ids are the same and optiondata != null then add option to the item from the 
 					//option data dictionary
-					if(playlistItem.ID.Equals(pi.ID) && optionData != null)
+					if(playlistItem != null && playlistItem.ID.Equals(pi.ID) && optionData != null)
 					{
 						// This return also skips the state item's options below, even when
 						// optionData has no entry for this item.
@@ -237,7 +237,7 @@ namespace Renlerix.Playlist.PlaylistService
 					//if the id is not in the state item and optionData != null add the option to the item
 					if(playlistStateItem == null && optionData != null)
 					{
-						if(!optionData.ContainsKey(playlistItem.ID)) return;
+						if(playlistItem == null || !optionData.ContainsKey(playlistItem.ID)) return;
 						
 						foreach(IOption io1 in optionData[playlistItem.ID])
 						{
@@ -247,6 +247,7 @@ namespace Renlerix.Playlist.PlaylistService
 					}
 					
 					//lastly add all the options for the state playlist item
+					if (playlistStateItem == null) return;
 					foreach(IOption io2 in playlistStateItem.OptionCollection)
 					{
 						pi.UpdateOption(io2);
@@ -368,6 +369,7 @@ namespace Renlerix.Playlist.PlaylistService
                 // The count is taken before the cache is cleared, so subscribers get the number of
                 // rundowns held before enabling. If nothing is subscribed, the cache is left
                 // untouched.
+                CreateRundownDictionary();
                 int rundownCount = playlistBmml.Count;
                 
                 if (enabled == true)

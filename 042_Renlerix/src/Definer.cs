@@ -121,7 +121,7 @@ namespace Renlerix
 
 		#region Private Members
 
-		private const string IDName = "ID";
+		private const string IDName = "DefinerID";
 		private const string NameName = "Name";
 		private const string DescriptionName = "Description";
 
