@@ -22,10 +22,10 @@ namespace Renlerix.Lyric.Playlist.Translation
 			mOptionIDs.Add(KnownOptions.DescriptionGuid,OptionCategories.Message);
 			mOptionIDs.Add(BasePlayableItem.FilenameGuid,OptionCategories.Message);
 			mOptionIDs.Add(BasePlayableItem.ThumbnailGuid,OptionCategories.Message);
-			mOptionIDs.Add("3E1DD83E-9CB0-419d-A46C-4CDDB1818058",OptionCategories.Message);
-			mOptionIDs.Add("8DB3B5AF-9ECC-49c6-963F-01F18697CC32",OptionCategories.Message);
-			mOptionIDs.Add("A64CD140-32D0-4961-A06B-3E9090D034FE",OptionCategories.Message);
-			mOptionIDs.Add("B52E628F-F4BF-467f-9F60-574E8F9101FD",OptionCategories.Transition);
+			mOptionIDs.Add(new Guid("3E1DD83E-9CB0-419d-A46C-4CDDB1818058"),OptionCategories.Message);
+			mOptionIDs.Add(new Guid("8DB3B5AF-9ECC-49c6-963F-01F18697CC32"),OptionCategories.Message);
+			mOptionIDs.Add(new Guid("A64CD140-32D0-4961-A06B-3E9090D034FE"),OptionCategories.Message);
+			mOptionIDs.Add(new Guid("B52E628F-F4BF-467f-9F60-574E8F9101FD"),OptionCategories.Transition);
 		}
 		private static OptionCategories GetCategory(IOption theOption)
 		{
@@ -169,7 +169,7 @@ namespace Renlerix.Lyric.Playlist.Translation
 			// Removed even when absent; the item gets an explicit identifier only when the option
 			// and its value are both set.
 			IOption theOption3 = theOptions[Renlerix.Utility.Options.KnownOptions.IdentifierGuid];
-			theOptions.Remove(theOption3);
+			theOptions.Remove(Renlerix.Utility.Options.KnownOptions.IdentifierGuid);
 			if(theOption3 != null &&theOption3.OptionValue != null)
 			{
 				return new LyricPlaylistItem(theLyricMessage,theOption3.OptionValue.ToString());

@@ -7,12 +7,18 @@ namespace Renlerix.Isq.Utilities.Configuration
     /// </summary>
     public class DialogControl : UserControl
     {
+        /// <summary>
+        /// The page's body, which the pages' designers fill.
+        /// </summary>
+        protected Panel mBody = new Panel { Dock = DockStyle.Fill };
+
         //------------------------------------------------------------------------------------
         /// <summary>
         /// Default constructor.
         /// </summary>
         public DialogControl()
         {
+            Controls.Add(mBody);
         }
 
         //------------------------------------------------------------------------------------
@@ -23,6 +29,7 @@ namespace Renlerix.Isq.Utilities.Configuration
         /// The name of the page.
         /// </param>
         public DialogControl(string name)
+            : this()
         {
             Name = name;
         }

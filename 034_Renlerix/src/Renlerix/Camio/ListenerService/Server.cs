@@ -170,13 +170,13 @@ namespace Renlerix.Camio.ListenerService
 				if (numBytes > 0)
 				{
 					char[] charBuffer = new char[numBytes];
-					this.m_decoder.GetChars(
+					int numChars = this.m_decoder.GetChars(
 						socketData.DataBuffer,
 						0,
 						numBytes,
 						charBuffer,
 						0);
-					string inputStr = new string(charBuffer);
+					string inputStr = new string(charBuffer, 0, numChars);
 
 					socketData.AppendData(inputStr);
 
@@ -195,6 +195,7 @@ namespace Renlerix.Camio.ListenerService
                         {
                             this.MessageReceived(socketData);
                         }
+                        socket.BeginReceive(socketData.DataBuffer, 0, socketData.DataBufferSize, SocketFlags.None, new AsyncCallback(this.OnDataReceived), socketData);
                     }
                     else
                     {

@@ -1,0 +1,4 @@
+namespace Renlerix.Isq.Service.Plugins.CamioIngestion.FileWatcher
+{
+    public enum FileEventType { Created, Changed, Deleted, Renamed }
+}
