@@ -315,7 +315,7 @@ namespace IsqCamioIngestPlugin
             get { return mEnabled; }
             set
             {
-                mCamioTranslator.RequestRunningOrder();
+                RequestRunningOrder();
                 mEnabled = value;
                 if (healthStatusChangedHandler != null)
                     healthStatusChangedHandler(this, this.HealthReport);
