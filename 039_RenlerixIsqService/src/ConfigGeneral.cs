@@ -185,7 +185,7 @@ namespace Renlerix.Isq.Service
 
             // Saving here means opening the screen writes defaults and repaired flags to disk even
             // if Save is never pressed.
-            config.Save(ConfigurationSaveMode.Modified);
+            config.Save(ConfigurationSaveMode.Full);
         }
 
         /// <summary>

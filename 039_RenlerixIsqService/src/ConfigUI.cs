@@ -293,8 +293,8 @@ namespace Renlerix.Isq.Service
             if (!mUIGeneral.Save()) return false;
             if (!mUILogging.Save()) return false;
             if (!mUIPlugins.Save()) return false;
-            if (!mUIDebugTargetPoller.Save()) return false;
             mUIDebugPlaylistCursor.Save();
+            if (!mUIDebugTargetPoller.Save()) return false;
 
             return true;
         }

@@ -46,7 +46,7 @@ namespace Renlerix.Tests
 			AppDomain.Unload(mServerDomain);
 		}
 
-		private static int FreePort()
+		internal static int FreePort()
 		{
 			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 			listener.Start();
@@ -55,12 +55,12 @@ namespace Renlerix.Tests
 			return port;
 		}
 
-		private static AppDomain NewDomain(string name, int port)
+		internal static AppDomain NewDomain(string name, int port, string settings = "")
 		{
 			string dir = Path.GetDirectoryName(new Uri(typeof(RemotingFixture).Assembly.CodeBase).LocalPath);
 			string config = Path.Combine(Path.GetTempPath(), name + "-" + Guid.NewGuid() + ".config");
 			File.WriteAllText(config, "<?xml version=\"1.0\"?><configuration><appSettings><add key=\"LocalServicePort\" value=\""
-				+ port + "\"/></appSettings></configuration>");
+				+ port + "\"/>" + settings + "</appSettings></configuration>");
 			AppDomainSetup setup = new AppDomainSetup { ApplicationBase = dir, ConfigurationFile = config };
 			return AppDomain.CreateDomain(name, null, setup);
 		}

@@ -612,8 +612,8 @@ namespace Renlerix.Isq.Utilities.Configuration
                             // Convert the value
                             EnumConstruct settingName = (EnumConstruct)Enum.Parse(typeof(EnumConstruct), reader.LocalName);
 
-                            // Get the node as an xml string
-                            string xml = reader.ReadOuterXml();
+                            // Get the value attribute, or else the node as an xml string
+                            string xml = reader["value"] ?? reader.ReadOuterXml();
 
                             // Add the setting into the dictionary 
                             lock (mSyncLock)
@@ -624,8 +624,8 @@ namespace Renlerix.Isq.Utilities.Configuration
                                 }
                                 else
                                 {
-                                    // The whole element is stored as XML text for an
-                                    // IXmlTypeConverter to parse on first access.
+                                    // A plain value is stored as its text; any other element
+                                    // as XML text for an IXmlTypeConverter to parse on first access.
                                     mSettings.Add(settingName, xml);
                                 }
                             }
