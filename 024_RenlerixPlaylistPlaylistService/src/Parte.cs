@@ -409,7 +409,7 @@ namespace Renlerix.Playlist.PlaylistService
 						insertPosition = this.operationState.Direction == OperationDirection.Up ? 0 : playlistMonitor.ItemCount;
 					}
 					else {
-						insertPosition = playlistMonitor.IndexOf(previousItem) + playlistCursor.DirectionFactor;
+						insertPosition = playlistMonitor.IndexOf(previousItem) + Math.Max(playlistCursor.DirectionFactor, 0);
 					}
 
 					playlistMonitor.InsertItem(insertPosition, oldPlaylistItem, playlistItemStatus);

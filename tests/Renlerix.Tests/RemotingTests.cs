@@ -32,8 +32,8 @@ namespace Renlerix.Tests
 		public RemotingFixture()
 		{
 			int serverPort = FreePort();
-			mServerDomain = NewDomain("server", serverPort);
-			mClientDomain = NewDomain("client", FreePort());
+			mServerDomain = NewDomain("server", "LocalServicePort", serverPort);
+			mClientDomain = NewDomain("client", "LocalServicePort", FreePort());
 			Server = (ServerSide)mServerDomain.CreateInstanceAndUnwrap(typeof(ServerSide).Assembly.FullName, typeof(ServerSide).FullName);
 			Server.Start();
 			Client = (ClientSide)mClientDomain.CreateInstanceAndUnwrap(typeof(ClientSide).Assembly.FullName, typeof(ClientSide).FullName);
@@ -46,7 +46,7 @@ namespace Renlerix.Tests
 			AppDomain.Unload(mServerDomain);
 		}
 
-		private static int FreePort()
+		internal static int FreePort()
 		{
 			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 			listener.Start();
@@ -55,12 +55,16 @@ namespace Renlerix.Tests
 			return port;
 		}
 
-		private static AppDomain NewDomain(string name, int port)
+		internal static AppDomain NewDomain(string name, params object[] settings)
 		{
 			string dir = Path.GetDirectoryName(new Uri(typeof(RemotingFixture).Assembly.CodeBase).LocalPath);
 			string config = Path.Combine(Path.GetTempPath(), name + "-" + Guid.NewGuid() + ".config");
-			File.WriteAllText(config, "<?xml version=\"1.0\"?><configuration><appSettings><add key=\"LocalServicePort\" value=\""
-				+ port + "\"/></appSettings></configuration>");
+			string adds = "";
+			for (int i = 0; i < settings.Length; i += 2)
+			{
+				adds += "<add key=\"" + settings[i] + "\" value=\"" + settings[i + 1] + "\"/>";
+			}
+			File.WriteAllText(config, "<?xml version=\"1.0\"?><configuration><appSettings>" + adds + "</appSettings></configuration>");
 			AppDomainSetup setup = new AppDomainSetup { ApplicationBase = dir, ConfigurationFile = config };
 			return AppDomain.CreateDomain(name, null, setup);
 		}
