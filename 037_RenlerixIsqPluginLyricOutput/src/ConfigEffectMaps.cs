@@ -25,7 +25,7 @@ namespace Renlerix.Isq.Plugin.LyricOutput
         /// </summary>
         public static string EffectMapDefaultFile
         {
-            get { return Application.StartupPath + Path.DirectorySeparatorChar + "plugins" + Path.DirectorySeparatorChar + "iSQLyricEffectMap.xml"; }
+            get { return Application.StartupPath + Path.DirectorySeparatorChar + "Plugins" + Path.DirectorySeparatorChar + "iSQLyricEffectMap.xml"; }
         }
 
         public ConfigEffectMaps()

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Configuration;
+using System.IO;
 using Renlerix.Command;
 using Renlerix.Command.CommandClient;
 using Renlerix.Communications;
@@ -23,7 +24,7 @@ namespace ViewerClient
 	public class Program
 	{
 		private const string QueueID = "iSQ Service Command Queue";
-		private const string Usage = "usage: ViewerClient [-p servicePort] list | channels | ingest <channel> <items> | take <playlistId> [itemId] | stop <playlistId> [itemId]"
+		private const string Usage = "usage: ViewerClient [-p servicePort] list | channels | ingest <channel> <items> [sceneFile] | take <playlistId> [itemId] | stop <playlistId> [itemId]"
 			+ " | macros | macro <macroId> <channel> | health | ingest-off | ingest-on | reload <playlistId>";
 
 		private static SystemDefiner sService;
@@ -67,7 +68,7 @@ namespace ViewerClient
 				{
 					case "list": List(); break;
 					case "channels": foreach (object channel in sPlaylists.GetAllChannelsAvailable()) Console.WriteLine(channel); break;
-					case "ingest": Ingest(a[1], Convert.ToInt32(a[2])); break;
+					case "ingest": Ingest(a[1], Convert.ToInt32(a[2]), a.Length > 3 ? Path.GetFullPath(a[3]) : null); break;
 					case "take": Submit(a[1], PlaylistTransportCommand.TakeCommand, a.Length > 2 ? a[2] : null); break;
 					case "stop": Submit(a[1], PlaylistTransportCommand.StopCommand, a.Length > 2 ? a[2] : null); break;
 					case "macros": foreach (Macro macro in sPlaylists.AvailableMacros) Console.WriteLine(macro.ID + "  " + macro.Name + "  " + macro.Description); break;
@@ -119,15 +120,18 @@ namespace ViewerClient
 
 		/// <summary>
 		/// Sends a playlist of Lyric items on the channel for ingest; the native plugin gives them
-		/// their targets.
+		/// their targets. With a scene file, every item plays that scene.
 		/// </summary>
-		private static void Ingest(string channel, int count)
+		private static void Ingest(string channel, int count, string sceneFile)
 		{
 			Playlist playlist = new Playlist(Guid.NewGuid().ToString(), PlaylistUtility.CreateServiceDefiner(sService));
 			playlist.Name = "Viewer playlist " + DateTime.Now.ToString("HH:mm:ss");
 			for (int i = 0; i < count; i++)
 			{
-				LyricPlaylistItem item = new LyricPlaylistItem(new LyricMessage(Guid.NewGuid().ToString()));
+				LyricMessage message = new LyricMessage(Guid.NewGuid().ToString());
+				if (sceneFile != null)
+					message.Filename = sceneFile;
+				LyricPlaylistItem item = new LyricPlaylistItem(message);
 				item.BaseObjectName = "Message " + (i + 1);
 				item.PhysicalChannel = Convert.ToInt32(channel);
 				item.MasterPlaylistPosition = i;

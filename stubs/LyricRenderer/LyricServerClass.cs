@@ -123,12 +123,13 @@ namespace LyricLib
 
         internal object Lock { get { return sLock; } }
 
-        /// <summary>Activation: starts the renderer's process if none runs; a new process is a new renderer.</summary>
+        /// <summary>Activation: keeps the renderer while its process runs, else takes a running Lyric or starts one; a new process is a new renderer.</summary>
         internal static Renderer Connect(LyricServerClass client)
         {
             lock (sLock)
             {
-                Process process = Process.GetProcessesByName(ProcessName).FirstOrDefault() ?? StartProcess();
+                Process[] running = Process.GetProcessesByName(ProcessName);
+                Process process = running.FirstOrDefault(p => sCurrent != null && p.Id == sCurrent.mProcessId) ?? running.FirstOrDefault() ?? StartProcess();
                 int id = process == null ? 0 : process.Id;
                 if (sCurrent == null || sCurrent.mProcessId != id)
                     sCurrent = new Renderer(id);

@@ -246,8 +246,8 @@ namespace Renlerix.Isq.Plugin.LyricOutput.Configuration
 			: base(true)
 		{
 			// The file sits in a plugins folder beside the host executable, e.g.
-			// "<startup>\plugins\iSQLyricPlugin.cfg".
-			FileName = Application.StartupPath + Path.DirectorySeparatorChar + "plugins" + Path.DirectorySeparatorChar + "iSQLyricPlugin.cfg";
+			// "<startup>\Plugins\iSQLyricPlugin.cfg".
+			FileName = Application.StartupPath + Path.DirectorySeparatorChar + "Plugins" + Path.DirectorySeparatorChar + "iSQLyricPlugin.cfg";
 
 			Load();
 			Save();
