@@ -10,6 +10,7 @@ using IsqCamioIngestPlugin;
 using Renlerix.Camio;
 using Renlerix.Camio.ListenerService;
 using Renlerix.Camio.Playlist.Translation;
+using Renlerix.Isq.HealthStatusLib;
 using Renlerix.Isq.Service.Plugins.CamioIngestion.Configuration;
 using Renlerix.Isq.Service.Plugins.CamioIngestion.Model;
 using Renlerix.Lyric.Playlist;
@@ -128,6 +129,16 @@ namespace Renlerix.Tests
 			{
 				service.Stop();
 			}
+		}
+
+		[Fact]
+		public void HealthWorsensTheLongerHeartbeatsStayAway()
+		{
+			IsqCamioIngest plugin = new IsqCamioIngest();
+			IsqCamioIngest.LastHeartbeatTimestamp = DateTime.Now.AddSeconds(-60);
+			Assert.Equal(HealthStatus.HealthState.Warning, plugin.HealthReport.Messages.Last().State);
+			IsqCamioIngest.LastHeartbeatTimestamp = DateTime.Now.AddSeconds(-100);
+			Assert.Equal(HealthStatus.HealthState.Error, plugin.HealthReport.Messages.Last().State);
 		}
 
 		[Fact]

@@ -211,16 +211,16 @@ namespace IsqCamioIngestPlugin
             }
             else if (timeoutSpan < HeartbeatErrorSpan)
             {
-                mStatusLevel = HealthStatusLevel.Error;
+                mStatusLevel = HealthStatusLevel.Warning;
 
-                status.AddMessage("CAMIO may not be responding", HealthStatus.HealthState.Error);
+                status.AddMessage("CAMIO may not be responding", HealthStatus.HealthState.Warning);
             }
             else
             {
-                mStatusLevel = HealthStatusLevel.Warning;
+                mStatusLevel = HealthStatusLevel.Error;
 
-                // warning
-                status.AddMessage("CAMIO is not available", HealthStatus.HealthState.Warning);
+                // error
+                status.AddMessage("CAMIO is not available", HealthStatus.HealthState.Error);
             }
 
             return status;

@@ -72,8 +72,8 @@ namespace Renlerix.Isq.Service.Plugins.CamioIngestion.Configuration
 		private PluginConfiguration()
 			: base(true)
 		{
-			// "<startup>\plugins\iSQCamioIngest.cfg"
-			FileName = Application.StartupPath + Path.DirectorySeparatorChar + "plugins" + Path.DirectorySeparatorChar + "iSQCamioIngest.cfg";
+			// "<startup>\Plugins\iSQCamioIngest.cfg"
+			FileName = Application.StartupPath + Path.DirectorySeparatorChar + "Plugins" + Path.DirectorySeparatorChar + "iSQCamioIngest.cfg";
 
 			Load();
 			Save();
