@@ -1,5 +1,8 @@
 using System;
 using System.Data;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using System.Threading;
 using Renlerix.Solsavel.BackEnd.Database;
 using Renlerix.Solsavel.Shared.ElementEngineCommon;
@@ -77,6 +80,68 @@ namespace Renlerix.Tests
 			a.CopyTo(all, 0);
 			b.CopyTo(all, a.Length);
 			return all;
+		}
+
+		/// <summary>
+		/// A local IStream whose status number changes with its status and frame, as one step; every
+		/// other member answers its type's default.
+		/// </summary>
+		class LocalStream : RealProxy
+		{
+			int mNumber;
+			StreamStatus mStatus = StreamStatus.Unknown;
+			int mFrame;
+
+			public LocalStream() : base(typeof(IStream)) { }
+
+			public void Set(StreamStatus status, int frame, bool changeNumber = true)
+			{
+				lock (this) { mStatus = status; mFrame = frame; if (changeNumber) mNumber++; }
+			}
+
+			public override IMessage Invoke(IMessage msg)
+			{
+				IMethodCallMessage call = (IMethodCallMessage)msg;
+				Type type = ((MethodInfo)call.MethodBase).ReturnType;
+				object value = type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
+				lock (this)
+				{
+					if (call.MethodName == "get_StatusNumber") value = mNumber;
+					if (call.MethodName == "get_Status") value = mStatus;
+					if (call.MethodName == "get_Frame") value = mFrame;
+				}
+				return new ReturnMessage(value, null, 0, call.LogicalCallContext, call);
+			}
+		}
+
+		[Fact]
+		public void PollerTakesAStatusWithItsNumberAndFollowsTheFrameOnlyWhileActive()
+		{
+			LocalStream local = new LocalStream();
+			StreamPoller poller = new StreamPoller((IStream)local.GetTransparentProxy());
+			// Polled by hand, as the clip plugin's stream investigator does.
+			poller.Stop();
+
+			local.Set(StreamStatus.PLAYING, 100);
+			poller.UpdateStatus();
+			Assert.Equal(StreamStatus.PLAYING, poller.Status);
+			local.Set(StreamStatus.PLAYING, 150, false);
+			poller.UpdateStatus();
+			Assert.Equal(150, poller.Timecode);
+
+			local.Set(StreamStatus.CLEARED, 0);
+			poller.UpdateStatus();
+			Assert.Equal(StreamStatus.CLEARED, poller.Status);
+			local.Set(StreamStatus.PAUSED, 40, false);
+			poller.UpdateStatus();
+			Assert.Equal(StreamStatus.CLEARED, poller.Status);
+			Assert.Equal(0, poller.Timecode);
+
+			// A remote stream reads the poller of the server's stream; one with no channel is offline.
+			RemoteStream remote = new RemoteStream(new Stream(new StreamSettings(new StreamConfiguration())));
+			((StreamPoller)remote.StreamMonitor).Stop();
+			((StreamPoller)remote.StreamMonitor).UpdateStatus();
+			Assert.Equal(StreamStatus.NotConnected, remote.Status);
 		}
 	}
 }
