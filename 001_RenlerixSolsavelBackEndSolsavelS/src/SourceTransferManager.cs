@@ -446,6 +446,15 @@ namespace Renlerix.Solsavel.BackEnd.SolsavelServer
             TransferCompleted(data);
         }
 
+        /// <summary>
+        /// Sends the file prepared by PrepareToSend on a pool thread; CallbackMethod ends it.
+        /// </summary>
+        public void StartSend()
+        {
+            SendFile send = new SendFile(mSocketSender.SendFile);
+            send.BeginInvoke(new AsyncCallback(CallbackMethod), send);
+        }
+
         public void CancelCurrentSend()
         {
             try

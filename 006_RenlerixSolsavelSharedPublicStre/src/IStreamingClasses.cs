@@ -11,7 +11,10 @@ namespace Renlerix.Solsavel.Shared.PublicStreams
         Success,
         Failed,
         NotValid,
-        Busy
+        Busy,
+        Succeed = Success,
+        Fail = Failed,
+        GroupNotFound = NotValid
     }
     /// <summary>
     /// StreamType

@@ -13,6 +13,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 		Added,
 		Removed,
 		Active,
-		Loaded = Active
+		Loaded = Active,
+		IdenticalIDPointsToExisting
 	}
 }

@@ -16,6 +16,8 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 		InvalidConnection,
 		DatabaseError,
 		UnknownError,
-		SystemUnavailable
+		SystemUnavailable,
+		EndOfSet = NotFound,
+		ObjectDoesNotExist = NotFound
 	}
 }
