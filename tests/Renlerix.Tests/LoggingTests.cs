@@ -2,6 +2,10 @@ using Renlerix;
 using Renlerix.Logging;
 using Xunit;
 
+// The parts keep process-wide state (the managed object repository, remoting channels, the
+// system definer), so the test classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Renlerix.Tests
 {
 	public class LoggingTests
