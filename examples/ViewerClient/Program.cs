@@ -13,6 +13,7 @@ using Renlerix.Isq.Utilities.Macros;
 using Renlerix.Lyric;
 using Renlerix.Lyric.Playlist;
 using Renlerix.Playlist;
+using Renlerix.Status;
 using Renlerix.Utility.Options;
 
 namespace ViewerClient
@@ -24,7 +25,9 @@ namespace ViewerClient
 	public class Program
 	{
 		private const string QueueID = "iSQ Service Command Queue";
-		private const string Usage = "usage: ViewerClient [-p servicePort] list | channels | ingest <channel> <items> [sceneFile] | take <playlistId> [itemId] | stop <playlistId> [itemId]"
+		// The item option the playlist service reads an item's load effect from.
+		private const string EffectOptionId = "6e4c8196-925f-41cf-a216-03c1c87014df";
+		private const string Usage = "usage: ViewerClient [-p servicePort] list | channels | ingest <channel> <items> [sceneFile [effect]] | take | stop | unpause <playlistId> [itemId]"
 			+ " | macros | macro <macroId> <channel> | health | ingest-off | ingest-on | reload <playlistId>";
 
 		private static SystemDefiner sService;
@@ -68,9 +71,10 @@ namespace ViewerClient
 				{
 					case "list": List(); break;
 					case "channels": foreach (object channel in sPlaylists.GetAllChannelsAvailable()) Console.WriteLine(channel); break;
-					case "ingest": Ingest(a[1], Convert.ToInt32(a[2]), a.Length > 3 ? Path.GetFullPath(a[3]) : null); break;
+					case "ingest": Ingest(a[1], Convert.ToInt32(a[2]), a.Length > 3 ? Path.GetFullPath(a[3]) : null, a.Length > 4 ? a[4] : null); break;
 					case "take": Submit(a[1], PlaylistTransportCommand.TakeCommand, a.Length > 2 ? a[2] : null); break;
 					case "stop": Submit(a[1], PlaylistTransportCommand.StopCommand, a.Length > 2 ? a[2] : null); break;
+					case "unpause": Submit(a[1], PlaylistTransportCommand.UnpauseCommand, a.Length > 2 ? a[2] : null); break;
 					case "macros": foreach (Macro macro in sPlaylists.AvailableMacros) Console.WriteLine(macro.ID + "  " + macro.Name + "  " + macro.Description); break;
 					case "macro": RunMacro(a[1], Convert.ToInt32(a[2])); break;
 					case "health": Health(); break;
@@ -97,8 +101,7 @@ namespace ViewerClient
 			{
 				ILoadedPlaylistState state = sPlaylists.GetLoadedPlaylistState(bare.ID);
 				IOperationState operation = state.CurrentOperationState;
-				Console.WriteLine("{0}  \"{1}\"  channel {2}  {3}  current {4} next {5}", bare.ID, bare.Name,
-					sPlaylists.GetChannelByPlaylistId(bare.ID), operation.Status, operation.CurrentIndex, operation.NextIndex);
+				Console.WriteLine("{0}  \"{1}\"  channel {2}  {3}", bare.ID, bare.Name, sPlaylists.GetChannelByPlaylistId(bare.ID), operation.Status);
 				// Targets don't travel with a playlist; the channel above is the one the service
 				// reads from its items' targets.
 				IList statuses = sPlaylists.GetPlaylistStatuses(bare.ID);
@@ -107,22 +110,30 @@ namespace ViewerClient
 				{
 					IPlaylistItem item = state.Playlist[i];
 					PlaylistItemStatus status = i < statuses.Count ? statuses[i] as PlaylistItemStatus : null;
-					Console.WriteLine("  {0}  \"{1}\"  channel {2}  options {3}  stage {4} / next {5}", item.ID, item.BaseObjectName, item.PhysicalChannel,
-						options.ContainsKey(item.ID) ? options[item.ID].Count : 0, Stage(status == null ? null : status.CurrentTakeStage), Stage(status == null ? null : status.NextTakeStage));
+					Console.WriteLine("  {0}  \"{1}\"  channel {2}  options {3}  stage {4} / next {5}  {6}  {7}", item.ID, item.BaseObjectName, item.PhysicalChannel,
+						options.ContainsKey(item.ID) ? options[item.ID].Count : 0, Stage(status == null ? null : status.CurrentTakeStage), Stage(status == null ? null : status.NextTakeStage),
+						Stage(Mark(status, OutputState.OutputStateStatusCollection.ID, OutputState.OutputStateStatusTypeId)),
+						Stage(Mark(status, PlaylistItemStatus.PlaylistStatusCollectionID, PlaylistItemStatus.PlaylistStatusID)));
 				}
 			}
 		}
 
-		private static string Stage(TakeStage stage)
+		private static string Stage(IStatus stage)
 		{
 			return stage == null || String.IsNullOrEmpty(stage.Name) ? "-" : stage.Name;
 		}
 
+		private static IStatus Mark(PlaylistItemStatus status, string collectionId, string typeId)
+		{
+			return status == null ? null : status.GetStatus(collectionId, typeId);
+		}
+
 		/// <summary>
 		/// Sends a playlist of Lyric items on the channel for ingest; the native plugin gives them
-		/// their targets. With a scene file, every item plays that scene.
+		/// their targets. With a scene file, every item plays that scene; with an effect (an alias of
+		/// the Lyric plugin's effect map), every item loads with it.
 		/// </summary>
-		private static void Ingest(string channel, int count, string sceneFile)
+		private static void Ingest(string channel, int count, string sceneFile, string effect)
 		{
 			Playlist playlist = new Playlist(Guid.NewGuid().ToString(), PlaylistUtility.CreateServiceDefiner(sService));
 			playlist.Name = "Viewer playlist " + DateTime.Now.ToString("HH:mm:ss");
@@ -138,24 +149,45 @@ namespace ViewerClient
 				playlist.AddItemsNoTargetChecks(new object[] { item });
 			}
 			sPlaylists.IngestData(playlist, null, null);
+			// An item's options don't travel with it; they are sent as an edit of each item.
+			for (int i = 0; effect != null && i < count; i++)
+			{
+				StringOption option = new StringOption(new Guid(EffectOptionId));
+				option.SetValue(effect);
+				OptionCollection options = new OptionCollection();
+				options.AddOption(option);
+				sPlaylists.IngestData(playlist, playlist[i], new Dictionary<string, OptionCollection> { { playlist[i].ID, options } });
+			}
 			Console.WriteLine("sent " + playlist.ID + " with " + count + " items; loaded: " + sPlaylists.HasPlaylist(playlist.ID));
 		}
 
 		/// <summary>
 		/// A transport command on an item through the service's command queue; blocks until it
-		/// completes. Without an item, take takes the next item and stop stops the current one.
+		/// completes. Without an item, take takes the item the playlist's cursor marks "Current Item"
+		/// (the service keeps its cursor in these marks, not in the operation state's indices) and
+		/// stop and unpause act on the item on air, else the marked one.
 		/// </summary>
 		private static void Submit(string playlistId, string commandId, string itemId)
 		{
-			if (itemId == null)
+			string marked = null;
+			foreach (PlaylistItemStatus item in itemId == null ? sPlaylists.GetPlaylistStatuses(playlistId) : new ArrayList())
 			{
-				ILoadedPlaylistState state = sPlaylists.GetLoadedPlaylistState(playlistId);
-				IOperationState operation = state.CurrentOperationState;
-				itemId = state.Playlist[commandId == PlaylistTransportCommand.TakeCommand ? operation.NextIndex : operation.CurrentIndex].ID;
+				IStatus mark = Mark(item, PlaylistItemStatus.PlaylistStatusCollectionID, PlaylistItemStatus.PlaylistStatusID);
+				IStatus output = Mark(item, OutputState.OutputStateStatusCollection.ID, OutputState.OutputStateStatusTypeId);
+				if (commandId != PlaylistTransportCommand.TakeCommand && output != null && output.ID == OutputState.OnAirId)
+					itemId = itemId ?? item.Location.PlaylistItemID;
+				if (mark != null && mark.ID == PlaylistItemStatus.CurrentID)
+					marked = item.Location.PlaylistItemID;
 			}
+			itemId = itemId ?? marked;
 			CommandServiceAgent agent = new CommandServiceAgent(QueueID, CommandUtility.CreateServiceDefiner(sService));
 			PlaylistTransportCommand command = new PlaylistTransportCommand(commandId);
-			command.SetCommandID(commandId, itemId);
+			ILoadedPlaylistState state = sPlaylists.GetLoadedPlaylistState(playlistId);
+			ArrayList unpaused = new ArrayList();
+			for (int i = 0; i < state.Playlist.NumItems; i++)
+				if (state.Playlist[i].ID == itemId)
+					unpaused.Add(state.Playlist[i]);
+			command.SetCommandID(commandId, commandId == PlaylistTransportCommand.UnpauseCommand ? (object)unpaused : itemId);
 			command.PlaylistId = playlistId;
 			CommandStatus status = agent.SubmitCommand(command);
 			Console.WriteLine(command + " " + playlistId + " item " + itemId + ": " + status.CommandState);

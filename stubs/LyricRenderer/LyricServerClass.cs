@@ -186,6 +186,7 @@ namespace LyricLib
 
         public int ExecuteMacro(string bMacroScript)
         {
+            Console.WriteLine("Lyric: macro " + bMacroScript + " run on frame buffer " + ActiveFrameBuffer);
             Raise(client => client.RaiseStatus(0, "Macro executed: " + bMacroScript));
             return 0;
         }
@@ -363,6 +364,7 @@ namespace LyricLib
         {
             mEffectIn = varEffectIn as FBEffect;
             mEffectOut = varEffectOut as FBEffect;
+            Console.WriteLine("Lyric: scene " + Name + " effects in " + EffectInHolderName + " " + mEffectIn?.Direction + ", out " + EffectOutHolderName + " " + mEffectOut?.Direction);
             return 1;
         }
 
