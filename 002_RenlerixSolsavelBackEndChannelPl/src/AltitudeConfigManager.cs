@@ -335,8 +335,8 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
                 mItem.mUserControl.Width = altitudeControl.Width;
 
                 mItem.mId = mGuid;
-                mItem.mImage = Utility.IconFactory.Channel;
-                mItem.mImageLarge = Utility.IconFactory.Channel;
+                mItem.mImage = Renlerix.Utility.IconFactory.Channel;
+                mItem.mImageLarge = Renlerix.Utility.IconFactory.Channel;
                 mItem.mToolTip = "Configure EFX Stream";
 
                 SetUpControls();

@@ -85,7 +85,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
             // The handler is attached before any Start, so no tick can run without it.
             mTimer.Tick +=new Renlerix.Time.Tick(mTimer_Tick);
 
-            mLogger = Utility.EmptyLoggerFactory.GetFromMORepo().CreateNewLogger("EFXPlugIn", "EFXTimeCodePoller");
+            mLogger = Renlerix.Utility.EmptyLoggerFactory.GetFromMORepo().CreateNewLogger("EFXPlugIn", "EFXTimeCodePoller");
             mLogger.LogInfo("EFX Time Code Poller Created.");
         }
 

@@ -22,3 +22,21 @@ namespace Renlerix.Configuration
 	{
 	}
 }
+
+namespace Renlerix.Configuration
+{
+	/// <summary>
+	/// One item of the configuration explorer: its caption, ID, images, tool tip, the page
+	/// (user control) it shows and the client told of clicks.
+	/// </summary>
+	public class ConfigItemDef
+	{
+		public string mCaption;
+		public string mId;
+		public string mToolTip;
+		public System.Drawing.Icon mImage;
+		public System.Drawing.Icon mImageLarge;
+		public System.Windows.Forms.UserControl mUserControl;
+		public IConfigExplorerClient mClient;
+	}
+}
