@@ -29,6 +29,13 @@ namespace Renlerix.Solsavel.BackEnd.GPI {
 
 		//---------------------------------------Public-Methods---------------------------------------------------------------------//
 
+		public GPIAdapter (int deviceID) {
+			mDeviceID = deviceID;
+			mChannels = new ArrayList();
+			mGPIListener = new GenericGPI();
+			mGPIListener.InputChanged += new _IGenericGPIEvents_InputChangedEventHandler (mGPIListener_InputChanged);
+		}
+
 		public bool BitSense {
 			get {return mBitSense;}
 			set {mBitSense = value;}

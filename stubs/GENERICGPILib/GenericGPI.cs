@@ -1,6 +1,6 @@
 // Stand-in for the GPI (general purpose interface) input card library GENERICGPILib, a device that
-// can't be had here. It holds the input bits of the devices it lists; SetInput, as a wired input
-// would, changes a bit and raises InputChanged for that device.
+// can't be had here. It holds the input bits of the devices it lists, shared by every instance as the
+// card's inputs are; SetInput, as a wired input would, changes a bit and raises InputChanged on each.
 using System;
 using System.Collections.Generic;
 
@@ -13,9 +13,14 @@ namespace GENERICGPILib
 		/// <summary>The devices this stand-in has, as the card driver names them.</summary>
 		public const string Devices = "GPI 0";
 
-		readonly Dictionary<long, bool> mInputs = new Dictionary<long, bool>();
+		static readonly Dictionary<long, bool> mInputs = new Dictionary<long, bool>();
 
-		public event _IGenericGPIEvents_InputChangedEventHandler InputChanged;
+		static event _IGenericGPIEvents_InputChangedEventHandler sInputChanged;
+
+		public event _IGenericGPIEvents_InputChangedEventHandler InputChanged {
+			add { sInputChanged += value; }
+			remove { sInputChanged -= value; }
+		}
 
 		public string GetDetectedDevices()
 		{
@@ -29,8 +34,8 @@ namespace GENERICGPILib
 			if (mInputs.TryGetValue(key, out old) && old == set)
 				return;
 			mInputs[key] = set;
-			if (InputChanged != null)
-				InputChanged(deviceID, bit, set);
+			if (sInputChanged != null)
+				sInputChanged(deviceID, bit, set);
 		}
 	}
 
