@@ -5,6 +5,7 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 
+using Renlerix.Jobframework;
 using Renlerix.Licensing;
 using Renlerix.Solsavel.Shared.AppUtility;
 using Renlerix.Solsavel.Shared.BackEndCommon;
@@ -37,6 +38,10 @@ namespace Renlerix.Solsavel.BackEnd.SolsavelServer
 			StreamInfo.DefaultSystemName = name;
 			StreamInfo.DefaultSystemID = AppMOFactory.AppMO.SystemID;
 			Renlerix.ManagedObjectRepository.Instance.AddManagedObject(LicensingReader.ListName, new LicensingReader());
+			// The job list and the job and progress factory maps the plug-ins' job processors use.
+			Renlerix.ManagedObjectRepository.Instance.AddManagedObject(JobList.ListName, new JobList());
+			Renlerix.ManagedObjectRepository.Instance.AddManagedObject(JobFactoryMap.ListName, new JobFactoryMap());
+			Renlerix.ManagedObjectRepository.Instance.AddManagedObject(JobProgressUpdaterFactoryMap.ListName, new JobProgressUpdaterFactoryMap());
 
 			SolsavelBackend backend = new SolsavelBackend(name, Path.Combine(dir, "logfile.xml"));
 			if (!backend.InitializeChannels(false, RemotingConsts.SharedMemoryPort, true, RemotingConsts.DefaultTCPPort, false, RemotingConsts.DefaultHTTPPort))

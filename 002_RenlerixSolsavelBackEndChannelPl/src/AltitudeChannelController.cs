@@ -174,6 +174,71 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 		}
 		#endregion
 
+		#region Constructor and ShutDown
+		/// <summary>Builds the controller of one card: its listener lists, the importer for
+		/// thumbnails, the effects panel, the proxy with its poller and controller, the timecode
+		/// and audio bar pollers, and the playout information packet.</summary>
+		/// <param name="theChannel">The card's channel.</param>
+		public AltitudeChannelController(AltitudeChannel theChannel)
+		{
+			mAltitudeChannel		= theChannel;
+			mCase					= String.Format("EFX Channel {0}", theChannel.Card);
+			mModule					= "AltitudeChannelController";
+			mLogger					= EmptyLoggerFactory.GetFromMORepo().CreateNewLogger(mCase, mModule);
+			DataDrive				= Renlerix.Solsavel.Shared.AppUtility.DriveManager.DataDrive;
+			mStatus					= AltitudeStatus.Idle;
+			mFrameRate				= FrameRates.FR29_97;
+			mDefaultVideoStandard	= VideoStandard.VS1920x1080_59I;
+			mRecordInfo				= new AltitudeRecordBundle(null, 0);
+			mOriginalProxySource	= VideoSource.Program;
+
+			mPendingListeners		= new ArrayList();
+			mStatusChangeListeners	= new ArrayList();
+			mTimeCodeListeners		= new ArrayList();
+			mAudioBarListeners		= new ArrayList();
+
+			mImporter				= new AltitudeImporterClass();
+			mEfxPanel				= new LeitchLEIFlet();
+
+			mProxy					= new AltitudeBufferProxy(mAltitudeChannel);
+			mPoller					= new AltitudePoller(this, mProxy);
+			mProxyController		= new AltitudeProxyController(mPoller);
+
+			mPlayoutInfoPacket		= new InfoPacket("Playout");
+			mPlayoutInfoPacket.Module	= mCase;
+			mPlayoutInfoPacket.Case		= "Playout";
+			mPlayoutInfoPacket.MessageDestinations = new InformationDestination[] { InformationDestination.AMPLogger, InformationDestination.CentralInformationLogger };
+
+			mAltitudeChannel.StateChange += new _IAltitudeChannelEvents_StateChangeEventHandler(mAltitudeChannel_StateChange);
+			mAltitudeChannel.NewFrame += new _IAltitudeChannelEvents_NewFrameEventHandler(mAltitudeChannel_NewFrame);
+
+			mTimeCodePoller			= new AltitudeTimeCodePoller();
+			mTimeCodePoller.TimeCodeUpdateEvent += new Renlerix.EmptyDelegate(mTimeCodePoller_TimeCodeUpdateEvent);
+			mAudioBarPoller			= new ChannelPoller(this);
+			mAudioBarPoller.UpdateAudioBarsEvent += new UpdateAudioBars(mAudioBarPoller_UpdateAudioBarsEvent);
+			mTimeCodePoller.Start();
+			mAudioBarPoller.Start();
+		}
+
+		/// <summary>Stops the pollers and the proxy and closes the card's channel.</summary>
+		public void ShutDown()
+		{
+			try
+			{
+				mTimeCodePoller.Dispose();
+				mAudioBarPoller.Dispose();
+				mPoller.Dispose();
+				mProxy.Stop();
+				mAltitudeChannel.StateChange -= new _IAltitudeChannelEvents_StateChangeEventHandler(mAltitudeChannel_StateChange);
+				mAltitudeChannel.NewFrame -= new _IAltitudeChannelEvents_NewFrameEventHandler(mAltitudeChannel_NewFrame);
+			}
+			catch (System.Exception e)
+			{
+				mLogger.LogException(e);
+			}
+		}
+		#endregion
+
 		#region Public Methods
 		/// <summary>Opens Renlerix Film FX's Controlling Component, the first configuration step</summary>
 		/// <returns>Whether configuration was successful.</returns>

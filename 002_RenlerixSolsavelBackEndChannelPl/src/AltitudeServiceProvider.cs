@@ -55,7 +55,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 
 		#region Protected Properties
 
-		protected SettingsKey GlobalChannelKey { get { return SettingsXpress.SettingsFile.Settings.CreateSubKey("System").CreateSubKey("Channels"); } }
+		protected SettingsKey GlobalChannelKey { get { return Star.SettingsXpress.SettingsFile.Settings.CreateSubKey("System").CreateSubKey("Channels"); } }
 		#endregion
 
 		//========================================= Start of code section

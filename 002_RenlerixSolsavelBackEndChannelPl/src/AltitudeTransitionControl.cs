@@ -183,7 +183,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
             set
             {
                 // Duration is counted in frames at this rate.
-                tceDuration.FrameRate = value;
+                tceDuration.FrameRate = Renlerix.Solsavel.Shared.ChannelPlugIn.ChannelPlugInConsts.TimeCodeEnumConversion(value);
             }
         }
 

@@ -157,7 +157,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 
 				if (this.lstElements.Items[x] is AltitudeRecordBundle)
 				{
-					ChannelElement ie = ((RecordBundle)this.lstElements.Items[x]).Element;
+					Element ie = ((RecordBundle)this.lstElements.Items[x]).Element;
 					ie.Name			= subKey.GetSetting("Name", "");
 					ie.Description	= subKey.GetSetting("Description", "");
 					

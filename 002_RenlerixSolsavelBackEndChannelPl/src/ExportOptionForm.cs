@@ -480,6 +480,10 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 			InitializeComponent();
 			mVideoControl = new VideoExportForm();
 			mAudioControl = new AudioExportForm();
+			mVideoDialog = new Renlerix.Utility.GenericOKCancel();
+			mVideoDialog.Control = mVideoControl;
+			mAudioDialog = new Renlerix.Utility.GenericOKCancel();
+			mAudioDialog.Control = mAudioControl;
 
 			qtRadioButton.Checked = true;
 			fullFrameRadioButton.Checked = true;

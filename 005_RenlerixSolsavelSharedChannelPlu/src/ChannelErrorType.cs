@@ -8,6 +8,7 @@ namespace Renlerix.Solsavel.Shared.ChannelPlugIn
 		NotFound,
 		Unknown,
 		NotAllowed,
-		InvalidParameters
+		InvalidParameters,
+		IO = NotFound, Unsupported = NotAllowed, ConfigurationMismatch = InvalidParameters, RecordError = Unknown
 	}
 }

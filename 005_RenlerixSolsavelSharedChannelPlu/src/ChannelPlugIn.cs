@@ -17,7 +17,7 @@ using Renlerix;
 
 namespace Renlerix.Solsavel.Shared.ChannelPlugIn
 {    
-    public enum SystemTypes {SDOnly, HDOnly,HDandSD, Micro, Remote}
+    public enum SystemTypes {SDOnly, HDOnly,HDandSD, Micro, Remote, SystemSD = SDOnly, SystemHD = HDOnly, SystemHDSD = HDandSD}
         
     /// <summary>
     /// Implementations may create every device in the config, some, none, or return null; callers

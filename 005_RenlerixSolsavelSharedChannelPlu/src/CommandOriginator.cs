@@ -7,6 +7,6 @@ namespace Renlerix.Solsavel.Shared.ChannelPlugIn
 	{
 		Preview,
 		Air,
-		COMMAND_FROM_CLIENT = Air, COMMAND_FROM_REMOVECLIENT = Air
+		COMMAND_FROM_CLIENT = Air, COMMAND_FROM_REMOVECLIENT = Air, External = Air
 	}
 }

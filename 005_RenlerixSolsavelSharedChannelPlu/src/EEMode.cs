@@ -7,6 +7,7 @@ namespace Renlerix.Solsavel.Shared.ChannelPlugIn
 	{
 		Off,
 		On,
-		Auto
+		Auto,
+		Disable = Off, Live = On
 	}
 }

@@ -76,7 +76,8 @@ namespace Renlerix.Solsavel.Shared.PublicStreams
     {
         Cut,
         Fade,
-        Wipe
+        Wipe,
+        MixOut = Fade, MixItOut = Fade
     };
     /// <summary>
     /// FrameRateChange    

@@ -12,6 +12,8 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 		Video,
 		Key,
 		VideoAndKey,
-		VideoContent = Video, KeyContent = Key, VideoAndKeyContent = VideoAndKey
+		VideoContent = Video, KeyContent = Key, VideoAndKeyContent = VideoAndKey,
+		VideoOnly = Video, AlphaOnly = Key, VideoAndAlpha = VideoAndKey, Alpha = Key, Undefined = NoValue,
+		ContainsVideo = Video, ContainsKey = Key, ContainsKeyAndVideo = VideoAndKey, Normal = Video, PREVIEW = Video
 	}
 }

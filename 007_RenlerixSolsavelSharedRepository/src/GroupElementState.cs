@@ -14,6 +14,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 		Removed,
 		Active,
 		Loaded = Active,
-		IdenticalIDPointsToExisting
+		IdenticalIDPointsToExisting,
+		Mute
 	}
 }

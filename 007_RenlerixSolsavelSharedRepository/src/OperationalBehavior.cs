@@ -11,6 +11,9 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 		/// </summary>
 		Primary,
 		Secondary,
-		Both
+		Both,
+		PrimaryIfAvailable = Primary, CreateAndKeepPrimary = Primary,
+		SecondaryIfAvailable = Secondary, CreateAndKeepSecondary = Secondary, SecondaryAvailabilityOnly = Secondary,
+		PrimaryAndSecondary = Both, CreateUseSourceDeleteSecondary = Both
 	}
 }

@@ -61,5 +61,12 @@ namespace Renlerix.Utility.Options
         public static readonly Guid VideoStandardGuid = new Guid("{05E7EA1D-D4D9-4ee9-87B0-0616C6851CB6}");
         public static readonly Guid FileContentGuid = new Guid("{8DEBD5ED-132B-4009-8533-9F8D89C971AD}");
         public static readonly Guid CompressionEnabledGuid = new Guid("{FDD2124E-E476-428c-A3F9-5CF03275867B}");
+        public static readonly Guid PriorityTypeGuid = new Guid("{EDA4DF82-044F-48DD-8B95-1333E1333829}");
+        public static readonly Guid ThumbnailFrameGuid = new Guid("{6B8C1E14-F11B-41B9-882B-F2B6E479542C}");
+        public static readonly Guid CamioVirtualChannelGuid = new Guid("{5C515759-EF29-4ADA-A4E5-A4874F65FFCF}");
+        public static readonly Guid LoopEnabledGuid = new Guid("{D1245A86-B1B1-4FD2-918E-D5AE842BA181}");
+        public static readonly Guid LoopInGuid = new Guid("{DEA7C54C-307D-4B40-B43C-AD2B64044395}");
+        public static readonly Guid LoopOutGuid = new Guid("{64828895-B5A5-493A-B85E-8563BA8CC9BA}");
+        public static readonly Guid AudioTrackGuid = new Guid("{5D1876C5-2B03-4C6F-A254-B0EE6143CD02}");
     }
 }

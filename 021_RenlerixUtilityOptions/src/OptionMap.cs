@@ -44,6 +44,13 @@ namespace Renlerix.Utility.Options
 			RegisterOption(OptionTypeGuids.VideoStandardGuid,new VideoStandardOptionFactory());
 			RegisterOption(OptionTypeGuids.FileContentGuid,new FileContentOptionFactory());
             RegisterOption(OptionTypeGuids.CompressionEnabledGuid, new BoolOptionFactory());
+            RegisterOption(OptionTypeGuids.PriorityTypeGuid, new IntOptionFactory());
+            RegisterOption(OptionTypeGuids.ThumbnailFrameGuid, new LongOptionFactory());
+            RegisterOption(OptionTypeGuids.CamioVirtualChannelGuid, new StringOptionFactory());
+            RegisterOption(OptionTypeGuids.LoopEnabledGuid, new BoolOptionFactory());
+            RegisterOption(OptionTypeGuids.LoopInGuid, new IntOptionFactory());
+            RegisterOption(OptionTypeGuids.LoopOutGuid, new IntOptionFactory());
+            RegisterOption(OptionTypeGuids.AudioTrackGuid, new IntOptionFactory());
 		}
 
 		#region Getters/Setters

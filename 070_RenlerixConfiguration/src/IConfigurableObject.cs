@@ -13,6 +13,7 @@ namespace Renlerix.Configuration
 	/// </summary>
 	public interface IConfigExplorerServer
 	{
+		bool AddTreeItemToGroup(string groupID, string path, ConfigItemDef item);
 	}
 
 	/// <summary>

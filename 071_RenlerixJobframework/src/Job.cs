@@ -15,8 +15,9 @@ namespace Renlerix.Jobframework
 		Processing, Active = Processing,
 		Stopped, Cancelled = Stopped,
 		Done, Complete = Done,
-		Invalid, Failed = Invalid,
-		StopProcessing, PendingCancel = StopProcessing
+		Invalid, Failed = Invalid, Aborted = Invalid,
+		StopProcessing, PendingCancel = StopProcessing, Cancelling = StopProcessing, Aborting = StopProcessing,
+		Started = Processing, Completed = Done
 	}
 
 	/// <summary>
@@ -188,6 +189,13 @@ namespace Renlerix.Jobframework
 
 		public int Count { get { lock (mJobs.SyncRoot) return mJobs.Count; } }
 		public IEnumerator GetEnumerator() { return ((ArrayList)mJobs.Clone()).GetEnumerator(); }
+
+		/// <summary>The jobs in order, as a plain list (a copy).</summary>
+		public static implicit operator ArrayList(JobList list)
+		{
+			lock (list.mJobs.SyncRoot)
+				return (ArrayList)list.mJobs.Clone();
+		}
 
 		/// <summary>
 		/// Adds the job before the first job of lower priority.

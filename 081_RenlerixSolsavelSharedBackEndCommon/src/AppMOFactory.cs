@@ -28,6 +28,12 @@ namespace Renlerix.Solsavel.Shared.BackEndCommon
 		public RepositoryClient RepoClient;
 		public RemotingTransferObjectFactory TransferFactory;
 		public bool CreateProxyOnGroupCreation;
+		public bool OverwriteModeEnabled;
+		public DateTime ExpirationDate = DateTime.MaxValue;
+		public int ThrottleChunkSize = 1048576;
+		public int ThrottleInterval = 10;
+		public char IngestTagDelimeter = '_';
+		public char IngestValueDelimeter = '-';
 		public bool DisableCreateProxyOnTransfer;
 
 		public event SystemStatusChange SystemStatusChangeEvent;

@@ -27,7 +27,8 @@ namespace ALTITUDECHANNELLib
 		public int StartFrame, EndFrame, KeyStartFrame, KeyEndFrame, KeyOffset, Offset, loopIn, loopOut, loopIterations, GroupOutpoint;
 		public int RegionX, RegionY, RegionWidth, RegionHeight, Position, Duration, Softness;
 		public bool PlayImmediate, ToAir, HoldLastFrame, KeyHoldLastFrame, WithKey, LoopEnabled, FadeModeEnabled;
-		public bool OverLayTextOnFirstFrameIfCueing, ShowFirstFrameIfCueing;
+		public bool OverLayTextOnFirstFrameIfCueing, ShowFirstFrameIfCueing, SimulateSrc;
+		public int SimulatedSrcFrames;
 		public double playSpeed;
 	}
 	public class AltitudePlaySpecClass : AltitudePlaySpec { }
@@ -37,8 +38,9 @@ namespace ALTITUDECHANNELLib
 	public class AltitudeAudioPlaySpec
 	{
 		public string filename;
-		public int StartTrack, NumTracks, InSample, OutSample, Offset;
-		public bool EnableSampleRateConverters, HoldLastFrame;
+		public int StartTrack, NumTracks, BitWidth, ToneFrequencyHz;
+		public long InSample, OutSample, Offset;
+		public bool EnableSampleRateConverters, HoldLastFrame, GenerateTone;
 	}
 	public class AltitudeAudioPlaySpecClass : AltitudeAudioPlaySpec { }
 
@@ -52,7 +54,7 @@ namespace ALTITUDECHANNELLib
 	public class AltitudeAudioRecordSpec
 	{
 		public string filename;
-		public int StartTrack, NumTracksToRecord, AudioFrequency, AudioSampleSize, AudioChannels;
+		public int StartTrack, NumTracksToRecord, AudioFrequency, AudioSampleSize, AudioChannels, BitWidth;
 		public bool EnableSampleRateConverters, CompressAudio, Audio;
 	}
 	public class AltitudeAudioRecordSpecClass : AltitudeAudioRecordSpec { }
@@ -108,7 +110,7 @@ namespace ALTITUDECHANNELLib
 		public void ClearAudioRecordSpecList() { mAudioRecordSpecs = 0; }
 		public void AddToAudioRecordSpecList(AltitudeAudioRecordSpec spec) { mAudioRecordSpecs++; }
 		public void GetProxyImage(int buffer) { }
-		public void StartProxyRealtimeExport(string file, int width, int height, int rate) { }
+		public void StartProxyRealtimeExport(int source, int instance, int height, int width) { }
 		public void StopProxyRealtimeExport() { }
 
 		public bool ConfigOutput() { return true; }
@@ -122,7 +124,7 @@ namespace ALTITUDECHANNELLib
 		public bool ConfigSetDownconverterRaster(int mode) { return true; }
 		public void ConfigSetDownconverterSource(int source) { }
 		public bool ConfigSetDownconverterStandard(int standard) { return true; }
-		public bool ConfigSetMixEffectsDissolve(bool value) { return true; }
+		public bool ConfigSetMixEffectsDissolve(int value) { return true; }
 		public void ConfigSetOffset(int value) { }
 		public void ConfigSetOutput(int output, int source) { }
 		public void ConfigSetOutput1Source(int source) { }

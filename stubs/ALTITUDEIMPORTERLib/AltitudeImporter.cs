@@ -35,9 +35,12 @@ namespace ALTITUDEIMPORTERLib
 
 	public class ExportSpec
 	{
-		public string videoFilePath, AlphaFilePath, OutputFilePath, audioFile, Codec, FieldData;
-		public int Quality, Width, Height, AudioSampleSize, AudioChannels, AudioFrequency;
+		public string videoFilePath, AlphaFilePath, OutputFilePath, audioFile, Codec, FieldData, Quality;
+		public string audioFile1, audioFile2, audioFile3, audioFile4;
+		public int Width, Height, AudioSampleSize, AudioChannels, AudioFrequency;
 		public double FrameRate, VideoStartTime, VideoDuration;
+		public double Audio1StartTime, Audio1Duration, Audio1OffsetTime, Audio2StartTime, Audio2Duration, Audio2OffsetTime;
+		public double Audio3StartTime, Audio3Duration, Audio3OffsetTime, Audio4StartTime, Audio4Duration, Audio4OffsetTime;
 		public bool UseAlpha, CompressAudio, MixAudio, Audio;
 	}
 

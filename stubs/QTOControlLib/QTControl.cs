@@ -18,6 +18,8 @@ namespace QTOLibrary
 	public class QTTrack
 	{
 		public int Duration { get; set; }
+		/// <summary>The track's four-character media type, such as "soun" or "vide".</summary>
+		public string Type { get; set; }
 	}
 
 	public class QTTracks : IEnumerable
@@ -110,5 +112,24 @@ namespace AxQTOControlLib
 
 		public void BeginInit() { }
 		public void EndInit() { }
+	}
+}
+
+namespace Renlerix.QTServices
+{
+	/// <summary>
+	/// Descriptions of a QuickTime movie's tracks (the helper over the QuickTime object model).
+	/// </summary>
+	public static class QuicktimeMovieUtility
+	{
+		public static string GetTrackTypeCodeString(QTOLibrary.QTTrack track)
+		{
+			return track.Type ?? "";
+		}
+
+		public static string GetTrackSummary(QTOLibrary.QTTrack track)
+		{
+			return "Track type " + GetTrackTypeCodeString(track) + ", duration " + track.Duration;
+		}
 	}
 }

@@ -124,6 +124,27 @@ namespace Star.SettingsXpress
 			return (T)TypeDescriptor.GetConverter(typeof(T)).ConvertFromInvariantString((string)setting.Attribute("Value"));
 		}
 
+		/// <summary>
+		/// The stored setting as text, or null if the key holds none of that name.
+		/// </summary>
+		public string GetSetting(string name)
+		{
+			XElement setting = Find("Setting", name);
+			return setting == null ? null : (string)setting.Attribute("Value");
+		}
+
+		/// <summary>
+		/// Removes the setting; a missing one throws only when asked to.
+		/// </summary>
+		public void DeleteSetting(string name, bool throwIfMissing)
+		{
+			XElement setting = Find("Setting", name);
+			if (setting != null)
+				setting.Remove();
+			else if (throwIfMissing)
+				throw new System.ArgumentException("No setting named " + name);
+		}
+
 		private XElement Find(string kind, string name)
 		{
 			return mElement.Elements(kind).FirstOrDefault(e => (string)e.Attribute("Name") == name);
