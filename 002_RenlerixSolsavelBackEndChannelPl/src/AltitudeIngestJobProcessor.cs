@@ -74,6 +74,33 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
             mInstance = new AltitudeIngestJobProcessor();
         }
 
+        /// <summary>
+        /// Creates the importer and takes its frame and completion events, the proxy manager
+        /// that makes the new clip's proxies, and the packets that record group deletions and
+        /// saves.
+        /// </summary>
+        public AltitudeIngestJobProcessor()
+        {
+            mCase = "AltitudePlugIn";
+            mModule = "AltitudeIngestJobProcessor";
+            mAltitudeImporter = new AltitudeImporterClass();
+            mAltitudeImporter.NewFrame += new _IAltitudeImporterEvents_NewFrameEventHandler(mAltitudeImporter_NewFrame);
+            mAltitudeImporter.ImportCompleted += new _IAltitudeImporterEvents_ImportCompletedEventHandler(mAltitudeImporter_ImportCompleted);
+            mProxyGen = AltitudeChannelDefiner.Instance.ProxyManager;
+
+            IList<InformationDestination> infoRecipients = new List<InformationDestination>();
+            infoRecipients.Add(InformationDestination.AMPLogger);
+            infoRecipients.Add(InformationDestination.CentralInformationLogger);
+            mDeletionInfoPacket = PacketFactory.Instance.CreateDeletionPacket();
+            mDeletionInfoPacket.Module = mCase;
+            mDeletionInfoPacket.Case = mModule;
+            mDeletionInfoPacket.MessageDestinations = infoRecipients;
+            mSavingInfoPacket = PacketFactory.Instance.CreateSavingPacket();
+            mSavingInfoPacket.Module = mCase;
+            mSavingInfoPacket.Case = mModule;
+            mSavingInfoPacket.MessageDestinations = infoRecipients;
+        }
+
         public static IJobProcessor Instance
         {
             get

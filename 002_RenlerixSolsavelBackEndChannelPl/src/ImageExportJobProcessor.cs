@@ -63,6 +63,16 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 			get {return mInstance;}
 		}
 
+		/// <summary>
+		/// Creates the importer and takes its frame and completion events.
+		/// </summary>
+		public ImageExportJobProcessor()
+		{
+			mAltitudeImporter = new AltitudeImporterClass();
+			mAltitudeImporter.NewFrame += new _IAltitudeImporterEvents_NewFrameEventHandler(mAltitudeImporter_NewFrame);
+			mAltitudeImporter.ImportCompleted += new _IAltitudeImporterEvents_ImportCompletedEventHandler(mAltitudeImporter_ImportCompleted);
+		}
+
 		~ImageExportJobProcessor()
 		{
 			if(mAltitudeImporter != null)

@@ -28,6 +28,16 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
         protected static IJobProcessor                  mInstance = new MovieExportJobProcessor();
 	    protected AudioConverterControl audioControl = null;
 
+        /// <summary>
+        /// Creates the importer and takes its frame and completion events.
+        /// </summary>
+        public MovieExportJobProcessor()
+        {
+            mAltitudeImporter = new ALTITUDEIMPORTERLib.AltitudeImporterClass();
+            mAltitudeImporter.NewFrame += new ALTITUDEIMPORTERLib._IAltitudeImporterEvents_NewFrameEventHandler(mAltitudeImporter_NewFrame);
+            mAltitudeImporter.ImportCompleted += new ALTITUDEIMPORTERLib._IAltitudeImporterEvents_ImportCompletedEventHandler(mAltitudeImporter_ImportCompleted);
+        }
+
         public static Jobframework.IJobProcessor Instance
         {
             get { return mInstance; }
