@@ -111,7 +111,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 
         ~AltitudeIngestJobProcessor()
         {
-            if (mAltitudeImporter != null)
+            if (mAltitudeImporter != null && Marshal.IsComObject(mAltitudeImporter))
             {
                 // Each Release lowers the runtime-callable wrapper's count by one, so the loop
                 // runs until the wrapper holds no more references.

@@ -75,7 +75,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 
 		~ImageExportJobProcessor()
 		{
-			if(mAltitudeImporter != null)
+			if(mAltitudeImporter != null && Marshal.IsComObject(mAltitudeImporter))
 			{
 				while(Marshal.ReleaseComObject(mAltitudeImporter) > 0);
 				mAltitudeImporter = null;

@@ -49,7 +49,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 		/// </summary>
 		~MovieExportJobProcessor()
 		{
-			if ( mAltitudeImporter != null )
+			if ( mAltitudeImporter != null && System.Runtime.InteropServices.Marshal.IsComObject(mAltitudeImporter) )
 			{
 				while ( System.Runtime.InteropServices.Marshal.ReleaseComObject(mAltitudeImporter) > 0 )
 				{

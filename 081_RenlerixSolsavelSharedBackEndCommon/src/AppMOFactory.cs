@@ -29,7 +29,7 @@ namespace Renlerix.Solsavel.Shared.BackEndCommon
 		public RemotingTransferObjectFactory TransferFactory;
 		public bool CreateProxyOnGroupCreation;
 		public bool OverwriteModeEnabled;
-		public DateTime ExpirationDate = DateTime.MaxValue;
+		public DateTime ExpirationDate = new DateTime(9998, 12, 31);	// never: the latest date a date picker shows
 		public int ThrottleChunkSize = 1048576;
 		public int ThrottleInterval = 10;
 		public char IngestTagDelimeter = '_';
