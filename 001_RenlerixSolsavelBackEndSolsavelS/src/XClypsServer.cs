@@ -38,6 +38,7 @@ namespace Renlerix.Solsavel.BackEnd.SolsavelServer
 			StreamInfo.DefaultSystemName = name;
 			StreamInfo.DefaultSystemID = AppMOFactory.AppMO.SystemID;
 			Renlerix.ManagedObjectRepository.Instance.AddManagedObject(LicensingReader.ListName, new LicensingReader());
+			Renlerix.Utility.Options.OptionMap.OptionConfigFile = Path.Combine(dir, "Options.xml");
 			// The job list and the job and progress factory maps the plug-ins' job processors use.
 			Renlerix.ManagedObjectRepository.Instance.AddManagedObject(JobList.ListName, new JobList());
 			Renlerix.ManagedObjectRepository.Instance.AddManagedObject(JobFactoryMap.ListName, new JobFactoryMap());

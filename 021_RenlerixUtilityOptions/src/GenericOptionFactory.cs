@@ -231,7 +231,10 @@ namespace Renlerix.Utility.Options
         NoValue,
         Video,
         Key,
-        VideoAndKey
+        VideoAndKey,
+        VideoContent = Video, KeyContent = Key, VideoAndKeyContent = VideoAndKey,
+        VideoOnly = Video, AlphaOnly = Key, VideoAndAlpha = VideoAndKey, Alpha = Key, Undefined = NoValue,
+        ContainsVideo = Video, ContainsKey = Key, ContainsKeyAndVideo = VideoAndKey, Normal = Video, PREVIEW = Video
     }
 
     public Option GetOption(DataRow row)
@@ -299,6 +302,22 @@ namespace Renlerix.Utility.Options
       }
       string val = row["OptionId"].ToString();
       option.OptionId = new Guid(val);
+      return option;
+    }
+  }
+
+  /// <summary>
+  /// A list of values, such as the group IDs of an ingest job.
+  /// </summary>
+  [Serializable]
+  public class ArrayListOptionFactory : IOptionFactory
+  {
+    public Option GetOption(DataRow row)
+    {
+      ArrayListOption option = new ArrayListOption();
+      option.Name = row["DisplayName"].ToString();
+      option.Description = row["Description"].ToString();
+      option.OptionId = new Guid(row["OptionId"].ToString());
       return option;
     }
   }

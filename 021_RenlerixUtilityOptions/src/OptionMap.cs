@@ -31,7 +31,7 @@ namespace Renlerix.Utility.Options
 			RegisterOption(OptionTypeGuids.StampFramesGuid,new BoolOptionFactory());
 			RegisterOption(OptionTypeGuids.StartFileGuid,new StringOptionFactory());
 			RegisterOption(OptionTypeGuids.EndFileGuid,new StringOptionFactory());
-			RegisterOption(OptionTypeGuids.GroupIdGuid,new LongOptionFactory());
+			RegisterOption(OptionTypeGuids.GroupIdGuid,new ArrayListOptionFactory());
 			RegisterOption(OptionTypeGuids.HoldLastFrameGuid,new BoolOptionFactory());
 			RegisterOption(OptionTypeGuids.ExpirationDateGuid,new DateTimeOptionFactory());
 			RegisterOption(OptionTypeGuids.DescriptionGuid,new StringOptionFactory());
