@@ -31,7 +31,7 @@ namespace Renlerix.Utility.Options
 			RegisterOption(OptionTypeGuids.StampFramesGuid,new BoolOptionFactory());
 			RegisterOption(OptionTypeGuids.StartFileGuid,new StringOptionFactory());
 			RegisterOption(OptionTypeGuids.EndFileGuid,new StringOptionFactory());
-			RegisterOption(OptionTypeGuids.GroupIdGuid,new LongOptionFactory());
+			RegisterOption(OptionTypeGuids.GroupIdGuid,new ArrayListOptionFactory());
 			RegisterOption(OptionTypeGuids.HoldLastFrameGuid,new BoolOptionFactory());
 			RegisterOption(OptionTypeGuids.ExpirationDateGuid,new DateTimeOptionFactory());
 			RegisterOption(OptionTypeGuids.DescriptionGuid,new StringOptionFactory());
@@ -44,6 +44,13 @@ namespace Renlerix.Utility.Options
 			RegisterOption(OptionTypeGuids.VideoStandardGuid,new VideoStandardOptionFactory());
 			RegisterOption(OptionTypeGuids.FileContentGuid,new FileContentOptionFactory());
             RegisterOption(OptionTypeGuids.CompressionEnabledGuid, new BoolOptionFactory());
+            RegisterOption(OptionTypeGuids.PriorityTypeGuid, new IntOptionFactory());
+            RegisterOption(OptionTypeGuids.ThumbnailFrameGuid, new LongOptionFactory());
+            RegisterOption(OptionTypeGuids.CamioVirtualChannelGuid, new StringOptionFactory());
+            RegisterOption(OptionTypeGuids.LoopEnabledGuid, new BoolOptionFactory());
+            RegisterOption(OptionTypeGuids.LoopInGuid, new IntOptionFactory());
+            RegisterOption(OptionTypeGuids.LoopOutGuid, new IntOptionFactory());
+            RegisterOption(OptionTypeGuids.AudioTrackGuid, new IntOptionFactory());
 		}
 
 		#region Getters/Setters
