@@ -240,7 +240,7 @@ namespace Renlerix.Isq.Plugin.LyricOutput.Configuration
 
 		/// <summary>
 		/// Load then Save rewrites the file straight away, so settings imported from an old file
-		/// are kept in the current binary format from then on.
+		/// are kept in the current flat format from then on.
 		/// </summary>
 		private PluginConfiguration()
 			: base(true)
@@ -257,7 +257,7 @@ namespace Renlerix.Isq.Plugin.LyricOutput.Configuration
 
 		public override bool Load()
 		{
-			// The binary load runs first so that Version holds the version of the file just read
+			// The flat load runs first so that Version holds the version of the file just read
 			// before the legacy check below.
 			Boolean success = Load(Formats.Flat);
 			//legacy support...
