@@ -634,7 +634,10 @@ namespace Renlerix.Isq.Service
             {
                 MessageBox.Show("There was an error starting the iSQ Service.  See log for details", "iSQ Service", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 MasterLogger.Instance.LogError("Error starting Service: " + ex.ToString());
-                Application.Exit();
+                // Start runs in the constructor, before Main reaches Application.Run, where
+                // Application.Exit has no effect. The form closes as soon as Run loads it instead;
+                // closing deregisters the plugins and removes the tray icon.
+                Load += (sender, e) => Close();
             }
         }
 
