@@ -199,6 +199,9 @@ namespace Renlerix.Isq.Service
             this.AutoScaleMode = AutoScaleMode.Font;
             this.ClientSize = new Size(624, 368);
             this.ControlBox = false;
+            // The title comes before FormBorderStyle: with no control box an empty title has no
+            // caption, and Mono would size the window without one, then take it from the client area.
+            this.Text = "Configure iSQ Service";
             this.Controls.Add(this.btnReload);
             this.Controls.Add(this.button1);
             this.Controls.Add(this.btnApply);
@@ -211,7 +214,6 @@ namespace Renlerix.Isq.Service
             this.Name = "ConfigUI";
             this.SizeGripStyle = SizeGripStyle.Hide;
             this.StartPosition = FormStartPosition.CenterScreen;
-            this.Text = "Configure iSQ Service";
             ((System.ComponentModel.ISupportInitialize)(this.ultraExplorerBar1)).EndInit();
             this.ResumeLayout(false);
         }
