@@ -30,7 +30,16 @@ namespace Renlerix.Tests.TestPlugin
 		public string Name { get { return "Test Output Plugin"; } }
 		public string Version { get { return "1.0"; } }
 		public Form ConfigurationDialog { get { return null; } }
-		public HealthStatus HealthReport { get { return null; } }
+		public HealthStatus HealthReport
+		{
+			get
+			{
+				// One message, as the real plugins report: Normal while open.
+				HealthStatus status = new HealthStatus(HealthStatus.SystemName.Output, Name);
+				status.AddMessage(Open ? "Test plugin open" : "Test plugin closed", Open ? HealthStatus.HealthState.Normal : HealthStatus.HealthState.Warning);
+				return status;
+			}
+		}
 		public ITargetAgent TargetAgent { get { return Agent; } }
 
 		public bool OpenPlugin() { return Open = true; }
