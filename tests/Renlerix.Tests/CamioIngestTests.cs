@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -11,15 +12,60 @@ using Renlerix.Camio;
 using Renlerix.Camio.ListenerService;
 using Renlerix.Camio.Playlist.Translation;
 using Renlerix.Isq.HealthStatusLib;
+using Renlerix.Isq.Plugin.IngestPlugin;
 using Renlerix.Isq.Service.Plugins.CamioIngestion.Configuration;
 using Renlerix.Isq.Service.Plugins.CamioIngestion.Model;
 using Renlerix.Lyric.Playlist;
 using Renlerix.Playlist;
+using Renlerix.Playlist.PlaylistService;
 using Renlerix.Utility.Options.Translation;
 using Xunit;
 
 namespace Renlerix.Tests
 {
+	/// <summary>
+	/// The service's side of the CAMIO ingest, in an AppDomain whose config file gives its
+	/// CamioPort: the plugin under the ingest manager, joined to the playlist service as the
+	/// service joins them. Like the status window, it takes a moment for each line it shows.
+	/// </summary>
+	public class CamioServiceSide : MarshalByRefObject
+	{
+		private readonly IsqCamioIngest mPlugin = new IsqCamioIngest();
+		public int Groups;
+
+		public void Start()
+		{
+			PlaylistServiceMO service = PlaylistServiceMO.GetInstanceFromMORepo();
+			IngestPluginManager manager = new IngestPluginManager(new List<IIngestPlugin> { mPlugin });
+			service.IngestSateChanged += manager.EnableAllPlugins;
+			mPlugin.ReceivedData += (sender, data) => service.LoadPlaylist((IPlaylist)data);
+			mPlugin.ReceivedMultipleData += (sender, data) => { Groups++; foreach (IPlaylist p in data) service.LoadPlaylist(p); };
+			mPlugin.OutputMessage += (sender, text) => { if (!text.StartsWith("@")) Thread.Sleep(300); };
+			mPlugin.OpenPlugin();
+		}
+
+		public void EnableIngest(bool enabled)
+		{
+			PlaylistServiceMO.GetInstanceFromMORepo().EnableIngestPlugins(enabled);
+		}
+
+		public int Items(string playlistId)
+		{
+			IList statuses = PlaylistServiceMO.GetInstanceFromMORepo().GetPlaylistStatuses(playlistId);
+			return statuses == null ? 0 : statuses.Count;
+		}
+
+		public int StoredVersion(string moniker)
+		{
+			return PlaylistHelper.LocalService.GetStoredVerNumber(moniker);
+		}
+
+		public void Close()
+		{
+			mPlugin.ClosePlugin();
+		}
+	}
+
 	/// <summary>
 	/// The CAMIO ingest: BMML translation, the listener's framing, the empty-running-order delay.
 	/// </summary>
@@ -55,7 +101,7 @@ namespace Renlerix.Tests
 			server.AddEndTag("</hello>");
 			server.AddEndTag("</bmml:bmml>");
 			CamioPlaylistService service = new CamioPlaylistService(server);
-			service.ReceivedPlaylistEvent += p => { lock (received) received.Add(p); };
+			service.ReceivedPlaylistEvent += p => { lock (received) received.Add(p); return true; };
 			service.Start();
 			return service;
 		}
@@ -127,6 +173,88 @@ namespace Renlerix.Tests
 			}
 			finally
 			{
+				service.Stop();
+			}
+		}
+
+		/// <summary>
+		/// CAMIO is at version 8 of a loaded version 6 while ingest goes off and on: what it
+		/// resends while off is not loaded and not kept, what it resends on enabling comes in as
+		/// the one group the ingest manager waits for.
+		/// </summary>
+		[Fact]
+		public void RunningOrderResentWhenIngestComesBackOnIsLoaded()
+		{
+			int port = FreePort();
+			AppDomain domain = RemotingFixture.NewDomain("camio", FreePort(), "<add key=\"CamioPort\" value=\"" + port + "\"/>");
+			CamioServiceSide side = (CamioServiceSide)domain.CreateInstanceAndUnwrap(typeof(CamioServiceSide).Assembly.FullName, typeof(CamioServiceSide).FullName);
+			side.Start();
+			try
+			{
+				string current = Sample("OO-1", 6);
+				using (TcpClient client = new TcpClient("127.0.0.1", port))
+				{
+					NetworkStream stream = client.GetStream();
+					Action send = () => { byte[] bmml = Encoding.UTF8.GetBytes(current); stream.Write(bmml, 0, bmml.Length); };
+					send();
+					// CAMIO sends its running order again whenever asked, until the connection closes.
+					new Thread(() =>
+					{
+						try
+						{
+							byte[] request = new byte[256];
+							while (stream.Read(request, 0, request.Length) > 0)
+								send();
+						}
+						catch (Exception)
+						{
+						}
+					}) { IsBackground = true }.Start();
+					Assert.True(WaitFor(() => side.Items("OO-1-GFX") == 2, 5000));
+
+					// Version 8 has a third item.
+					string next = Sample("OO-1", 8);
+					current = next.Insert(next.IndexOf("</playlist>"), "<item id=\"8f0c1b2a-0001-4c5d-9e10-000000000003\" position=\"3\" name=\"Late\" />");
+					side.EnableIngest(false);
+					Thread.Sleep(1500);
+					Assert.Equal(2, side.Items("OO-1-GFX"));
+					Assert.Equal(6, side.StoredVersion("OO-1"));
+
+					side.EnableIngest(true);
+					Assert.True(WaitFor(() => side.Items("OO-1-GFX") == 3, 5000));
+					Assert.Equal(1, side.Groups);
+				}
+			}
+			finally
+			{
+				side.Close();
+				AppDomain.Unload(domain);
+			}
+		}
+
+		/// <summary>
+		/// The notifier ticks while an inactive running order's playlists are being loaded: both
+		/// still end up unavailable.
+		/// </summary>
+		[Fact]
+		public void InactiveRunningOrderLoadedAfterANotifierTickIsUnavailable()
+		{
+			List<IPlaylist> received = new List<IPlaylist>();
+			CamioPlaylistService service = StartService(FreePort(), received);
+			PlaylistServiceMO playlists = PlaylistServiceMO.GetInstanceFromMORepo();
+			service.ReceivedPlaylistEvent += p => { Thread.Sleep(2500); playlists.LoadPlaylist(p); return true; };
+			AvailablePlaylistNotifier notifier = new AvailablePlaylistNotifier(service);
+			notifier.Start();
+			try
+			{
+				service.ProcessBmml(new UnparsedRunningOrder(Sample("IA-1", 1).Replace("active=\"true\"", "active=\"false\"")));
+				Func<IPlaylist[]> loaded = () => playlists.PlaylistsWithoutItems.Cast<IPlaylist>().Where(p => p.RunningOrderId == "IA-1").ToArray();
+				Assert.Equal(2, loaded().Length);
+				Assert.True(WaitFor(() => loaded().All(p => !p.Available), 5000));
+			}
+			finally
+			{
+				notifier.Stop();
 				service.Stop();
 			}
 		}

@@ -232,10 +232,12 @@ namespace IsqCamioIngestPlugin
                 receivedMultipleDataHandler(this, playlists);
         }
 
-        private void mCamioTranslator_ReceivedPlaylistEvent(IPlaylist playlist)
+        private bool mCamioTranslator_ReceivedPlaylistEvent(IPlaylist playlist)
         {
-            if (receivedDataHandler != null && mEnabled)
+            bool handed = receivedDataHandler != null && mEnabled;
+            if (handed)
                 receivedDataHandler(this, playlist);
+            return handed;
         }
 
         private void Stop()
@@ -315,8 +317,8 @@ namespace IsqCamioIngestPlugin
             get { return mEnabled; }
             set
             {
-                RequestRunningOrder();
                 mEnabled = value;
+                RequestRunningOrder();
                 if (healthStatusChangedHandler != null)
                     healthStatusChangedHandler(this, this.HealthReport);
             }

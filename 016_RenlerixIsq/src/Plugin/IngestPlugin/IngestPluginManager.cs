@@ -57,17 +57,18 @@ namespace Renlerix.Isq.Plugin.IngestPlugin
         }
 
         /// <summary>
-        /// Goes online or offline. Going online tells each plugin how many rundowns follow.
+        /// Goes online or offline. Going online tells each plugin how many rundowns follow before
+        /// it is enabled, since an enabled plugin may ask for them at once.
         /// </summary>
         public void EnableAllPlugins(bool enabled, int numRundowns)
         {
             foreach (IIngestPlugin plugin in mPlugins)
             {
-                if (!plugin.AlwaysOn)
-                    plugin.Enabled = enabled;
-
                 if (enabled)
                     plugin.WaitForMultipleRundowns(numRundowns);
+
+                if (!plugin.AlwaysOn)
+                    plugin.Enabled = enabled;
             }
         }
 

@@ -25,7 +25,7 @@ namespace Renlerix.Camio
     {
         #region Delegates and events
 
-        public delegate void PlaylistReceivedDelegate(IPlaylist playlist);
+        public delegate bool PlaylistReceivedDelegate(IPlaylist playlist);
         public delegate void PlaylistReceivedMultiDataDelegate(IPlaylist[] playlists);
 
         public event PlaylistReceivedDelegate ReceivedPlaylistEvent;
@@ -277,27 +277,29 @@ namespace Renlerix.Camio
             int version;
             ActiveRunningOrder header;
             IParsedRunningOrder parsed = mTranslator.Translate(runningOrder.Bmml, out version, out header);
-            lock (mLock)
-            {
-                mRunningOrders[header.Moniker] = header;
-            }
 
             IPlaylistService cache = PlaylistHelper.LocalService;
-            if (!cache.DictionaryHasRundown(header.Moniker))
-            {
-                cache.AddRundownVersionBmml(header.Moniker, version, runningOrder.Bmml);
-            }
-            else if (cache.GetStoredVerNumber(header.Moniker) < version)
-            {
-                cache.ReplaceRundownVersion(header.Moniker, version, runningOrder.Bmml);
-            }
-            else
+            bool known = cache.DictionaryHasRundown(header.Moniker);
+            if (known && cache.GetStoredVerNumber(header.Moniker) >= version)
             {
                 cache.RedundantUpdateReceived(header.Moniker, version, null);
                 SendOrReceived("@Running order " + header.Moniker + " version " + version + " already loaded");
                 return false;
             }
-            return parsed.Accept(this);
+
+            // Only a running order the plugin took counts as loaded (it drops playlists while
+            // ingest is off), and its active flag goes to the notifier once its playlists are in.
+            if (!parsed.Accept(this))
+                return false;
+            if (known)
+                cache.ReplaceRundownVersion(header.Moniker, version, runningOrder.Bmml);
+            else
+                cache.AddRundownVersionBmml(header.Moniker, version, runningOrder.Bmml);
+            lock (mLock)
+            {
+                mRunningOrders[header.Moniker] = header;
+            }
+            return true;
         }
 
         public bool VisitRunningOrder(RunningOrder runningOrder)
@@ -307,8 +309,7 @@ namespace Renlerix.Camio
                 // A running order with items replaces an empty one still held for the same name.
                 mHeldEmptyOrders.Remove(runningOrder.Name);
             }
-            Publish(runningOrder.Playlists);
-            return true;
+            return Publish(runningOrder.Playlists);
         }
 
         public bool VisitEmptyRunningOrder(EmptyRunningOrder runningOrder)
@@ -321,17 +322,20 @@ namespace Renlerix.Camio
                 }
                 SendOrReceived("Empty running order " + runningOrder.Name + " held for " +
                     PluginConfiguration.Instance.General_EmptyRunningOrderDelayTimeout + " s");
-                return false;
+                return true;
             }
             lock (mLock)
             {
                 mHeldEmptyOrders.Remove(runningOrder.Name);
             }
-            Publish(runningOrder.Playlists);
-            return true;
+            return Publish(runningOrder.Playlists);
         }
 
-        private void Publish(IEnumerable<IPlaylist> playlists)
+        /// <summary>
+        /// Raises the playlists, or gathers them while a multiple update is expected. False when
+        /// the plugin did not take them.
+        /// </summary>
+        private bool Publish(IEnumerable<IPlaylist> playlists)
         {
             IPlaylist[] collected = null;
             lock (mLock)
@@ -340,7 +344,7 @@ namespace Renlerix.Camio
                 {
                     mCollectedPlaylists.AddRange(playlists);
                     if (--mExpectedUpdates > 0)
-                        return;
+                        return true;
                     collected = mCollectedPlaylists.ToArray();
                     mCollectedPlaylists.Clear();
                 }
@@ -350,13 +354,14 @@ namespace Renlerix.Camio
             {
                 if (ReceivedMultiplePlaylistsEvent != null)
                     ReceivedMultiplePlaylistsEvent(collected);
-                return;
+                return true;
             }
+            bool taken = true;
             foreach (IPlaylist playlist in playlists)
             {
-                if (ReceivedPlaylistEvent != null)
-                    ReceivedPlaylistEvent(playlist);
+                taken &= ReceivedPlaylistEvent != null && ReceivedPlaylistEvent(playlist);
             }
+            return taken;
         }
 
         /// <summary>
