@@ -101,7 +101,7 @@ namespace ViewerClient
 			{
 				ILoadedPlaylistState state = sPlaylists.GetLoadedPlaylistState(bare.ID);
 				IOperationState operation = state.CurrentOperationState;
-				Console.WriteLine("{0}  \"{1}\"  channel {2}  {3}", bare.ID, bare.Name, sPlaylists.GetChannelByPlaylistId(bare.ID), operation.Status);
+				Console.WriteLine("{0}  \"{1}\"  channel {2}  {3}  Available={4}", bare.ID, bare.Name, sPlaylists.GetChannelByPlaylistId(bare.ID), operation.Status, bare.Available);
 				// Targets don't travel with a playlist; the channel above is the one the service
 				// reads from its items' targets.
 				IList statuses = sPlaylists.GetPlaylistStatuses(bare.ID);

@@ -234,7 +234,7 @@ namespace Renlerix.Tests
 
 		/// <summary>
 		/// The notifier ticks while an inactive running order's playlists are being loaded: both
-		/// still end up unavailable.
+		/// still end up unavailable, and stay so when a newer inactive version comes.
 		/// </summary>
 		[Fact]
 		public void InactiveRunningOrderLoadedAfterANotifierTickIsUnavailable()
@@ -242,7 +242,8 @@ namespace Renlerix.Tests
 			List<IPlaylist> received = new List<IPlaylist>();
 			CamioPlaylistService service = StartService(FreePort(), received);
 			PlaylistServiceMO playlists = PlaylistServiceMO.GetInstanceFromMORepo();
-			service.ReceivedPlaylistEvent += p => { Thread.Sleep(2500); playlists.LoadPlaylist(p); return true; };
+			bool afterTick = true;
+			service.ReceivedPlaylistEvent += p => { if (afterTick) Thread.Sleep(2500); playlists.LoadPlaylist(p); return true; };
 			AvailablePlaylistNotifier notifier = new AvailablePlaylistNotifier(service);
 			notifier.Start();
 			try
@@ -251,6 +252,10 @@ namespace Renlerix.Tests
 				Func<IPlaylist[]> loaded = () => playlists.PlaylistsWithoutItems.Cast<IPlaylist>().Where(p => p.RunningOrderId == "IA-1").ToArray();
 				Assert.Equal(2, loaded().Length);
 				Assert.True(WaitFor(() => loaded().All(p => !p.Available), 5000));
+
+				afterTick = false;
+				service.ProcessBmml(new UnparsedRunningOrder(Sample("IA-1", 2).Replace("active=\"true\"", "active=\"false\"")));
+				Assert.All(loaded(), p => Assert.False(p.Available));
 			}
 			finally
 			{

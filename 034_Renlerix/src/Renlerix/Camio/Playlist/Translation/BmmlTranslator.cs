@@ -59,6 +59,7 @@ namespace Renlerix.Camio.Playlist.Translation
                 Renlerix.Playlist.Playlist playlist = new Renlerix.Playlist.Playlist((string)playlistElement.Attribute("id"));
                 playlist.Name = (string)playlistElement.Attribute("name") ?? playlist.ID;
                 playlist.RunningOrderId = header.Moniker;
+                playlist.Available = header.Active;
                 playlist.GroupId = header.Moniker;
                 playlist.ServerName = Environment.MachineName;
                 playlist.CreatedDate = DateTime.Now;
