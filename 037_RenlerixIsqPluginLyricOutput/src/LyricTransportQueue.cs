@@ -238,8 +238,11 @@ namespace Renlerix.Isq.Plugin.LyricOutput
                 //
                 lock (mLyricOrders.SyncRoot)
                 {
-                    // Dequeue cannot fail here because this thread is the only consumer and it saw
-                    // a non-zero count; a null or non-CommandArgs entry is skipped.
+                    // The event stays set after a command that was taken without waiting, so the
+                    // wait can return with the queue empty: go back and wait then. A null or
+                    // non-CommandArgs entry is skipped.
+                    if (mLyricOrders.Count == 0)
+                        continue;
                     args = mLyricOrders.Dequeue() as CommandArgs;
 
                     if (args == null)
