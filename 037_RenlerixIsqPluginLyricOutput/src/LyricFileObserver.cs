@@ -54,9 +54,9 @@ namespace Renlerix.Isq.Plugin.LyricOutput
 
 					string watchPath = path;
 
-					// The path must hold a backslash; without one LastIndexOf returns -1 and
-					// Substring throws.
-					string messageDir = path.Substring(0, path.LastIndexOf("\\"));
+					// The directory ends at the last backslash or slash, so both Windows paths and
+					// this machine's paths are split.
+					string messageDir = path.Substring(0, path.LastIndexOfAny(new char[] { '\\', '/' }));
 					watchPath = messageDir;
 
 					string actualPath = CheckMessageExist(path, watchPath, messageDir);

@@ -24,6 +24,7 @@ namespace Renlerix.Isq.Plugin.LyricOutput
         private readonly ILyricObject mLyricProxy;
         private readonly List<LogicalFrameBuffer> mFrameBuffers = new List<LogicalFrameBuffer>();
         private readonly List<LyricInvestigator> mInvestigators = new List<LyricInvestigator>();
+        private readonly List<LyricFileObserver> mFileObservers = new List<LyricFileObserver>();
         private bool mModalSuppressorEnabled;
 
         public event EventHandler LyricPolled;
@@ -51,6 +52,7 @@ namespace Renlerix.Isq.Plugin.LyricOutput
                 investigator.LyricPolled += this.Investigator_LyricPolled;
                 this.mFrameBuffers.Add(frameBuffer);
                 this.mInvestigators.Add(investigator);
+                this.mFileObservers.Add(new LyricFileObserver(this, i - 1));
             }
 
             if (PluginConfiguration.Instance.LyricInterface_LogEvents)
@@ -161,6 +163,8 @@ namespace Renlerix.Isq.Plugin.LyricOutput
             if (frameBuffer != null)
             {
                 frameBuffer.UnloadAllMessagesOnAirWithEffectOut();
+                this.mFileObservers[channel].ClearWatchedFiles();
+                this.mFileObservers[channel].ClearReloadedMessages();
             }
         }
 
@@ -170,6 +174,8 @@ namespace Renlerix.Isq.Plugin.LyricOutput
             if (frameBuffer != null)
             {
                 frameBuffer.UnloadAllMessages();
+                this.mFileObservers[channel].ClearWatchedFiles();
+                this.mFileObservers[channel].ClearReloadedMessages();
             }
         }
 
@@ -240,10 +246,18 @@ namespace Renlerix.Isq.Plugin.LyricOutput
             return frameBuffer != null && frameBuffer.LoadMessageByNumber(messageNumber, sceneName);
         }
 
+        /// <summary>
+        /// A loaded scene file is watched, and reloaded on its channel when it changes.
+        /// </summary>
         public bool LoadFrameBufferMessage(int channel, string fileName, string sceneName)
         {
             LogicalFrameBuffer frameBuffer = this.FrameBuffer(channel);
-            return frameBuffer != null && frameBuffer.LoadMessage(fileName, sceneName);
+            bool loaded = frameBuffer != null && frameBuffer.LoadMessage(fileName, sceneName);
+            if (loaded)
+            {
+                this.mFileObservers[channel].AddFileToWatch(sceneName, fileName);
+            }
+            return loaded;
         }
 
         public void LoadFrameBufferMessage(int channel, string fileName, string sceneName, string effectIn, string effectOut, int inSpeed, int outSpeed, string inDir, string outDir)
@@ -252,6 +266,7 @@ namespace Renlerix.Isq.Plugin.LyricOutput
             if (frameBuffer != null)
             {
                 frameBuffer.LoadMessage(fileName, sceneName, effectIn, effectOut, inSpeed, outSpeed, inDir, outDir);
+                this.mFileObservers[channel].AddFileToWatch(sceneName, fileName);
             }
         }
 

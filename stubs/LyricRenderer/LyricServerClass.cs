@@ -251,6 +251,7 @@ namespace LyricLib
                 mScenes.RemoveAll(s => s.State == TakeStates.OnCanvas);
                 mCurrent = new Scene(this, ++mRenderer.mNextSceneId, file);
                 mScenes.Add(mCurrent);
+                Console.WriteLine("Lyric: scene " + mCurrent.Name + " loaded on frame buffer " + FBIndex + " from " + file);
             }
             mRenderer.Raise(c => c.RaiseFrame(FBIndex, 0, 1));
             return true;
@@ -299,7 +300,10 @@ namespace LyricLib
         {
             lock (mRenderer.Lock)
                 foreach (Scene scene in mScenes.Where(s => s.IsOnOutput()))
+                {
                     scene.State = TakeStates.OnOutput | TakeStates.Completed;
+                    Console.WriteLine("Lyric: scene " + scene.Name + " stopped on frame buffer " + FBIndex);
+                }
             return true;
         }
 
@@ -376,6 +380,7 @@ namespace LyricLib
         {
             lock (Renderer.Lock)
                 Animate(mTransitions["Effect In"], TakeStates.OnOutput | TakeStates.Paused | TakeStates.TransitionFinished);
+            Console.WriteLine("Lyric: scene " + Name + " taken on frame buffer " + mFrameBuffer.FBIndex);
         }
 
         internal void Animate(Transition transition, TakeStates end)

@@ -149,5 +149,31 @@ namespace LyricPlugin.Tests
 			Assert.Equal("Paused", statuses[onAir.ID]);
 			Assert.Equal("Loaded", statuses[next.ID]);
 		}
+
+		[Fact]
+		public void AChangedSceneFileIsReloadedOnItsChannel()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "LyricPlugin.Tests-" + Guid.NewGuid());
+			Directory.CreateDirectory(folder);
+			LyricPlaylistItem item = Item("Headline", 1);
+			item.Message.Filename = Path.Combine(folder, "Headline.lyr");
+			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Headline.lyr"), item.Message.Filename);
+			mAgent.LoadItem(item);
+			Assert.Equal("Loaded", WaitForStage(item, "Loaded"));
+			ISceneProxy loaded = RendererScene(1, item.Message.Filename);
+
+			File.AppendAllText(item.Message.Filename, "changed\n");
+
+			ISceneProxy current = loaded;
+			for (int i = 0; i < 50 && (current == null || ReferenceEquals(current, loaded)); i++)
+			{
+				Thread.Sleep(100);
+				current = RendererScene(1, item.Message.Filename);
+			}
+			Directory.Delete(folder, true);
+			Assert.NotNull(loaded);
+			Assert.NotNull(current);
+			Assert.NotSame(loaded, current);
+		}
 	}
 }
