@@ -86,6 +86,10 @@ namespace Renlerix.Solsavel.BackEnd.Database
                                                                 reader,RepoDBConstants.StartFrame);
             mColumnData[(int)GroupVideoColumns.UseKey] = RepoDBConstants.GetColumnData(
                                                                 reader,RepoDBConstants.UseKey);
+            mColumnData[(int)GroupVideoColumns.Offset] = RepoDBConstants.GetColumnData(
+                                                                reader,RepoDBConstants.Offset);
+            mColumnData[(int)GroupVideoColumns.Channel] = RepoDBConstants.GetColumnData(
+                                                                reader,RepoDBConstants.Channel);
         }
 
         /// <summary>

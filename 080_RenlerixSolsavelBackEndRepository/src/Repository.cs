@@ -99,7 +99,13 @@ namespace Renlerix.Solsavel.BackEnd.Repository
 			}
 		}
 
-		private static RepositoryWriterResult Write(string procedure, params SqlParameter[] parameters)
+		private delegate void WriteSteps(SqlTransaction transaction);
+
+		/// <summary>
+		/// Runs the steps in one transaction; the monitor's listeners hear of a change that was
+		/// committed.
+		/// </summary>
+		private static RepositoryWriterResult Write(WriteSteps steps)
 		{
 			SqlConnection connection;
 			try
@@ -115,7 +121,7 @@ namespace Renlerix.Solsavel.BackEnd.Repository
 				using (connection)
 				using (SqlTransaction transaction = connection.BeginTransaction())
 				{
-					SqlHelper.ExecuteReader(transaction, CommandType.StoredProcedure, procedure, parameters).Close();
+					steps(transaction);
 					transaction.Commit();
 				}
 				RepositoryMonitor.Instance.Notify(new RepositoryChangeArg(RepositoryMonitor.Instance));
@@ -127,12 +133,27 @@ namespace Renlerix.Solsavel.BackEnd.Repository
 			}
 		}
 
+		private static RepositoryWriterResult Write(string procedure, params SqlParameter[] parameters)
+		{
+			return Write(delegate(SqlTransaction transaction) { Run(transaction, procedure, parameters); });
+		}
+
+		/// <summary>
+		/// Runs the procedure and gives the first value of its first row (the ID of an item it
+		/// made), or 0 when it gives no row.
+		/// </summary>
+		private static int Run(SqlTransaction transaction, string procedure, params SqlParameter[] parameters)
+		{
+			using (SqlDataReader reader = SqlHelper.ExecuteReader(transaction, CommandType.StoredProcedure, procedure, parameters))
+				return reader.Read() ? Convert.ToInt32(reader[0]) : 0;
+		}
+
 		#region IRepositoryReader
 
 		public RepositoryReaderResult GetNumGroupsForAudio(AudioElement e, ref int numGroups)
 		{
 			int n = 0;
-			RepositoryReaderResult result = Read(RepoDBConstants.GetNumGroupsForAudio, r => { n = Convert.ToInt32(r[RepoDBConstants.NumGroups]); return false; }, P(RepoDBConstants.Identifier, e.Identifier));
+			RepositoryReaderResult result = Read(RepoDBConstants.GetNumGroupsForAudio, r => { n = Convert.ToInt32(r[RepoDBConstants.NumGroups]); return false; }, P(RepoDBConstants.AudioElementID, e.ID));
 			numGroups = n;
 			return result;
 		}
@@ -140,7 +161,7 @@ namespace Renlerix.Solsavel.BackEnd.Repository
 		public RepositoryReaderResult GetNumGroupsForVideo(VideoElement e, ref int numGroups)
 		{
 			int n = 0;
-			RepositoryReaderResult result = Read(RepoDBConstants.GetNumGroupsForVideo, r => { n = Convert.ToInt32(r[RepoDBConstants.NumGroups]); return false; }, P(RepoDBConstants.Identifier, e.Identifier));
+			RepositoryReaderResult result = Read(RepoDBConstants.GetNumGroupsForVideo, r => { n = Convert.ToInt32(r[RepoDBConstants.NumGroups]); return false; }, P(RepoDBConstants.VideoElementID, e.ID));
 			numGroups = n;
 			return result;
 		}
@@ -187,18 +208,20 @@ namespace Renlerix.Solsavel.BackEnd.Repository
 			{
 				GroupVideoElement v = new GroupVideoElement();
 				GroupVideoReader.CreateReader((System.Data.Common.DbDataReader)r).FillGroupElement((System.Data.Common.DbDataReader)r, v);
+				v.ElementState = GroupElementState.Loaded;
 				group.AddVideoClip(v);
 				return true;
-			}, P(RepoDBConstants.GroupID, group.ID));
+			}, P("id", group.ID));
 			if (result != RepositoryReaderResult.Success && result != RepositoryReaderResult.NotFound)
 				return result;
 			result = Read(RepoDBConstants.GetGroupAudioElements, r =>
 			{
 				GroupAudioElement a = new GroupAudioElement();
 				GroupAudioReader.CreateReader((System.Data.Common.DbDataReader)r).FillGroupElement((System.Data.Common.DbDataReader)r, a);
+				a.ElementState = GroupElementState.Loaded;
 				group.AddAudioClip(a);
 				return true;
-			}, P(RepoDBConstants.GroupID, group.ID));
+			}, P("id", group.ID));
 			return result == RepositoryReaderResult.NotFound ? RepositoryReaderResult.Success : result;
 		}
 
@@ -300,31 +323,142 @@ namespace Renlerix.Solsavel.BackEnd.Repository
 		private static SqlParameter[] Item(BasicItem item, params SqlParameter[] more)
 		{
 			ArrayList list = new ArrayList();
-			list.Add(P(RepoDBConstants.Identifier, item.Identifier));
 			list.Add(P(RepoDBConstants.Name, item.Name));
+			list.Add(P(RepoDBConstants.Description, item.Description));
+			list.Add(P(RepoDBConstants.User, item.UserName));
 			list.Add(P(RepoDBConstants.SystemID, item.SystemID));
 			list.AddRange(more);
 			return (SqlParameter[])list.ToArray(typeof(SqlParameter));
 		}
 
+		private static SqlParameter[] Video(VideoElement e)
+		{
+			return Item(e, P(RepoDBConstants.Identifier, e.Identifier), P(RepoDBConstants.Filename, e.Filename),
+				P(RepoDBConstants.Frames, e.Frames), P(RepoDBConstants.Width, e.Width), P(RepoDBConstants.Height, e.Height),
+				P(RepoDBConstants.RegionX, e.X), P(RepoDBConstants.RegionY, e.Y), P(RepoDBConstants.Icon, e.Thumbnail),
+				P(RepoDBConstants.ThumbFrame, e.ThumbFrame), P(RepoDBConstants.MediaTypeID, e.MediaType.MOID),
+				P(RepoDBConstants.MediaTypeName, e.MediaType.MOName), P(RepoDBConstants.ElementContentGuid, VideoElementReader.GetElementContentGuid(e)),
+				P(RepoDBConstants.DefaultChannel, e.DefaultTrack), P(RepoDBConstants.FrameRate, GetFrameRateAsDouble(e.FrameRate)),
+				P(RepoDBConstants.IsProgressive, e.IsProgressive));
+		}
+
+		private static SqlParameter[] Audio(AudioElement e)
+		{
+			return Item(e, P(RepoDBConstants.Identifier, e.Identifier), P(RepoDBConstants.Filename, e.Filename),
+				P(RepoDBConstants.DefaultChannel, e.DefaultTrack), P(RepoDBConstants.NumTracks, e.Tracks),
+				P(RepoDBConstants.NumSamples, e.Samples), P(RepoDBConstants.SamplesPerSecond, e.SamplesPerSecond),
+				P(RepoDBConstants.SampleWidth, e.SampleWidth), P(RepoDBConstants.MediaTypeID, e.MediaType.MOID),
+				P(RepoDBConstants.MediaTypeName, e.MediaType.MOName));
+		}
+
+		private static SqlParameter[] Group(ElementGroup g, params SqlParameter[] keys)
+		{
+			ArrayList list = new ArrayList(keys);
+			list.AddRange(new SqlParameter[] { P(RepoDBConstants.UserDefinedID, g.Label), P(RepoDBConstants.ExpirationDate, g.ExpirationDate),
+				P(RepoDBConstants.LoopEnabled, g.LoopEnabled), P(RepoDBConstants.LoopInFrame, g.LoopInFrame()),
+				P(RepoDBConstants.LoopOutFrame, g.LoopOutFrame()), P(RepoDBConstants.NumLoops, g.NumLoopIterations),
+				P(RepoDBConstants.FirstFrameOnCue, g.ShowFirstFrameOnCue), P(RepoDBConstants.IDOnCueFrame, g.ShowIDOnCue),
+				P(RepoDBConstants.Icon, g.Thumbnail), P(RepoDBConstants.ThumbFrame, g.ThumbFrame), P(RepoDBConstants.AudioPreset, g.AudioPreset),
+				P(RepoDBConstants.VideoPreset, g.VideoPreset), P(RepoDBConstants.CamioVirtualChannel, g.CamioVirtualChannel) });
+			return Item(g, (SqlParameter[])list.ToArray(typeof(SqlParameter)));
+		}
+
+		/// <summary>
+		/// A new element is inserted and gets its ID once the save is committed; a saved one has
+		/// its descriptive data updated.
+		/// </summary>
+		private static RepositoryWriterResult SaveElement(Element element, string insert, SqlParameter[] columns)
+		{
+			int id = 0;
+			RepositoryWriterResult result = Write(delegate(SqlTransaction transaction)
+			{
+				if (element.IsPersisted)
+					Run(transaction, RepoDBConstants.UpdateDublinData, Item(element, P(RepoDBConstants.Identifier, element.Identifier)));
+				else
+					id = Run(transaction, insert, columns);
+			});
+			if (result == RepositoryWriterResult.Success && !element.IsPersisted)
+				element.ID = id;
+			return result;
+		}
+
 		public RepositoryWriterResult SaveAudioElement(ref AudioElement theElement)
 		{
-			return Write(RepoDBConstants.InsertAudio, Item(theElement, P(RepoDBConstants.Filename, theElement.Filename), P(RepoDBConstants.NumSamples, theElement.Samples)));
+			return SaveElement(theElement, RepoDBConstants.InsertAudio, Audio(theElement));
 		}
 
 		public RepositoryWriterResult SaveVideoElement(ref VideoElement theElement)
 		{
-			return Write(RepoDBConstants.InsertVideo, Item(theElement, P(RepoDBConstants.Filename, theElement.Filename), P(RepoDBConstants.Frames, theElement.Frames)));
+			return SaveElement(theElement, RepoDBConstants.InsertVideo, Video(theElement));
+		}
+
+		/// <summary>
+		/// Saves the group with its elements in one transaction: new elements are inserted, added
+		/// ones put in the group, loaded ones updated there, removed ones taken out. The caller
+		/// gets the saved copy, with its IDs, only when the save is committed.
+		/// </summary>
+		private static RepositoryWriterResult SaveGroup(ref ElementGroup theGroup, string insert, params SqlParameter[] keys)
+		{
+			ElementGroup group = new ElementGroup(theGroup);
+			RepositoryWriterResult result = Write(delegate(SqlTransaction transaction)
+			{
+				bool existing = group.IsPersisted;
+				if (existing)
+					Run(transaction, RepoDBConstants.UpdateElementGroup, Group(group, P(RepoDBConstants.GroupID, group.ID)));
+				else
+					group.ID = Run(transaction, insert, Group(group, keys));
+				foreach (GroupVideoElement v in group.VideoElements)
+				{
+					if (v.ElementState == GroupElementState.Removed)
+					{
+						Run(transaction, RepoDBConstants.RemoveVideoFromGroup, P(RepoDBConstants.GroupID, group.ID), P(RepoDBConstants.VideoElementID, v.ID));
+						continue;
+					}
+					if (!v.IsPersisted)
+						v.ID = Run(transaction, RepoDBConstants.InsertVideo, Video(v));
+					Run(transaction, existing && v.ElementState == GroupElementState.Active ? RepoDBConstants.UpdateGroupVideo : RepoDBConstants.AddVideoToGroup,
+						P(RepoDBConstants.GroupID, group.ID), P(RepoDBConstants.VideoElementID, v.ID), P(RepoDBConstants.StartFrame, v.StartFrame),
+						P(RepoDBConstants.EndFrame, v.EndFrame), P(RepoDBConstants.UseKey, v.UseKey), P(RepoDBConstants.HoldLastFrame, v.HoldLastFrame),
+						P(RepoDBConstants.PrimaryVideo, v.PrimaryVideo), P(RepoDBConstants.GroupWidth, v.GroupWidth), P(RepoDBConstants.GroupHeight, v.GroupHeight),
+						P(RepoDBConstants.GroupX, v.GroupX), P(RepoDBConstants.GroupY, v.GroupY), P(RepoDBConstants.Offset, v.Offset), P(RepoDBConstants.Channel, v.Track));
+					v.ElementState = GroupElementState.Active;
+				}
+				foreach (GroupAudioElement a in group.AudioElements)
+				{
+					if (a.ElementState == GroupElementState.Removed)
+					{
+						Run(transaction, RepoDBConstants.RemoveAudioFromGroup, P(RepoDBConstants.GroupID, group.ID), P(RepoDBConstants.AudioElementID, a.ID));
+						continue;
+					}
+					if (!a.IsPersisted)
+						a.ID = Run(transaction, RepoDBConstants.InsertAudio, Audio(a));
+					Run(transaction, existing && (a.ElementState == GroupElementState.Active || a.ElementState == GroupElementState.Mute) ? RepoDBConstants.UpdateGroupAudio : RepoDBConstants.AddAudioToGroup,
+						P(RepoDBConstants.GroupID, group.ID), P(RepoDBConstants.AudioElementID, a.ID), P(RepoDBConstants.Offset, a.Offset),
+						P(RepoDBConstants.StartSample, a.StartSample), P(RepoDBConstants.EndSample, a.EndSample), P(RepoDBConstants.Channel, a.Track));
+					if (a.ElementState != GroupElementState.Mute)
+						a.ElementState = GroupElementState.Active;
+				}
+			});
+			if (result == RepositoryWriterResult.Success)
+			{
+				group.Saved();
+				theGroup = group;
+			}
+			return result;
 		}
 
 		public RepositoryWriterResult SaveElementGroup(ref ElementGroup theGroup)
 		{
-			return Write(theGroup.ID > 0 ? RepoDBConstants.UpdateElementGroup : RepoDBConstants.CreateGroup, Item(theGroup, P("Label", theGroup.Label)));
+			return SaveGroup(ref theGroup, RepoDBConstants.CreateGroup, P(RepoDBConstants.Identifier, theGroup.Identifier));
 		}
 
+		/// <summary>
+		/// A group copied from another system keeps its GUID and its dates.
+		/// </summary>
 		public RepositoryWriterResult SaveCopiedElementGroup(ref ElementGroup theGroup, ElementGroup previousVersion)
 		{
-			return Write(RepoDBConstants.InsertCopiedDublin, Item(theGroup, P("Label", theGroup.Label)));
+			return SaveGroup(ref theGroup, RepoDBConstants.InsertCopiedDublin, P(RepoDBConstants.Identifier, theGroup.Identifier),
+				P(RepoDBConstants.DateCreated, theGroup.DateCreated), P(RepoDBConstants.DateModified, theGroup.DateModified));
 		}
 
 		public RepositoryWriterResult DeleteElementGroup(ElementGroup theGroup)
