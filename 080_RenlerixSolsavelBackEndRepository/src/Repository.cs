@@ -93,9 +93,10 @@ namespace Renlerix.Solsavel.BackEnd.Repository
 					return any ? RepositoryReaderResult.Success : RepositoryReaderResult.NotFound;
 				}
 			}
-			catch (SqlException)
+			catch (SqlException e)
 			{
-				return RepositoryReaderResult.DatabaseError;
+				// Class 20 and up: the connection broke (a pooled one to a stopped server).
+				return e.Class >= 20 ? RepositoryReaderResult.SystemUnavailable : RepositoryReaderResult.DatabaseError;
 			}
 		}
 
@@ -127,9 +128,9 @@ namespace Renlerix.Solsavel.BackEnd.Repository
 				RepositoryMonitor.Instance.Notify(new RepositoryChangeArg(RepositoryMonitor.Instance));
 				return RepositoryWriterResult.Success;
 			}
-			catch (SqlException)
+			catch (SqlException e)
 			{
-				return RepositoryWriterResult.DatabaseError;
+				return e.Class >= 20 ? RepositoryWriterResult.SystemUnavailable : RepositoryWriterResult.DatabaseError;
 			}
 		}
 
