@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
+using Renlerix.Asset;
 using Renlerix.Command;
 using Renlerix.Command.CommandClient;
 using Renlerix.Communications;
@@ -110,10 +111,11 @@ namespace ViewerClient
 				{
 					IPlaylistItem item = state.Playlist[i];
 					PlaylistItemStatus status = i < statuses.Count ? statuses[i] as PlaylistItemStatus : null;
-					Console.WriteLine("  {0}  \"{1}\"  channel {2}  options {3}  stage {4} / next {5}  {6}  {7}", item.ID, item.BaseObjectName, item.PhysicalChannel,
+					Console.WriteLine("  {0}  \"{1}\"  channel {2}  options {3}  stage {4} / next {5}  {6}  {7}  {8}", item.ID, item.BaseObjectName, item.PhysicalChannel,
 						options.ContainsKey(item.ID) ? options[item.ID].Count : 0, Stage(status == null ? null : status.CurrentTakeStage), Stage(status == null ? null : status.NextTakeStage),
 						Stage(Mark(status, OutputState.OutputStateStatusCollection.ID, OutputState.OutputStateStatusTypeId)),
-						Stage(Mark(status, PlaylistItemStatus.PlaylistStatusCollectionID, PlaylistItemStatus.PlaylistStatusID)));
+						Stage(Mark(status, PlaylistItemStatus.PlaylistStatusCollectionID, PlaylistItemStatus.PlaylistStatusID)),
+						Available(Mark(status, AssetStatus.AssetStatusID, AssetStatus.AssetStatusTypeID)));
 				}
 			}
 		}
@@ -121,6 +123,15 @@ namespace ViewerClient
 		private static string Stage(IStatus stage)
 		{
 			return stage == null || String.IsNullOrEmpty(stage.Name) ? "-" : stage.Name;
+		}
+
+		/// <summary>
+		/// The service marks only the items its output plugin can't find (while their playlist is
+		/// active); an item without a mark counts as available.
+		/// </summary>
+		private static string Available(IStatus asset)
+		{
+			return asset == null ? AssetStatus.AvailableStatus.Name : asset.Name;
 		}
 
 		private static IStatus Mark(PlaylistItemStatus status, string collectionId, string typeId)
