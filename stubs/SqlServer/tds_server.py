@@ -65,15 +65,14 @@ class Catalog:
 
 
 def statements(text):
-    """The complete SQL statements of text, in order."""
+    """The SQL statements of text, in order (a missing last semicolon is added)."""
     result, current = [], ''
-    for line in text.splitlines(True):
-        current += line
+    for part in (text.rstrip().rstrip(';') + ';').split(';')[:-1]:
+        current += part + ';'
         if sqlite3.complete_statement(current):
-            result.append(current.strip())
+            if re.sub(r'--[^\n]*', '', current).strip(' \t\r\n;'):
+                result.append(current.strip())
             current = ''
-    if current.strip() and not current.strip().startswith('--'):
-        result.append(current.strip())
     return result
 
 
