@@ -5,7 +5,8 @@
 # calls of stored procedures with typed parameters; it answers with typed result sets, return
 # status and done tokens, and errors as ERROR tokens. The data is kept in an SQLite file.
 # The catalog is read from a folder of .sql files (default: 031_RenlerixSolsavelBackEndDatabase/sql):
-# tables.sql is run once on a new data file; procedures.sql holds the stored procedures, each as
+# tables.sql is run at start (it makes the tables a data file lacks); procedures.sql holds the
+# stored procedures, each as
 #   CREATE PROCEDURE Name @Param1, @Param2 AS
 #   <SQLite statements, taking @Param1 ...>;
 #   GO
