@@ -1,10 +1,11 @@
 -- The clip catalog Solsavel: clips (video and audio elements), element groups and the clips each
 -- group plays, in the SQL the SQL Server stand-in runs (SQLite; stubs/SqlServer). Each item keeps
 -- its descriptive columns (Identifier to Metadata) in its own row. Column names are the ones the
--- 031 readers look up (RepoDBConstants); a name has one type in every table.
+-- 031 readers look up (RepoDBConstants); a name has one type in every table. IDs are never
+-- reused, as with IDENTITY columns.
 
 CREATE TABLE IF NOT EXISTS VideoElement (
-	VideoElementID INTEGER PRIMARY KEY,
+	VideoElementID INTEGER PRIMARY KEY AUTOINCREMENT,
 	Identifier NVARCHAR UNIQUE,
 	Title NVARCHAR,
 	Description NVARCHAR,
@@ -30,7 +31,7 @@ CREATE TABLE IF NOT EXISTS VideoElement (
 );
 
 CREATE TABLE IF NOT EXISTS AudioElement (
-	AudioElementID INTEGER PRIMARY KEY,
+	AudioElementID INTEGER PRIMARY KEY AUTOINCREMENT,
 	Identifier NVARCHAR UNIQUE,
 	Title NVARCHAR,
 	Description NVARCHAR,
@@ -50,7 +51,7 @@ CREATE TABLE IF NOT EXISTS AudioElement (
 );
 
 CREATE TABLE IF NOT EXISTS ElementGroup (
-	ElementGroupID INTEGER PRIMARY KEY,
+	ElementGroupID INTEGER PRIMARY KEY AUTOINCREMENT,
 	Identifier NVARCHAR UNIQUE,
 	Title NVARCHAR,
 	Description NVARCHAR,
