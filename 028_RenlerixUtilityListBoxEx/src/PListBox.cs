@@ -95,15 +95,12 @@ namespace Renlerix.Utility.ListBoxEx
 					Graphics g = e.Graphics;
                     g.FillRectangle(SystemBrushes.Highlight, r);
                     g.DrawString(s, this.Font, SystemBrushes.HighlightText, r, sf);
-					// The Graphics object comes from the event arguments and is disposed here.
-					g.Dispose();
 				}
 				else
 				{ 
                     Graphics g = e.Graphics;
                     g.FillRectangle(SystemBrushes.Window, r);
                     g.DrawString(s, this.Font, SystemBrushes.WindowText, r, sf);
-					g.Dispose();
 				}
 			}
 		} 

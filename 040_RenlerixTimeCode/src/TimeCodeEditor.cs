@@ -161,9 +161,9 @@ namespace Renlerix.TimeCode
 
   protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
   {
-   // Passes the parent's window handle to the editor on every command key, before any arrow is
-   // handled.
-   Editor.AdderPopupParentWnd = Parent.Handle.ToInt32();
+   // Passes the parent's window handle (none once a drop-down has closed) to the editor on every
+   // command key, before any arrow is handled.
+   Editor.AdderPopupParentWnd = Parent == null ? 0 : Parent.Handle.ToInt32();
    
    // check for the left arrow key
    if (keyData == Keys.Left)

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Windows.Forms;
 using Renlerix.Utility.ListBoxEx;
 using Renlerix.Utility.Options;
 using Renlerix.Utility.Options.Translation;
@@ -82,6 +83,29 @@ namespace Renlerix.Tests
 			Assert.Equal(new ArrayList { "1", "2" }, ((ArrayListOption)theCopy[theGroups.OptionId]).Value);
 			Assert.Equal(Color.FromArgb(0x10, 0x20, 0x30), theCopy.FindByName("Back").OptionValue);
 			Assert.Equal("Playlist", theCopy.OptionCollectionType);
+		}
+
+		[Fact]
+		public void FileGroupListDrawsEveryFile()
+		{
+			// The file-group editor's list, as it drops down with two files, the first selected.
+			List<SelectableListItem> theFiles = new List<SelectableListItem> { new SelectableListItem("/tmp/a.wav", "a.wav", true), new SelectableListItem("/tmp/b.wav", "b.wav") };
+			using (Form theForm = new Form())
+			{
+				FileGroupListBox theEditor = new FileGroupListBox(theFiles);
+				theForm.Controls.Add(theEditor);
+				theForm.Show();
+				ListBox theList = null;
+				foreach (Control theControl in theEditor.Controls)
+					theList = theList ?? theControl as ListBox;
+				using (Bitmap theImage = new Bitmap(theList.Width, theList.Height))
+				{
+					theList.DrawToBitmap(theImage, new Rectangle(Point.Empty, theImage.Size));
+					// Rows are 20 pixels high: the selected one highlighted, the other plain.
+					Assert.Equal(SystemColors.Highlight.ToArgb(), theImage.GetPixel(theList.Width - 30, 10).ToArgb());
+					Assert.Equal(SystemColors.Window.ToArgb(), theImage.GetPixel(theList.Width - 30, 30).ToArgb());
+				}
+			}
 		}
 
 		[Fact]

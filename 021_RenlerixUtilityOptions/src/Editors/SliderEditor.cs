@@ -48,6 +48,7 @@ namespace Renlerix.Utility.Options.Editors {
 				valueLabel = new Label();
 				valueLabel.BackColor = SystemColors.Control;
 				valueLabel.Font = viewFont;
+				valueLabel.AutoSize = true;
 				valueLabel.Location = new Point(75, 50);
 
 				this.BackColor = SystemColors.Control;

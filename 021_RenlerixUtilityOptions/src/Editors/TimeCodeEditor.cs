@@ -47,19 +47,15 @@ namespace Renlerix.Utility.Options.Editors
         this.editorService = editorService;
         this.previousFrameValue = previousFrameValue;
         this.Frame = previousFrameValue;
+        this.EscPressed += new EmptyDelegate(TimeCodeEditorDropDown_EscPressed);
       }
 
-      protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+      private void TimeCodeEditorDropDown_EscPressed()
       {
-        switch (keyData)
-        {
-          case Keys.Escape:
-            // Escape restores the starting frame before closing so the edit is discarded.
-            Frame = previousFrameValue;
-            this.editorService.CloseDropDown();
-            return true;
-        }
-        return base.ProcessCmdKey(ref msg, keyData);
+        // Escape in the timecode control restores the starting frame before closing so the edit
+        // is discarded.
+        Frame = previousFrameValue;
+        this.editorService.CloseDropDown();
       }
     }
 
