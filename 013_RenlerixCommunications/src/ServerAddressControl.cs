@@ -401,10 +401,10 @@ public class ServerAddressControl : System.Windows.Forms.UserControl
 		bool j = true;
 		
 		this.Cursor = Cursors.WaitCursor;
-		GetControlValues();
 
 		try
 		{
+			GetControlValues();
 			j = mConnection.Ping();
 		}
 		catch(Exception ex)
