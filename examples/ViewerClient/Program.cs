@@ -28,7 +28,7 @@ namespace ViewerClient
 		// The item option the playlist service reads an item's load effect from.
 		private const string EffectOptionId = "6e4c8196-925f-41cf-a216-03c1c87014df";
 		private const string Usage = "usage: ViewerClient [-p servicePort] list | channels | ingest <channel> <items> [sceneFile [effect]] | take | stop | unpause <playlistId> [itemId]"
-			+ " | macros | macro <macroId> <channel> | health | ingest-off | ingest-on | reload <playlistId>";
+			+ " | direction <playlistId> forward|backward | loop <playlistId> on|off | macros | macro <macroId> <channel> | health | ingest-off | ingest-on | reload <playlistId>";
 
 		private static SystemDefiner sService;
 		private static IPlaylistService sPlaylists;
@@ -75,6 +75,8 @@ namespace ViewerClient
 					case "take": Submit(a[1], PlaylistTransportCommand.TakeCommand, a.Length > 2 ? a[2] : null); break;
 					case "stop": Submit(a[1], PlaylistTransportCommand.StopCommand, a.Length > 2 ? a[2] : null); break;
 					case "unpause": Submit(a[1], PlaylistTransportCommand.UnpauseCommand, a.Length > 2 ? a[2] : null); break;
+					case "direction": Set(a[1], PlaylistTransportCommand.OperationDirectionCommand, (OperationDirection)Enum.Parse(typeof(OperationDirection), a[2], true)); break;
+					case "loop": Set(a[1], PlaylistTransportCommand.LoopEnabledCommand, a[2] == "on"); break;
 					case "macros": foreach (Macro macro in sPlaylists.AvailableMacros) Console.WriteLine(macro.ID + "  " + macro.Name + "  " + macro.Description); break;
 					case "macro": RunMacro(a[1], Convert.ToInt32(a[2])); break;
 					case "health": Health(); break;
@@ -169,6 +171,11 @@ namespace ViewerClient
 		/// </summary>
 		private static void Submit(string playlistId, string commandId, string itemId)
 		{
+			if (!sPlaylists.HasPlaylist(playlistId))
+			{
+				Console.WriteLine("unknown playlist " + playlistId);
+				return;
+			}
 			string marked = null;
 			foreach (PlaylistItemStatus item in itemId == null ? sPlaylists.GetPlaylistStatuses(playlistId) : new ArrayList())
 			{
@@ -191,6 +198,25 @@ namespace ViewerClient
 			command.PlaylistId = playlistId;
 			CommandStatus status = agent.SubmitCommand(command);
 			Console.WriteLine(command + " " + playlistId + " item " + itemId + ": " + status.CommandState);
+		}
+
+		/// <summary>
+		/// A playlist's operation direction or looping through the command queue; the playlist's
+		/// cursor moves by it on the takes that follow.
+		/// </summary>
+		private static void Set(string playlistId, string commandId, object value)
+		{
+			if (!sPlaylists.HasPlaylist(playlistId))
+			{
+				Console.WriteLine("unknown playlist " + playlistId);
+				return;
+			}
+			// The command's constructor sets its id without a value, which these two ids refuse.
+			PlaylistTransportCommand command = new PlaylistTransportCommand();
+			command.SetCommandID(commandId, value);
+			command.PlaylistId = playlistId;
+			CommandStatus status = new CommandServiceAgent(QueueID, CommandUtility.CreateServiceDefiner(sService)).SubmitCommand(command);
+			Console.WriteLine(command + " " + playlistId + " " + value + ": " + status.CommandState);
 		}
 
 		private static void RunMacro(string id, int channel)
