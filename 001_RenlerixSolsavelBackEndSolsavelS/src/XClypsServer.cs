@@ -3,6 +3,7 @@ using System.Collections;
 using System.Configuration;
 using System.IO;
 using System.Reflection;
+using System.Runtime.Remoting;
 using System.Threading;
 
 using Renlerix.Jobframework;
@@ -40,7 +41,8 @@ namespace Renlerix.Solsavel.BackEnd.SolsavelServer
 			Renlerix.ManagedObjectRepository.Instance.AddManagedObject(LicensingReader.ListName, new LicensingReader());
 			Renlerix.Utility.Options.OptionMap.OptionConfigFile = Path.Combine(dir, "Options.xml");
 			// The job list and the job and progress factory maps the plug-ins' job processors use.
-			Renlerix.ManagedObjectRepository.Instance.AddManagedObject(JobList.ListName, new JobList());
+			JobList jobs = new JobList();
+			Renlerix.ManagedObjectRepository.Instance.AddManagedObject(JobList.ListName, jobs);
 			Renlerix.ManagedObjectRepository.Instance.AddManagedObject(JobFactoryMap.ListName, new JobFactoryMap());
 			Renlerix.ManagedObjectRepository.Instance.AddManagedObject(JobProgressUpdaterFactoryMap.ListName, new JobProgressUpdaterFactoryMap());
 
@@ -56,6 +58,8 @@ namespace Renlerix.Solsavel.BackEnd.SolsavelServer
 			backend.StartSystemInfoService();
 			backend.StartDiagnostics();
 			backend.StartTransferService();
+			// The job list, published like the back end's objects, for the clients that submit jobs.
+			RemotingServices.Marshal(jobs, "JobList");
 			Console.WriteLine("XClyps {0} started: tcp port {1}, {2} streams, repository {3}, element engine {4}, system info {5}.",
 				name, RemotingConsts.DefaultTCPPort, StreamManager.Instance.Streams.Count, backend.isRepositoryRunning(),
 				backend.isElementEngineRunning(), backend.isSystemInfoRunning());

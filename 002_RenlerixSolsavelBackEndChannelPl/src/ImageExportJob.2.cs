@@ -10,6 +10,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 	/// <summary>
 	/// Summary description for ImageExportJob.
 	/// </summary>
+	[System.Serializable]
 	public class ImageExportJob : Job
 	{
 		protected string mVideoFile, mAlphaFile, mJobFolder, mSequenceFolder, mGroupDescription;
@@ -189,6 +190,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 		/// <summary>
 		/// Holds the status of an ImageExportJob
 		/// </summary>
+		[System.Serializable]
 		public class ImageExportJobStatusObject : Renlerix.Jobframework.StatusObject
 		{
 			//Image object to hold the thumb

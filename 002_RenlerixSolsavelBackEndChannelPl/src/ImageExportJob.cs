@@ -12,6 +12,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 	/// <summary>
 	/// Job object for Altitude ingests.
 	/// </summary>
+	[Serializable]
 	public class AltitudeIngestJob : Job
 	{
 		/// <summary>
@@ -374,6 +375,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 	}
 
 
+	[Serializable]
 	public class AltitudeIngestJobStatusObject : StatusObject
 	{
 		public AltitudeIngestJobStatusObject()

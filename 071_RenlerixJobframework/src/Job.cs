@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Runtime.Remoting;
 using System.Threading;
 using System.Windows.Forms;
 using Renlerix.Utility.Options;
@@ -176,9 +177,10 @@ namespace Renlerix.Jobframework
 
 	/// <summary>
 	/// The jobs of this system (ManagedObjectRepository list "JobList List"), in priority order.
-	/// Every added or updated job is told through Changed with its type.
+	/// Every added or updated job is told through Changed with its type. The clip server publishes
+	/// it for its clients, which get the jobs by value.
 	/// </summary>
-	public class JobList : IEnumerable, IManagedObject
+	public class JobList : MarshalByRefObject, IEnumerable, IManagedObject
 	{
 		public const string ListName = "JobList List";
 		public const string ID = "2333658B-79AD-485c-BE0A-5063696CFD95";
@@ -248,6 +250,11 @@ namespace Renlerix.Jobframework
 				Changed(jobType);
 		}
 
+		public override object InitializeLifetimeService()
+		{
+			return null;
+		}
+
 		public void ShuttingDown() { }
 		public object ManagedObject { get { return this; } }
 		public string MOName { get { return ListName; } }
@@ -273,10 +280,15 @@ namespace Renlerix.Jobframework
 		{
 		}
 
+		/// <summary>
+		/// Over a remote list (the server's) the agent adds jobs and reads them; the list's
+		/// changes are told only to agents in the list's own process.
+		/// </summary>
 		public JobListAgent(JobList list)
 		{
 			mList = list;
-			mList.Changed += new JobListChanged(Queue);
+			if (!RemotingServices.IsTransparentProxy(list))
+				mList.Changed += new JobListChanged(Queue);
 		}
 
 		void Queue(Guid jobType)
@@ -290,7 +302,8 @@ namespace Renlerix.Jobframework
 
 		public JobList GetJobList()
 		{
-			return mList.Copy();
+			// A remote list hands out its jobs by value, so it is read as it is.
+			return RemotingServices.IsTransparentProxy(mList) ? mList : mList.Copy();
 		}
 
 		public JobStatus GetJobStatus(string jobId)
