@@ -40,6 +40,8 @@ namespace Renlerix.Solsavel.BackEnd.SolsavelServer
 			StreamInfo.DefaultSystemID = AppMOFactory.AppMO.SystemID;
 			Renlerix.ManagedObjectRepository.Instance.AddManagedObject(LicensingReader.ListName, new LicensingReader());
 			Renlerix.Utility.Options.OptionMap.OptionConfigFile = Path.Combine(dir, "Options.xml");
+			// Clip files (video and audio elements) live on the data drive: a folder, Clips beside the exe unless set.
+			VideoElement.Drive = AudioElement.Drive = Directory.CreateDirectory(Path.Combine(dir, Setting("DataDrive", "Clips"))).FullName;
 			// The job list and the job and progress factory maps the plug-ins' job processors use.
 			JobList jobs = new JobList();
 			Renlerix.ManagedObjectRepository.Instance.AddManagedObject(JobList.ListName, jobs);
