@@ -83,6 +83,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
         {
             mCase = "AltitudePlugIn";
             mModule = "AltitudeIngestJobProcessor";
+            mLogger = EmptyLoggerFactory.GetFromMORepo().CreateNewLogger(mCase, mModule);
             mAltitudeImporter = new AltitudeImporterClass();
             mAltitudeImporter.NewFrame += new _IAltitudeImporterEvents_NewFrameEventHandler(mAltitudeImporter_NewFrame);
             mAltitudeImporter.ImportCompleted += new _IAltitudeImporterEvents_ImportCompletedEventHandler(mAltitudeImporter_ImportCompleted);
@@ -563,11 +564,11 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
                     mVideoElementCreated2.Frames = mVideoElementCreated.Frames;
                 }
 
-                mAltitudeImporter.ImportStart();
-
-                // Update the state.
+                // Update the state first: the import's own thread may end the job at once.
                 mLatestStatus.ProcessState = ProcessState.Processing;
                 mLatestStatus.Message = "Began Processing at " + System.DateTime.Now.ToString();
+
+                mAltitudeImporter.ImportStart();
             }
             catch (Exception e)
             {

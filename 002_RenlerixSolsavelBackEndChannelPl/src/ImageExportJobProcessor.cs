@@ -69,6 +69,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 		public ImageExportJobProcessor()
 		{
 			mAltitudeImporter = new AltitudeImporterClass();
+			mLogger = Renlerix.Utility.EmptyLoggerFactory.GetFromMORepo().CreateNewLogger(mCase, mModule);
 			mAltitudeImporter.NewFrame += new _IAltitudeImporterEvents_NewFrameEventHandler(mAltitudeImporter_NewFrame);
 			mAltitudeImporter.ImportCompleted += new _IAltitudeImporterEvents_ImportCompletedEventHandler(mAltitudeImporter_ImportCompleted);
 		}
@@ -266,10 +267,11 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 					tSpec.ImportType = ImportVideoType.IVT_VIDEOANDKEY;
 
 				mAltitudeImporter.ExportConfigure(tSpec);
-				mAltitudeImporter.ExportStart();
 
+				// The state is set first: the export's own thread may end the job at once.
 				mLatestStatus.ProcessState = ProcessState.Active;
 				mLatestStatus.Message = "Began Exporting at "+System.DateTime.Now.ToString();
+				mAltitudeImporter.ExportStart();
 			}
 			catch(Exception e)
 			{
