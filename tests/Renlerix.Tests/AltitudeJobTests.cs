@@ -35,7 +35,16 @@ namespace Renlerix.Tests
 			theGroup = (ElementGroup)Groups[theID];
 			return theGroup == null ? RepositoryReaderResult.NotFound : RepositoryReaderResult.Success;
 		}
-		public RepositoryWriterResult SaveVideoElement(ref VideoElement theElement) { Elements.Add(theElement); return RepositoryWriterResult.Success; }
+		/// <summary>A clip of this name is refused as when the database is down.</summary>
+		public string Unavailable;
+
+		public RepositoryWriterResult SaveVideoElement(ref VideoElement theElement)
+		{
+			if (theElement.Name == Unavailable)
+				return RepositoryWriterResult.SystemUnavailable;
+			Elements.Add(theElement);
+			return RepositoryWriterResult.Success;
+		}
 		public RepositoryWriterResult SaveAudioElement(ref AudioElement theElement) { Elements.Add(theElement); return RepositoryWriterResult.Success; }
 		public RepositoryWriterResult SaveElementGroup(ref ElementGroup theGroup) { Groups[theGroup.Label] = theGroup; return RepositoryWriterResult.Success; }
 
@@ -209,6 +218,37 @@ namespace Renlerix.Tests
 			GroupAudioElement audio = (GroupAudioElement)group.AudioElements[0];
 			Assert.Equal(4800, audio.Samples);
 			Assert.Equal(0, audio.Track);
+		}
+
+		/// <summary>
+		/// An ingest whose clip the repository refuses ends Invalid with the repository's message,
+		/// and the ingest queued behind it then runs.
+		/// </summary>
+		[Fact]
+		public void FailedIngestEndsAndNextJobStarts()
+		{
+			string jobFolder = Path.Combine(mFixture.Folder, "failing");
+			string[] frames = mFixture.MakeSequence(jobFolder, "Bars_", 3);
+			mFixture.Repository.Unavailable = "Lost";
+			JobListAgent agent = new JobListAgent(mFixture.Jobs);
+			Job[] jobs = new Job[2];
+			for (int i = 0; i < 2; i++)
+			{
+				OptionCollection options = new OptionCollection();
+				options.AddOption(Text(OptionTypeGuids.NameGuid, i == 0 ? "Lost" : "Kept"));
+				options.AddOption(Text(OptionTypeGuids.JobFolderGuid, jobFolder));
+				options.AddOption(Text(OptionTypeGuids.StartFileGuid, Path.GetFileName(frames[0])));
+				options.AddOption(Text(OptionTypeGuids.EndFileGuid, Path.GetFileName(frames[2])));
+				jobs[i] = mFixture.Factories.GetFactory(JobTypeGuids.AltitudeIngestJobGuid).BuildJob(options);
+				agent.AddPrioritizedJob(jobs[i]);
+			}
+
+			JobStatus failed = mFixture.WaitForEnd(jobs[0].JobId);
+			JobStatus next = mFixture.WaitForEnd(jobs[1].JobId);
+
+			Assert.True(failed.ProcessState == ProcessState.Invalid, failed.ProcessState + ": " + failed.Message);
+			Assert.Equal(new RepositoryException(RepositoryWriterResult.SystemUnavailable).Message, failed.Message);
+			Assert.True(next.ProcessState == ProcessState.Done, next.ProcessState + ": " + next.Message);
 		}
 
 		/// <summary>
