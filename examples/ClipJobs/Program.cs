@@ -97,9 +97,11 @@ namespace ClipJobs
 		/// </summary>
 		private static void Follow()
 		{
-			bool running = true;
-			while (running || !sDialogClosed)
+			bool running, closed;
+			do
 			{
+				// Read before the list, so the jobs submitted as the dialog closed are seen.
+				closed = sDialogClosed;
 				running = false;
 				foreach (Job job in sAgent.GetJobList())
 				{
@@ -115,6 +117,7 @@ namespace ClipJobs
 				}
 				Thread.Sleep(250);
 			}
+			while (running || !closed);
 		}
 	}
 }
