@@ -280,8 +280,10 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 
         public void ProcessJob(Job jobToProcess)
         {
-            // Check to see if we're idle. If we are, then move to the Processing state.
-            if (Interlocked.CompareExchange(ref mProcessingInterlocking, Processing, Idle) != Idle)
+            // Check to see if we're idle. If we are, then move to the Processing state. A job that
+            // has ended (no longer ingesting) may still be Saving until its completion returns.
+            if (Interlocked.CompareExchange(ref mProcessingInterlocking, Processing, Idle) != Idle
+                && Interlocked.CompareExchange(ref mProcessingInterlocking, Processing, Saving) != Saving)
             {
                 Logger.LogWarning("Processing attempted when not in idle state.");
                 return;
@@ -725,8 +727,8 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
             {
                 // This resets the state to Idle only after ConvertAudio, and through it
                 // JobCompleted, have run synchronously inside the try block. It runs on success,
-                // on cancel and on failure alike.
-                Interlocked.Exchange(ref mProcessingInterlocking, Idle);
+                // on cancel and on failure alike, unless the next job has already started.
+                Interlocked.CompareExchange(ref mProcessingInterlocking, Idle, Saving);
             }
         }
 

@@ -224,8 +224,10 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 		{
 			// Only one export runs at a time: the state goes Idle to Processing here, then
 			// Processing to Saving on completion, then back to Idle. A second call while not Idle
-			// is logged and dropped.
-			if(Interlocked.CompareExchange(ref mProcessingInterlocking, Processing, Idle) != Idle)
+			// is logged and dropped; a job that has ended (no longer exporting) may still be
+			// Saving until its completion returns.
+			if(Interlocked.CompareExchange(ref mProcessingInterlocking, Processing, Idle) != Idle
+				&& Interlocked.CompareExchange(ref mProcessingInterlocking, Processing, Saving) != Saving)
 			{
 				Logger.LogWarning( "Processing attempted when not in idle state.");
 				return;
@@ -393,7 +395,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 			}
 			finally
 			{
-				Interlocked.Exchange(ref mProcessingInterlocking, Idle);
+				Interlocked.CompareExchange(ref mProcessingInterlocking, Idle, Saving);
 			}
 		}
 
