@@ -83,6 +83,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
         {
             mCase = "AltitudePlugIn";
             mModule = "AltitudeIngestJobProcessor";
+            mLogger = EmptyLoggerFactory.GetFromMORepo().CreateNewLogger(mCase, mModule);
             mAltitudeImporter = new AltitudeImporterClass();
             mAltitudeImporter.NewFrame += new _IAltitudeImporterEvents_NewFrameEventHandler(mAltitudeImporter_NewFrame);
             mAltitudeImporter.ImportCompleted += new _IAltitudeImporterEvents_ImportCompletedEventHandler(mAltitudeImporter_ImportCompleted);
@@ -279,8 +280,10 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 
         public void ProcessJob(Job jobToProcess)
         {
-            // Check to see if we're idle. If we are, then move to the Processing state.
-            if (Interlocked.CompareExchange(ref mProcessingInterlocking, Processing, Idle) != Idle)
+            // Check to see if we're idle. If we are, then move to the Processing state. A job that
+            // has ended (no longer ingesting) may still be Saving until its completion returns.
+            if (Interlocked.CompareExchange(ref mProcessingInterlocking, Processing, Idle) != Idle
+                && Interlocked.CompareExchange(ref mProcessingInterlocking, Processing, Saving) != Saving)
             {
                 Logger.LogWarning("Processing attempted when not in idle state.");
                 return;
@@ -563,11 +566,11 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
                     mVideoElementCreated2.Frames = mVideoElementCreated.Frames;
                 }
 
-                mAltitudeImporter.ImportStart();
-
-                // Update the state.
+                // Update the state first: the import's own thread may end the job at once.
                 mLatestStatus.ProcessState = ProcessState.Processing;
                 mLatestStatus.Message = "Began Processing at " + System.DateTime.Now.ToString();
+
+                mAltitudeImporter.ImportStart();
             }
             catch (Exception e)
             {
@@ -724,8 +727,8 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
             {
                 // This resets the state to Idle only after ConvertAudio, and through it
                 // JobCompleted, have run synchronously inside the try block. It runs on success,
-                // on cancel and on failure alike.
-                Interlocked.Exchange(ref mProcessingInterlocking, Idle);
+                // on cancel and on failure alike, unless the next job has already started.
+                Interlocked.CompareExchange(ref mProcessingInterlocking, Idle, Saving);
             }
         }
 

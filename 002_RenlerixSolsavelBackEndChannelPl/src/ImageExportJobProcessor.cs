@@ -69,6 +69,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 		public ImageExportJobProcessor()
 		{
 			mAltitudeImporter = new AltitudeImporterClass();
+			mLogger = Renlerix.Utility.EmptyLoggerFactory.GetFromMORepo().CreateNewLogger(mCase, mModule);
 			mAltitudeImporter.NewFrame += new _IAltitudeImporterEvents_NewFrameEventHandler(mAltitudeImporter_NewFrame);
 			mAltitudeImporter.ImportCompleted += new _IAltitudeImporterEvents_ImportCompletedEventHandler(mAltitudeImporter_ImportCompleted);
 		}
@@ -223,8 +224,10 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 		{
 			// Only one export runs at a time: the state goes Idle to Processing here, then
 			// Processing to Saving on completion, then back to Idle. A second call while not Idle
-			// is logged and dropped.
-			if(Interlocked.CompareExchange(ref mProcessingInterlocking, Processing, Idle) != Idle)
+			// is logged and dropped; a job that has ended (no longer exporting) may still be
+			// Saving until its completion returns.
+			if(Interlocked.CompareExchange(ref mProcessingInterlocking, Processing, Idle) != Idle
+				&& Interlocked.CompareExchange(ref mProcessingInterlocking, Processing, Saving) != Saving)
 			{
 				Logger.LogWarning( "Processing attempted when not in idle state.");
 				return;
@@ -266,10 +269,11 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 					tSpec.ImportType = ImportVideoType.IVT_VIDEOANDKEY;
 
 				mAltitudeImporter.ExportConfigure(tSpec);
-				mAltitudeImporter.ExportStart();
 
+				// The state is set first: the export's own thread may end the job at once.
 				mLatestStatus.ProcessState = ProcessState.Active;
 				mLatestStatus.Message = "Began Exporting at "+System.DateTime.Now.ToString();
+				mAltitudeImporter.ExportStart();
 			}
 			catch(Exception e)
 			{
@@ -391,7 +395,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 			}
 			finally
 			{
-				Interlocked.Exchange(ref mProcessingInterlocking, Idle);
+				Interlocked.CompareExchange(ref mProcessingInterlocking, Idle, Saving);
 			}
 		}
 
