@@ -64,6 +64,15 @@ namespace Renlerix.Command.CommandClient
             ManualResetEvent manEvent = new ManualResetEvent(false);
             try
             {
+               // If the service definer now reports a different process identifier, the collection
+               // is switched to match it before the send, so a callback for that process that
+               // arrives before the send returns finds it.
+               if (mServiceFactory != null
+                   && this.mCommandCollection.MOID != mServiceFactory.ServiceDefiner.SystemDefiner.ProcessIdentifier)
+                {
+                    // services may have changed
+                    this.mCommandCollection = ServiceAgentCommandCollection.CreateInstance(mServiceFactory.ServiceDefiner.SystemDefiner);
+                }
                 CommandStatus aStatus = null;
                 // Serialises sends per agent; the wait below happens outside the lock so other
                 // submissions can go ahead.
@@ -71,15 +80,6 @@ namespace Renlerix.Command.CommandClient
                 {
                     aStatus = mServiceFactory.GetCommandService().SubmitCommand(mQueueID, theCommand, mClientFactory);
                     aStatus.Validate();                    
-                }
-               // If the service definer now reports a different process identifier, the collection
-               // is switched to match it so the handle is registered where callbacks for that
-               // process are routed.
-               if (mServiceFactory != null
-                   && this.mCommandCollection.MOID != mServiceFactory.ServiceDefiner.SystemDefiner.ProcessIdentifier)
-                {
-                    // services may have changed
-                    this.mCommandCollection = ServiceAgentCommandCollection.CreateInstance(mServiceFactory.ServiceDefiner.SystemDefiner);
                 }
                 // Registered after the send; a completion arriving in between is caught by the
                 // completed-table check inside AddCommandHandle.

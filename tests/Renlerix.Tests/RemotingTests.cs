@@ -8,6 +8,7 @@ using System.Threading;
 using Renlerix.Command;
 using Renlerix.Command.CommandClient;
 using Renlerix.Command.CommandServer;
+using Renlerix.Command.Server;
 using Renlerix.Communications;
 using Renlerix.Communications.Remoting;
 using Renlerix.Communications.Services;
@@ -26,12 +27,13 @@ namespace Renlerix.Tests
 		public const string QueueID = "Test Command Queue";
 		public readonly ServerSide Server;
 		public readonly ClientSide Client;
+		public readonly int ServerPort;
 		private readonly AppDomain mServerDomain;
 		private readonly AppDomain mClientDomain;
 
 		public RemotingFixture()
 		{
-			int serverPort = FreePort();
+			int serverPort = ServerPort = FreePort();
 			mServerDomain = NewDomain("server", serverPort);
 			mClientDomain = NewDomain("client", FreePort());
 			Server = (ServerSide)mServerDomain.CreateInstanceAndUnwrap(typeof(ServerSide).Assembly.FullName, typeof(ServerSide).FullName);
@@ -106,10 +108,23 @@ namespace Renlerix.Tests
 			get { return Heartbeat; }
 		}
 
-		private class TestQueue : CommandQueue
+		private class TestQueue : CommandQueue, ICommandQueue
 		{
 			public TestQueue() : base(RemotingFixture.QueueID, "Test queue", new ICommandType[0])
 			{
+			}
+
+			/// <summary>
+			/// A "late" command's submitter hears back only after the command has run and called back.
+			/// </summary>
+			public new CommandStatus SubmitCommand(ICommand theCommand, IClientCommandServiceFactory theClient)
+			{
+				CommandStatus status = base.SubmitCommand(theCommand, theClient);
+				if (theCommand.CommandTypeID == "late")
+				{
+					Thread.Sleep(1000);
+				}
+				return status;
 			}
 
 			protected override void DoCommand(ICommand theCommand)
@@ -205,6 +220,23 @@ namespace Renlerix.Tests
 		{
 			Assert.Equal(CommandState.Completed, mFixture.Client.Submit("take"));
 			Assert.Equal("command refused", mFixture.Client.Submit("fail"));
+		}
+
+		[Fact]
+		public void CallbackBeforeTheSubmitReturnsReachesANewClient()
+		{
+			// A new client process, whose first command calls back before its submit returns.
+			AppDomain domain = RemotingFixture.NewDomain("late-client", RemotingFixture.FreePort());
+			try
+			{
+				ClientSide client = (ClientSide)domain.CreateInstanceAndUnwrap(typeof(ClientSide).Assembly.FullName, typeof(ClientSide).FullName);
+				client.Start(mFixture.ServerPort);
+				Assert.Equal(CommandState.Completed, client.Submit("late"));
+			}
+			finally
+			{
+				AppDomain.Unload(domain);
+			}
 		}
 
 		[Fact]
