@@ -179,7 +179,16 @@ namespace Renlerix.Command.CommandServer
 				}
 				finally
 				{
-					command.CommandClient.GetClientCommandService().CommandComplete(CommandUtility.CommandServiceDefiner.SystemDefiner, command);
+					// A client that can't be told (gone, or gone before its reply came back) must
+					// not end this worker, or no later command runs.
+					try
+					{
+						command.CommandClient.GetClientCommandService().CommandComplete(CommandUtility.CommandServiceDefiner.SystemDefiner, command);
+					}
+					catch(Exception theException)
+					{
+						Logger.LogException(theException);
+					}
 				}
 			}
 		}
