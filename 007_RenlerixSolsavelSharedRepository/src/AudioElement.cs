@@ -88,6 +88,28 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 		}
 
 		/// <summary>
+		/// Only the file name is kept; the folder comes from the current Drive or SecondaryDrive,
+		/// as for video elements.
+		/// </summary>
+		public override string Filename
+		{
+			get
+			{
+				if (mFilename == null || mFilename.Length == 0)
+					return mFilename;
+				string filename = Path.Combine(Drive, Path.GetFileName(mFilename));
+				if (!File.Exists(filename) && SecondaryStorageEnabled)
+				{
+					string secondary = Path.Combine(SecondaryDrive, Path.GetFileName(mFilename));
+					if (File.Exists(secondary) || Creation == OperationalBehavior.Secondary)
+						filename = secondary;
+				}
+				return filename;
+			}
+			set { mFilename = value; }
+		}
+
+		/// <summary>
 		/// The length of the whole clip in frames at the given rate.
 		/// </summary>
 		public virtual int Frames(FrameRates frameRate)

@@ -252,7 +252,8 @@ namespace Renlerix.Tests
 		}
 
 		/// <summary>
-		/// Exporting a saved group, as the export dialog queues it, writes one Targa file a frame.
+		/// Exporting a saved group, as the export dialog queues it, writes one Targa file a frame
+		/// and copies the group's audio file, stored by its name on the audio drive, as Audio0.wav.
 		/// </summary>
 		[Fact]
 		public void ImageExportJobWritesTargaFramesOfGroup()
@@ -277,6 +278,11 @@ namespace Renlerix.Tests
 			group.Label = "7002";
 			group.Name = "Wipe";
 			group.AddVideoClip(new GroupVideoElement(clip));
+			byte[] sound = { 82, 73, 70, 70, 1, 2, 3, 4 };
+			File.WriteAllBytes(Path.Combine(AudioElement.Drive, "wipe.wav"), sound);
+			AudioElement track = new AudioElement();
+			track.Filename = "wipe.wav";
+			group.AddAudioClip(new GroupAudioElement(track));
 			mFixture.Repository.Groups["7002"] = group;
 
 			string exportFolder = Directory.CreateDirectory(Path.Combine(mFixture.Folder, "export")).FullName;
@@ -289,7 +295,9 @@ namespace Renlerix.Tests
 			JobStatus status = mFixture.WaitForEnd(job.JobId);
 
 			Assert.True(status.ProcessState == ProcessState.Complete, status.ProcessState + ": " + status.Message);
-			string[] targas = Directory.GetFiles(Path.Combine(exportFolder, "Wipe_GP-7002_JT-AI_SF-00000_EF-00002"), "*.tga");
+			string sequence = Path.Combine(exportFolder, "Wipe_GP-7002_JT-AI_SF-00000_EF-00002");
+			Assert.Equal(sound, File.ReadAllBytes(Path.Combine(sequence, "Audio0.wav")));
+			string[] targas = Directory.GetFiles(sequence, "*.tga");
 			Assert.Equal(3, targas.Length);
 			byte[] header = File.ReadAllBytes(targas[0]);
 			Assert.Equal(2, header[2]);
