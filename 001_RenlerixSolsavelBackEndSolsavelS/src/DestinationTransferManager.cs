@@ -994,7 +994,10 @@ namespace Renlerix.Solsavel.BackEnd.SolsavelServer
 			}
 			mArgs.NumBytesWritten = totalSent;
 			mArgs.TransferTime = duration;
-			mListener.Update(mArgs);
+			if(mListener != null)
+			{
+				mListener.Update(mArgs);
+			}
 		}
 
 		private void mSocketReceiver_FileTransferErrorEvent(Exception ex)

@@ -338,7 +338,10 @@ namespace Renlerix.Solsavel.BackEnd.SolsavelServer
                         mLogger.LogError(String.Format("Transfer failed for: {0}: {1}", error.FailedGroup.Name, error.ErrorMessage));
                     }
                 }
-                mListener.TransferComplete(data);
+                if (mListener != null)
+                {
+                    mListener.TransferComplete(data);
+                }
                 EndListener();
                 GroupTransferManager.Instance.TransferComplete(mTransferInfo.TransferGuid);
                 mDestinationManager = null;
@@ -385,7 +388,10 @@ namespace Renlerix.Solsavel.BackEnd.SolsavelServer
                 data.WithErrors = false;
                 data.ErrorData = null;
                 data.Message = "Transfer Cancelled";
-                mListener.TransferComplete(data);
+                if (mListener != null)
+                {
+                    mListener.TransferComplete(data);
+                }
                 NotifyComplete(data);
                 GroupTransferManager.Instance.TransferComplete(mTransferInfo.TransferGuid);
                 EndListener();
