@@ -151,14 +151,14 @@ CREATE PROCEDURE GetNumGroupsForAudio @AudioElementID AS
 SELECT COUNT(*) AS NumGroups FROM GroupAudioElement WHERE AudioElementID = @AudioElementID;
 GO
 
--- A new clip gets its ID (returned) and its dates.
+-- A new clip gets its ID (returned) and its dates, and a new GUID when it has none (NEWID()).
 CREATE PROCEDURE InsertVideoElement_V1 @Identifier, @Title, @Description, @Author, @SystemID, @Filename,
 	@Frames, @Width, @Height, @RegionX, @RegionY, @Icon, @ThumbFrame, @MediaGuid, @MediaName,
 	@ElementContentGuid, @DefaultChannel, @FrameRate, @IsProgressive AS
 INSERT INTO VideoElement (Identifier, Title, Description, Author, DateCreated, DateModified, SystemID,
 	Filename, Frames, Width, Height, RegionX, RegionY, Icon, ThumbFrame, MediaGuid, MediaName,
 	ElementContentGuid, DefaultChannel, FrameRate, IsProgressive)
-VALUES (@Identifier, @Title, @Description, @Author, datetime('now', 'localtime'), datetime('now', 'localtime'),
+VALUES (COALESCE(NULLIF(@Identifier, ''), NEWID()), @Title, @Description, @Author, datetime('now', 'localtime'), datetime('now', 'localtime'),
 	@SystemID, @Filename, @Frames, @Width, @Height, @RegionX, @RegionY, @Icon, @ThumbFrame, @MediaGuid,
 	@MediaName, @ElementContentGuid, @DefaultChannel, @FrameRate, @IsProgressive);
 SELECT last_insert_rowid() AS VideoElementID;
@@ -168,7 +168,7 @@ CREATE PROCEDURE InsertAudioElement @Identifier, @Title, @Description, @Author, 
 	@DefaultChannel, @NumTracks, @Samples, @SamplesPerSecond, @SampleWidth, @MediaGuid, @MediaName AS
 INSERT INTO AudioElement (Identifier, Title, Description, Author, DateCreated, DateModified, SystemID,
 	Filename, DefaultChannel, NumTracks, Samples, SamplesPerSecond, SampleWidth, MediaGuid, MediaName)
-VALUES (@Identifier, @Title, @Description, @Author, datetime('now', 'localtime'), datetime('now', 'localtime'),
+VALUES (COALESCE(NULLIF(@Identifier, ''), NEWID()), @Title, @Description, @Author, datetime('now', 'localtime'), datetime('now', 'localtime'),
 	@SystemID, @Filename, @DefaultChannel, @NumTracks, @Samples, @SamplesPerSecond, @SampleWidth,
 	@MediaGuid, @MediaName);
 SELECT last_insert_rowid() AS AudioElementID;

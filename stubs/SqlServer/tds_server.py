@@ -80,6 +80,7 @@ def statements(text):
 def connect(data):
     db = sqlite3.connect(data, timeout=30, isolation_level=None, check_same_thread=False)
     db.execute('PRAGMA foreign_keys = ON')
+    db.create_function('NEWID', 0, lambda: str(uuid.uuid4()))   # SQL Server's new GUID
     db.execute('PRAGMA journal_mode = WAL')
     return db
 

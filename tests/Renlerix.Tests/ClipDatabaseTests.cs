@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -95,6 +96,31 @@ namespace Renlerix.Tests
 			int groups = -1;
 			Assert.Equal(RepositoryReaderResult.Success, mRepository.GetNumGroupsForVideo(video, ref groups));
 			Assert.Equal(0, groups);
+		}
+
+		/// <summary>
+		/// Audio elements saved without a GUID each get their own where they are saved, and are
+		/// found by it (a group transfer matches copied clips by GUID).
+		/// </summary>
+		[Fact]
+		public void AudioElementsSavedWithoutGuidGetTheirOwn()
+		{
+			AudioElement[] saved = { new AudioElement(), new AudioElement() };
+			for (int i = 0; i < saved.Length; i++)
+				Assert.Equal(RepositoryWriterResult.Success, mRepository.SaveAudioElement(ref saved[i]));
+			AudioElement first = null, second = null;
+			ArrayList all = null;
+			Assert.Equal(RepositoryReaderResult.Success, mRepository.GetAudioElements(ref all));
+			foreach (AudioElement e in all)
+			{
+				if (e.ID == saved[0].ID) first = e;
+				if (e.ID == saved[1].ID) second = e;
+			}
+			Assert.False(string.IsNullOrEmpty(first.Identifier));
+			Assert.NotEqual(first.Identifier, second.Identifier);
+			AudioElement found = null;
+			Assert.Equal(RepositoryReaderResult.Success, mRepository.GetAudioElementByGuid(ref found, second.Identifier));
+			Assert.Equal(saved[1].ID, found.ID);
 		}
 
 		[Fact]
