@@ -93,19 +93,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 		/// </summary>
 		public override string Filename
 		{
-			get
-			{
-				if (mFilename == null || mFilename.Length == 0)
-					return mFilename;
-				string filename = Path.Combine(Drive, Path.GetFileName(mFilename));
-				if (!File.Exists(filename) && SecondaryStorageEnabled)
-				{
-					string secondary = Path.Combine(SecondaryDrive, Path.GetFileName(mFilename));
-					if (File.Exists(secondary) || Creation == OperationalBehavior.Secondary)
-						filename = secondary;
-				}
-				return filename;
-			}
+			get { return FilenameOnDrives(Drive, SecondaryDrive); }
 			set { mFilename = value; }
 		}
 

@@ -1190,6 +1190,44 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 			}
 		}
 		#endregion
+
+		/// <summary>
+		/// Where the stored file name stands: under drive, or under secondaryDrive when secondary
+		/// storage is on (the element types keep their own drives).
+		/// </summary>
+		protected string FilenameOnDrives(string drive, string secondaryDrive)
+		{
+			if ( mFilename == null || mFilename.Length == 0 )
+			{
+				return mFilename;
+			}
+
+			// Only the file name is kept; the folder always comes from the given drive or
+			// secondary drive.
+			string filename = Path.Combine(drive,Path.GetFileName(mFilename));
+
+			if (!File.Exists(filename) && SecondaryStorageEnabled)
+			{
+				filename = Path.Combine(secondaryDrive,Path.GetFileName(mFilename));
+
+				if (!File.Exists(filename))
+				{
+					// When the file is on neither drive, Creation decides which path is
+					// returned.
+					switch(Creation)
+					{
+						case OperationalBehavior.Secondary:
+							filename = Path.Combine(secondaryDrive,Path.GetFileName(mFilename));
+							break;
+						default:
+							filename = Path.Combine(drive,Path.GetFileName(mFilename));
+							break;
+					}
+				}
+			}
+
+			return filename;
+		}
 	}
 	#endregion
 }

@@ -318,36 +318,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 		{
 			get
 			{
-				if ( mFilename == null || mFilename.Length == 0 )
-				{
-					return mFilename;
-				}
-
-				// Only the file name is kept; the folder always comes from the current Drive or
-				// SecondaryDrive.
-				string filename = Path.Combine(Drive,Path.GetFileName(mFilename));
-
-				if (!File.Exists(filename) && SecondaryStorageEnabled)
-				{
-					filename = Path.Combine(SecondaryDrive,Path.GetFileName(mFilename));
-
-					if (!File.Exists(filename))
-					{
-						// When the file is on neither drive, Creation decides which path is
-						// returned.
-						switch(Creation)
-						{
-							case OperationalBehavior.Secondary:
-								filename = Path.Combine(SecondaryDrive,Path.GetFileName(mFilename));
-								break;
-							default:
-								filename = Path.Combine(Drive,Path.GetFileName(mFilename));
-								break;
-						}
-					}
-				}
-
-				return filename;
+				return FilenameOnDrives(Drive, SecondaryDrive);
 			}
 			set
 			{
