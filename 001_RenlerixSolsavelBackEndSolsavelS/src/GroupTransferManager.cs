@@ -207,7 +207,10 @@ namespace Renlerix.Solsavel.BackEnd.SolsavelServer
 
 			try
 			{
-				destinationManager.Transfer(data);
+				if (destinationManager.Transfer(data) == TransferResult.Failed)
+				{
+					throw new ApplicationException("Destination transfer failed");
+				}
 			}
 			catch (Exception e)
 			{
