@@ -872,9 +872,8 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 		/// <returns>An array containing the current audio track values.</returns>
 		public int[] GetAudioTrackValues(int[] TracksAsIntArray)
 		{
-			// A zeroed array the length of the request is passed as the track list, so the track
-			// numbers given are not used. For example, a request of {2, 3} sends {0, 0}.
-			int[] audioBars = new int[TracksAsIntArray.Length];
+			// A copy of the requested track numbers is passed as the track list.
+			int[] audioBars = (int[])TracksAsIntArray.Clone();
 
 			return GetAudioTrackValues(ref audioBars);
 		}
