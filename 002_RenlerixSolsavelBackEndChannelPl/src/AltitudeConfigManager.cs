@@ -240,12 +240,12 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
                 info.FrameRate = AltitudeChannelDefiner.Instance.FrameRateFromStandard(standard);
 
                 // The scan-type test looks for a capital "I" anywhere in the enum member name.
-                // With no "I" the format counts as progressive and the offset is 1. With an "I" it
-                // counts as interlaced and the offset is 2. For example, VS1920x1080_59I gives
-                // offset 2. A new member name that contains "I" for another reason would be
-                // classed as interlaced.
+                // With no "I", and not NTSC or PAL, the format counts as progressive and the offset
+                // is 1. With an "I", or for NTSC and PAL, it counts as interlaced and the offset is
+                // 2. For example, VS1920x1080_59I gives offset 2. A new member name that contains
+                // "I" for another reason would be classed as interlaced.
                 int index = standard.ToString().IndexOf("I");
-                if (index == -1)
+                if (index == -1 && standard != VideoStandard.VS525_NTSC && standard != VideoStandard.VS625_PAL)
                 {
                     info.IsProgressive = true;
                     mAltitudeController.SetOffset(1);
