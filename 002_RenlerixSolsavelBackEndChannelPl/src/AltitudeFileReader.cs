@@ -141,14 +141,14 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
                     break;
                 case VideoStandard.VS525_NTSC: // 720x486i29.97
                     videoElement.MediaType = AltitudeChannelDefiner.StandardLtvFormat;
-                    // These two standard-definition cases set IsProgressive to true, the same as
-                    // the progressive and segmented-frame cases.
-                    videoElement.IsProgressive = true;
+                    // These two standard-definition cases set IsProgressive to false, the same as
+                    // the other interlaced cases.
+                    videoElement.IsProgressive = false;
                     videoElement.FrameRate = FrameRates.RateGBR;
                     break;
                 case VideoStandard.VS625_PAL: // 720x576i25
                     videoElement.MediaType = AltitudeChannelDefiner.StandardLtvFormat;
-                    videoElement.IsProgressive = true;
+                    videoElement.IsProgressive = false;
                     videoElement.FrameRate = FrameRates.RateSD;
                     break;
                 case VideoStandard.VS720x486_23PSF: // NTSC_Widescreen_SD
