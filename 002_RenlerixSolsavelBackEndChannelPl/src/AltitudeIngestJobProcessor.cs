@@ -722,6 +722,20 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
             catch (Exception e)
             {
                 mLogger.LogException(e);
+                lock (mAgent)
+                {
+                    mIngesting = false;
+                    mVideoElementCreated = null;
+                    mVideoElementCreated2 = null;
+                    mJobProcessing = null;
+                    if (mLatestStatus != null)
+                    {
+                        mLatestStatus.ProcessState = ProcessState.Invalid;
+                        mLatestStatus.Message = e.Message;
+                        mAgent.UpdateStatus(mLatestStatus.JobId, mLatestStatus.Clone());
+                        mLatestStatus = null;
+                    }
+                }
             }
             finally
             {
@@ -1033,6 +1047,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
                         foreach (string loopPath in newFilePathsList)
                         {
                             File.Copy(file, loopPath);
+                            File.SetAttributes(loopPath, File.GetAttributes(loopPath) & ~FileAttributes.ReadOnly);
                         }
 
                         // Check to see if we can write to the primary file.
@@ -1137,10 +1152,10 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
                         else
                         {
                             // String for the new file path
-                            string newFilePath = mJobProcessing.MoveFolder + mJobProcessing.StartFile.Substring(mJobProcessing.StartFile.LastIndexOf('\\'));
+                            string newFilePath = Path.Combine(mJobProcessing.MoveFolder, Path.GetFileName(mJobProcessing.StartFile));
                             // A single source file is moved into MoveFolder and keeps its file
                             // name.
-                            File.Move(mJobProcessing.StartFile, newFilePath);
+                            File.Move(Path.Combine(mJobProcessing.JobFolder, mJobProcessing.StartFile), newFilePath);
                         }
                         break;
                     case "delete":
@@ -1154,7 +1169,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
                         else
                         {
                             // Just delete a single file.
-                            File.Delete(mJobProcessing.StartFile);
+                            File.Delete(Path.Combine(mJobProcessing.JobFolder, mJobProcessing.StartFile));
                         }
                         break;
                 }                
