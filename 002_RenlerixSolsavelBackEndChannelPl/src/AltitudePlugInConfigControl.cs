@@ -1847,7 +1847,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 			}
 
 			// Fire off Video Standard Changed Event
-			if (this.VideoStandardChangedEvent != null && this.mStartupFlag)
+			if (this.VideoStandardChangedEvent != null)
 			{
 				this.VideoStandardChangedEvent();
 			}
