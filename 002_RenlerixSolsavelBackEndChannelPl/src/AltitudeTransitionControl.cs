@@ -92,6 +92,8 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
                         }
 
                         char[] delimiterChars = { '1', '2', '3', '4', '5', '6', '7', '8', '9' };
+                        imageComboBox1.Items.Clear();
+                        mComboImageIndexes.Clear();
                         int j = 0;
                         for (int i = 0; i < list.Count; i++)
                         {
@@ -110,6 +112,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
                             {
                                 j = j + 1;
                                 imageComboBox1.Items.Add(new ImageComboBox.ImageComboBoxItem(index, j.ToString(), 0));
+                                mComboImageIndexes.Add(index);
                             }
                         }
 
@@ -119,12 +122,12 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
                         {
                             mCurrentWipeItem.WipeFile = mWipeFileLocation + "\\" + list[0].ToString() + ".wfx";
                         }
-                        // Takes the text after the last '0' in the path and swaps the wfx ending
-                        // for bmp. For example, "...\p007.wfx" gives "7.wfx", then "7." after
-                        // TrimEnd, then "7.bmp".
-                        string mfilep = mCurrentWipeItem.WipeFile.Substring(mCurrentWipeItem.WipeFile.ToString().LastIndexOf('0') + 1);
-                        string mfile = mfilep.TrimEnd('w', 'f', 'x') + "bmp";
-                        int mIndex = imageComboBox1.ImageList.Images.IndexOfKey(mfile);
+                        // Takes the thumbnail key from the file name in the same way as for the
+                        // items above. For example, "...\p007.wfx" gives "7.bmp".
+                        string mfilep = System.IO.Path.GetFileNameWithoutExtension(mCurrentWipeItem.WipeFile);
+                        int mStart = mfilep.IndexOfAny(delimiterChars, mfilep.LastIndexOf(mPrefixLetter) + 1);
+                        string mfile = (mStart >= 0 ? mfilep.Substring(mStart).Replace(" ", null) : mfilep) + ".bmp";
+                        int mIndex = mComboImageIndexes.IndexOf(imageComboBox1.ImageList.Images.IndexOfKey(mfile));
                         if (mIndex >= 0)
                         {
                             imageComboBox1.SelectedIndex = mIndex;
@@ -234,6 +237,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
         private string nameOfCurrentWipeFile;
         private int indexOfWipe;
         private System.Collections.ArrayList list;
+        private System.Collections.ArrayList mComboImageIndexes = new System.Collections.ArrayList();
         private string mPrefixLetter = string.Empty;
         private AltitudeWipeItem mCurrentWipeItem;
 
