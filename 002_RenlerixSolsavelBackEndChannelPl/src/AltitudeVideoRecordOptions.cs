@@ -23,6 +23,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 		protected const string DataRateXML = "DataRate";
 		protected const string BitDepthXML = "BitDepth";
 		protected const string ThumbnailFrameXML = "ThumbnailFrame";
+		protected const string CompressVideoXML = "CompressVideo";
 
 		#endregion
 
@@ -139,6 +140,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 					subKey.StoreSetting(DataRateXML, rb.DataRate);
 					subKey.StoreSetting(BitDepthXML, rb.BitDepth);
 					subKey.StoreSetting(ThumbnailFrameXML, rb.ThumbnailFrame);
+					subKey.StoreSetting(CompressVideoXML, rb.CompressVideo ? 1 : 0);
 				}				
 			}
 			// Written out once, after all inputs are stored.
@@ -165,6 +167,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 					((AltitudeRecordBundle)this.lstElements.Items[x]).DataRate		 = subKey.GetSetting(DataRateXML, ((AltitudeRecordBundle)this.lstElements.Items[x]).DataRate);
 					((AltitudeRecordBundle)this.lstElements.Items[x]).BitDepth		 = subKey.GetSetting(BitDepthXML, ((AltitudeRecordBundle)this.lstElements.Items[x]).BitDepth);
 					((AltitudeRecordBundle)this.lstElements.Items[x]).ThumbnailFrame = subKey.GetSetting(ThumbnailFrameXML, ((AltitudeRecordBundle)this.lstElements.Items[x]).ThumbnailFrame);
+					((AltitudeRecordBundle)this.lstElements.Items[x]).CompressVideo	 = subKey.GetSetting(CompressVideoXML, ((AltitudeRecordBundle)this.lstElements.Items[x]).CompressVideo ? 1 : 0) != 0;
 					
 					// Order matters: the control must hold the loaded values before its Item is
 					// taken back as the bundle's element.
