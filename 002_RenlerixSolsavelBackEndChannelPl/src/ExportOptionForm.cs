@@ -548,7 +548,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 
 					// The check adds ".mov" itself, so the text box holds the name without an
 					// extension.
-					if(File.Exists(Path.Combine(exportPath, fileName)+".mov"))
+					if(exportPath != null && File.Exists(Path.Combine(exportPath, fileName)+".mov"))
 					{
 						DialogResult result =  MessageBox.Show("The file " + Path.Combine(exportPath, fileName)+ " already exists. Overwrite?","Warning",MessageBoxButtons.YesNo);
 						if(result == DialogResult.No)
@@ -610,9 +610,8 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 
 		/// <summary>
 		/// Keeps the chosen height when the source ratio equals mRatio exactly. Otherwise it
-		/// derives the height from mWidth and rounds up when the whole part of the float remainder
-		/// is nonzero. For example, width 1100 with a 16/9 source gives 618.75, truncated to 618,
-		/// remainder about 1.33, so 619. A width of 0 gives 0.
+		/// derives the height from mWidth and rounds up any fraction that the cast cuts off. For
+		/// example, width 1100 with a 16/9 source gives 618.75, so 619. A width of 0 gives 0.
 		/// </summary>
 		private long GetProportionalHeight(VideoElement currentVideo)
 		{
@@ -623,7 +622,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 			{
 				//adjust the export height to be proportional to the width
 				height = (long)((float)mWidth / ratio);
-				int error = (int)(mWidth % ratio);
+				float error = ((float)mWidth / ratio) - height;
 				if(error != 0)
 				{
 					height++;
@@ -919,6 +918,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
             this.mFieldInfo = this.mVideoControl.SourceFieldData;
             this.mCodec = this.mVideoControl.Codec;
             this.mQuality = this.mVideoControl.Quality;
+            this.qualityEnum = (CodecQuality)this.mQuality;
             this.mUseAlpha = this.mVideoControl.UseAlpha;
             this.mSpecifyResolution = this.mVideoControl.SpecifyResolution;
             this.mWidth = this.mVideoControl.ExportWidth;
