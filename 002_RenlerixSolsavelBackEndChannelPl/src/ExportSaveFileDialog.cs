@@ -198,7 +198,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 
 			//get the right file type.
 			if (fileName.EndsWith(".tga"))
-				fileName = fileName.TrimEnd(new char[]{'.', 't', 'g', 'a'});
+				fileName = fileName.Substring(0, fileName.Length - 4);
 
 			for (int i = 0; i < mGroups.Count; i++)
 			{
@@ -219,9 +219,8 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 			if (Ratio != mVideoDetails.ratio)
 			{
 				height = (long)(mVideoDetails.width / Ratio);
-				// Float modulo: with width 1920 and ratio 1.7778 the height is 1080 and the
-				// remainder is nonzero, so the result becomes 1081.
-				int remainder = (int)(mVideoDetails.width % Ratio);
+				// Any fraction cut off by the cast above makes the remainder nonzero.
+				float remainder = (mVideoDetails.width / Ratio) - height;
 				//round up to make sure it's a multiple
 				if (remainder != 0)
 					height++;
