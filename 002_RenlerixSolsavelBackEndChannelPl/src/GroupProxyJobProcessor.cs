@@ -239,7 +239,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 				mNextThumbCount = 1;
 				mExporting = true;
 				mJobProcessing = jobToProcess as GroupProxyJob;
-				if (!File.Exists(mJobProcessing.VideoProxyFile))
+				if (mJobProcessing.VideoProxyFile != String.Empty && !File.Exists(mJobProcessing.VideoProxyFile))
 				{
 					throw new Exception("Failed. The VideoProxyFile does not exist");
 				}
