@@ -165,7 +165,12 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
                         {
                             byte[] theByteArray = (byte[])mAltitudeImporter.GetThumbFromLTVAndReturnJPG(mJobProcessing.VideoFile, theCurrentFrameNumber, false, 60, 192, 108, 0);
                             MemoryStream theMemoryStream = new MemoryStream(theByteArray);
-                            Bitmap img = new Bitmap(theMemoryStream);
+                            Bitmap img;
+                            using (Bitmap theStreamImage = new Bitmap(theMemoryStream))
+                            {
+                                // Copy so the thumbnail no longer depends on the stream, which is closed below.
+                                img = new Bitmap(theStreamImage);
+                            }
                             MovieExportJobStatusObject theJobStatus = (MovieExportJobStatusObject)mLatestStatus.StatusObject;
                             theJobStatus.Thumb = img;
                             theMemoryStream.Close();
