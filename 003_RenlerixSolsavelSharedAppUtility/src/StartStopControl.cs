@@ -49,7 +49,8 @@ namespace Renlerix.Solsavel.Shared.AppUtility
         protected bool mFlashOn;
         private bool mTimerRegistered;
         private System.ComponentModel.IContainer components;
-        private bool mEnabled;
+        private bool mEnabled = true;
+        private TransportState mRequestedState = TransportState.Stop;
         public StartStopControl()
         {
             InitializeComponent();
@@ -58,9 +59,10 @@ namespace Renlerix.Solsavel.Shared.AppUtility
             btnPause.Paint += new PaintEventHandler(btnPause_Paint);
             btnStop.Paint += new PaintEventHandler(btnStop_Paint);
             btnEnd.Paint += new PaintEventHandler(btnEnd_Paint);
-            // This sets the state field directly and skips ChangeColor, so every icon stays
-            // disabled until the first UpdateButtons.
+            // This sets the state field directly and then calls ChangeColor, so the icons match
+            // the Stop state from the start.
             mTransportState = TransportState.Stop;
+            ChangeColor(false);
         }
 
         protected override void Dispose(bool disposing)
@@ -68,6 +70,11 @@ namespace Renlerix.Solsavel.Shared.AppUtility
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing && mTimerRegistered)
+            {
+                mTimerRegistered = false;
+                mTimerServer.RemoveConsumer(this);
             }
             base.Dispose(disposing);
         }
@@ -323,7 +330,7 @@ namespace Renlerix.Solsavel.Shared.AppUtility
         public void EnableButtons(bool enable)
         {
             // Button Enabled flags are written only when the value differs from mEnabled, which
-            // starts false.
+            // starts true, as the buttons do.
             if (mEnabled != enable)
             {
                 btnGo.Enabled = enable;
@@ -430,12 +437,13 @@ namespace Renlerix.Solsavel.Shared.AppUtility
             get { return mTransportState; }
             set
             {
-                // Setting the current state again does nothing.
-                if (mTransportState == value)
+                // Setting the most recently requested state again does nothing.
+                if (mRequestedState == value)
                     return;
 
                 //Don't use Invoke - it will hang the app if the form isn't loaded yet
                 if (!Created) return;
+                mRequestedState = value;
                 // mTransportState changes only when the posted UpdateButtons runs, so reading the
                 // getter right after the set can still return the old state.
                 this.BeginInvoke(new UpdateButtonsDelegate(UpdateButtons), new object[] { value });
