@@ -223,9 +223,9 @@ namespace Renlerix.Solsavel.Shared.ChannelPlugIn
 
         protected virtual void LoadInfo(SettingsKey key)
         {
-            // The stored count is trusted; if it is larger than the current list, indexing the
-            // list throws ArgumentOutOfRangeException.
-            int numInputs = key.GetSetting(InputsXML,0);
+            // The stored count is limited to the current list size; extra stored inputs are
+            // ignored.
+            int numInputs = Math.Min(key.GetSetting(InputsXML,0), lstElements.Items.Count);
                 
             for(int i=0;i<numInputs;i++)
             {
