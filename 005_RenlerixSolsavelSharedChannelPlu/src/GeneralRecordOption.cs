@@ -440,6 +440,7 @@ namespace Renlerix.Solsavel.Shared.ChannelPlugIn
 		private void btnUpdateDefault_Click(object sender, EventArgs e)
 		{		
 			// Names are pushed to the parent before the elements are fetched again.
+			if(mParent==null) return;
 			mParent.UpdateDefaultNames(basicAddElementControl1.ElementName,basicAddElementControl1.Description);
 			mParent.GetElementsForGeneral();
 		}
