@@ -537,7 +537,8 @@ namespace Renlerix.Solsavel.Shared.ChannelPlugIn
                 }
                 if (mRecordController.IsRecording)
                 {
-                    throw new Exception("Already Recording");
+                    MessageBox.Show("Already Recording");
+                    return;
                 }
                 ChannelRecordArgs recordArgs = GatherInfo();
                 mRecordController.RecordCue(recordArgs);
@@ -575,7 +576,7 @@ namespace Renlerix.Solsavel.Shared.ChannelPlugIn
 			try
 			{
 				// The check sits inside the try, but the early return still runs finally, which
-				// sets the cursor from a worker thread.
+				// only sets the cursor on the UI thread.
 				if(this.InvokeRequired)
 				{
 					EmptyDelegate del = new EmptyDelegate(StartRecord);
@@ -585,7 +586,8 @@ namespace Renlerix.Solsavel.Shared.ChannelPlugIn
 				this.Cursor = Cursors.WaitCursor;
 				if(mRecordController.IsRecording)
 				{
-					throw new Exception("Already Recording");
+					MessageBox.Show("Already Recording");
+					return;
 				}
 				// A cued record only needs starting; otherwise arguments are gathered and
 				// recording starts straight away.
@@ -615,7 +617,10 @@ namespace Renlerix.Solsavel.Shared.ChannelPlugIn
 			}
 			finally
 			{
-				this.Cursor = Cursors.Default;
+				if(!this.InvokeRequired)
+				{
+					this.Cursor = Cursors.Default;
+				}
 			}
 		}
 
@@ -655,11 +660,14 @@ namespace Renlerix.Solsavel.Shared.ChannelPlugIn
 			}
             finally
             {
-                // Auto increment
-                mGeneralControl.IncrementGroupID();
-                // The group ID is incremented and settings saved even when Stop fails, so the next
-                // record uses a new ID.
-                SaveConfig();
+                if (!this.InvokeRequired)
+                {
+                    // Auto increment
+                    mGeneralControl.IncrementGroupID();
+                    // The group ID is incremented and settings saved even when Stop fails, so the next
+                    // record uses a new ID.
+                    SaveConfig();
+                }
             }
 		}
 
