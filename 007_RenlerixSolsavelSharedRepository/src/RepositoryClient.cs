@@ -596,13 +596,11 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 					foreach (VideoElement element in theElements)
 					{
 						result = reader.IsVideoElementInUse(element);
-						// FileInUse stops the loop and is returned only when
-						// displayInternalMessageBoxes is true. With it false, the loop goes on and
-						// result is overwritten by the next element, so only the last element's
-						// status is returned.
-						if (result == RepositoryReaderResult.FileInUse && displayInternalMessageBoxes)
+						// FileInUse stops the loop and is returned. The dialog is shown only when
+						// displayInternalMessageBoxes is true.
+						if (result == RepositoryReaderResult.FileInUse)
 						{
-							if (win != null)
+							if (win != null && displayInternalMessageBoxes)
 								MessageBox.Show(win, string.Format("Cannot delete video element.  Video Element {0} is in use.", element.Name));
 							return result;
 						}
@@ -659,12 +657,11 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 					foreach (AudioElement element in theElements)
 					{
 						result = reader.IsAudioElementInUse( element );
-						// Same rule as the video check: FileInUse returns early only when
-						// displayInternalMessageBoxes is true; otherwise the loop continues and
-						// later results replace it.
-						if (result == RepositoryReaderResult.FileInUse  && displayInternalMessageBoxes)
+						// Same rule as the video check: FileInUse returns early; the dialog is
+						// shown only when displayInternalMessageBoxes is true.
+						if (result == RepositoryReaderResult.FileInUse)
 						{
-							if (win != null)
+							if (win != null && displayInternalMessageBoxes)
 								MessageBox.Show(win, string.Format("Cannot delete audio element.  Audio Element {0} is in use.", element.Name));
 							return result;
 						}
@@ -1099,9 +1096,8 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 
 		public void CopyTo(Array array, int index)
 		{
-			// Hashtable.CopyTo writes DictionaryEntry items, while the enumerator yields MediaType
-			// values, so the two views hold different item types.
-			mMediaTypes.CopyTo( array, index );
+			// Copies the MediaType values, the same items the enumerator yields.
+			mMediaTypes.Values.CopyTo( array, index );
 		}
 
 		public object SyncRoot
