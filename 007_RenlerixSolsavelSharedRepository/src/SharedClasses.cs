@@ -915,9 +915,9 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 				mLoopEnabled             != group.LoopEnabled  ||
 				mLoopInFrame             != group.LoopInFrame()     ||
 				mLoopOutFrame            != group.LoopOutFrame()    ||
-				mNumLoopIterations       != group.NumLoopIterations ||
+				NumLoopIterations        != group.NumLoopIterations ||
 				mExpirationDate.Date     != group.ExpirationDate.Date||
-				mThumbFrame				 != group.ThumbFrame 		||
+				ThumbFrame				 != group.ThumbFrame 		||
 				mShowFirstFrameOnCue	 != group.ShowFirstFrameOnCue ||
 				mShowIDOnCue			 != group.ShowIDOnCue		||
 				mAudioPreset			 != group.AudioPreset		||
@@ -930,6 +930,9 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 
 			// Compare videos
 			if(NumVideoElements != group.NumVideoElements)
+				return false;
+
+			if(NumAudioElements != group.NumAudioElements)
 				return false;
 
 			foreach(GroupVideoElement video in mVideoElements)
@@ -985,6 +988,9 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 			GroupAudioElement longest = null;
 			foreach(GroupAudioElement element in mAudioElements)
 			{
+				if(element.ElementState == GroupElementState.Removed)
+					continue;
+
 				// Lengths are compared at NTSC whatever frame rate callers use later; on a tie the
 				// first element is kept.
 				if(longest == null || element.LengthInGroup(Renlerix.Utility.TimeCode.FrameRates.NTSC) > longest.LengthInGroup(Renlerix.Utility.TimeCode.FrameRates.NTSC))
