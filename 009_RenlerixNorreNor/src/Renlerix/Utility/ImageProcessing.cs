@@ -70,9 +70,9 @@ namespace Renlerix.Utility
 					ms.Close();
 					bitmap.Dispose();
 
-					// GetBuffer returns the whole internal buffer, so the array can be longer than
-					// the encoded JPEG.
-					return ms.GetBuffer();
+					// ToArray returns only the written bytes, so the array holds just the encoded
+					// JPEG.
+					return ms.ToArray();
 				}
 				catch (Exception ex)
 				{
@@ -116,6 +116,8 @@ namespace Renlerix.Utility
 			{
 				s = new MemoryStream(b);
 				Bitmap bmp = new Bitmap(s);
+				// The bitmap keeps reading from the stream, so it must stay open.
+				s = null;
 				return bmp;
 			}
 			catch (System.Exception)
