@@ -46,7 +46,8 @@ namespace Renlerix.NorreNor
 
             // just slurp the bytes in from the file specified in 
             // the options 
-            return ImageProcessing.GetImageBytes(Image.FromFile(thePath));
+            using (Image theImage = Image.FromFile(thePath))
+                return ImageProcessing.GetImageBytes(theImage);
 
         }
 
