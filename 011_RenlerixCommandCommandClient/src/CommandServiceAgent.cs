@@ -62,16 +62,18 @@ namespace Renlerix.Command.CommandClient
                 return null;
             }
             ManualResetEvent manEvent = new ManualResetEvent(false);
+            ServiceAgentCommandCollection aCollection = mCommandCollection;
             try
             {
                // If the service definer now reports a different process identifier, the collection
                // is switched to match it before the send, so a callback for that process that
                // arrives before the send returns finds it.
                if (mServiceFactory != null
-                   && this.mCommandCollection.MOID != mServiceFactory.ServiceDefiner.SystemDefiner.ProcessIdentifier)
+                   && aCollection.MOID != mServiceFactory.ServiceDefiner.SystemDefiner.ProcessIdentifier)
                 {
                     // services may have changed
-                    this.mCommandCollection = ServiceAgentCommandCollection.CreateInstance(mServiceFactory.ServiceDefiner.SystemDefiner);
+                    aCollection = ServiceAgentCommandCollection.CreateInstance(mServiceFactory.ServiceDefiner.SystemDefiner);
+                    this.mCommandCollection = aCollection;
                 }
                 CommandStatus aStatus = null;
                 // Serialises sends per agent; the wait below happens outside the lock so other
@@ -83,19 +85,19 @@ namespace Renlerix.Command.CommandClient
                 }
                 // Registered after the send; a completion arriving in between is caught by the
                 // completed-table check inside AddCommandHandle.
-                mCommandCollection.AddCommandHandle(theCommand, manEvent);
+                aCollection.AddCommandHandle(theCommand, manEvent);
                 // sleep as long as necessary for finish
                 if(!manEvent.WaitOne(CommandTimeout, false))
                 {
                     throw new Exception("Command did not complete within timeout period");
                 }
-                return this.mCommandCollection.GetCompletedCommandStatus(theCommand);
+                return aCollection.GetCompletedCommandStatus(theCommand);
             }
             finally
             {
                     // Runs on success, timeout and failure alike, so neither table keeps the
                     // command ID and the event handle is released.
-                    mCommandCollection.ClearCommand(theCommand);
+                    aCollection.ClearCommand(theCommand);
                     manEvent.Close();
             }
         }
