@@ -28,6 +28,7 @@ namespace Renlerix.Communications
 		private Queue _queue = Queue.Synchronized(new Queue());
 		private AutoResetEvent eventQueued = new AutoResetEvent(false);
 		private AutoResetEvent eventStop = new AutoResetEvent(false);
+		private ManualResetEvent eventRunning = new ManualResetEvent(true);
 
 		private Thread _qm_thread;
 
@@ -81,12 +82,20 @@ namespace Renlerix.Communications
 		{
 			try 
 			{
-				if (_qm_thread.ThreadState == ThreadState.Suspended)
+				if (_qm_thread.IsAlive && !eventRunning.WaitOne(0, false))
 				{
-					_qm_thread.Resume();
+					eventRunning.Set();
 				}
 				else 
 				{
+					if ((_qm_thread.ThreadState & ThreadState.Stopped) != 0)
+					{
+						Thread t = new Thread(new ThreadStart(this.QueueMainLoop));
+						t.Name = _qm_thread.Name;
+						t.IsBackground = true;
+						_qm_thread = t;
+					}
+					eventRunning.Set();
 					_qm_thread.Start();
 				}
 				
@@ -104,7 +113,7 @@ namespace Renlerix.Communications
 		{
 			try 
 			{
-				_qm_thread.Suspend();
+				eventRunning.Reset();
 				QueueManagerStopped(this, new QueueManagerEventArgs());
 			}
 			catch
@@ -143,6 +152,8 @@ namespace Renlerix.Communications
 				// Stop is only seen here, at the top of each pass, so a Stop issued during the
 				// idle wait below takes effect up to _idle_timeout plus 10 ms later.
 				if (WaitHandle.WaitAny(new WaitHandle[] {eventStop}, 10, true) != WaitHandle.WaitTimeout) return;
+				// Held here while paused, outside any queue operation.
+				if (WaitHandle.WaitAny(new WaitHandle[] {eventStop, eventRunning}) == 0) return;
 				
 				// The timeout is in milliseconds. Each expiry raises QueueManagerIdle and loops,
 				// so Idle repeats once per timeout for as long as nothing is queued.
@@ -160,6 +171,7 @@ namespace Renlerix.Communications
 					_qm_thread.Join(10);
 				}
 
+				if (_queue.Count == 0) continue;
 				Fetcher f = (Fetcher) _queue.Dequeue();
 				// Counted before the work item is queued, so the cap check above already includes
 				// this job even if it has not started yet.
