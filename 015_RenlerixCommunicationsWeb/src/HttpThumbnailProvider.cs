@@ -75,7 +75,7 @@ namespace Renlerix.Communications.Web
 				// With no resource, null is returned.
 				if (fetcher.Resource != null)
 				{
-					Image image = Image.FromStream(fetcher.Resource);
+					using (Image image = Image.FromStream(fetcher.Resource))
 					if (image != null)
 					{
 						bytes = ImageProcessing.GetImageBytes(image);
