@@ -272,6 +272,10 @@ namespace Renlerix.Isq.Utilities.Configuration
                 }
             }
 
+            // A stored null has no type to convert from, so the default is returned
+            if (item == null)
+                return defaultValue;
+
             // If there's an item then attempt to return it to the caller
             if (item.GetType().Equals(typeof(SettingType)))
             {
@@ -344,14 +348,18 @@ namespace Renlerix.Isq.Utilities.Configuration
                         // back from -65536.
                         returnVal = System.Drawing.Color.FromArgb(int.Parse(item.ToString()));
                     }
+                    else
+                    {
+                        success = false;
+                    }
                 }
                 catch(Exception) 
                 {
                     // Any conversion failure falls back to the default value instead of throwing.
                     success = false;
                 }
-                // A type matching none of the branches leaves returnVal null and success true, so
-                // null is stored and returned.
+                // A type matching none of the branches counts as a failure, so the default is
+                // stored and returned.
                 if (!success)
                     returnVal = defaultValue;
             }
@@ -788,8 +796,9 @@ namespace Renlerix.Isq.Utilities.Configuration
                         writer.WriteLine(string.Format("{0}={1}", setting.ToString(), settingValue));
                     }
                 }
-                // CommitFile in the finally block still runs after this return and after a
-                // failure, swapping in whatever the temporary file holds.
+                // Only a fully written temporary file is swapped in; a failed swap returns false.
+                writer.Close();
+                CommitFile(writeFile, mFileName, bakFile);
                 return true;
             }
             // Catch all so that any failures are cleanly handled
@@ -813,9 +822,8 @@ namespace Renlerix.Isq.Utilities.Configuration
                     file.Dispose();
                 }
 
-                // Runs on failure too, so a partially written temporary file can replace the
-                // destination.
-                CommitFile(writeFile, mFileName, bakFile);
+                // A temporary file left by a failed save is discarded.
+                File.Delete(writeFile);
             }
         }
 
@@ -913,6 +921,12 @@ namespace Renlerix.Isq.Utilities.Configuration
                         writer.WriteEndElement();
                     }
                 }
+
+                // Only a fully written temporary file is swapped in; a failed swap returns false.
+                writer.WriteEndElement();
+                writer.Close();
+                writer = null;
+                CommitFile(writeFile, mFileName, bakFile);
                 return true;
             }
             // Catch all so that any failures are cleanly handled
@@ -924,12 +938,9 @@ namespace Renlerix.Isq.Utilities.Configuration
             // Finally block so that I/O object are always released
             finally
             {
-                // Release the file
+                // Release the file; the writer is still set only when the save failed part way
                 if (writer != null)
                 {
-                    // Closes the Settings root opened in the try block; settings elements are
-                    // already closed by then.
-                    writer.WriteEndElement();
                     writer.Close();
                 }
                 if (file != null)
@@ -938,7 +949,8 @@ namespace Renlerix.Isq.Utilities.Configuration
                     file.Dispose();
                 }
 
-                CommitFile(writeFile, mFileName, bakFile);
+                // A temporary file left by a failed save is discarded.
+                File.Delete(writeFile);
             }
         }
 
@@ -973,6 +985,9 @@ namespace Renlerix.Isq.Utilities.Configuration
                     File.Delete(destinationFile);
                     File.Move(backupFile, destinationFile);
                 }
+
+                // Let the caller report the failed swap
+                throw;
             }
             // Finally, get rid of the temprary file
             finally
