@@ -50,7 +50,10 @@ namespace Renlerix.Isq.Utilities.Configuration
                 mContentBar.Groups.Add(group);
                 foreach (Item item in group.Items)
                 {
-                    mDialogControls.Add(item.DialogControl);
+                    if (item.DialogControl != null)
+                    {
+                        mDialogControls.Add(item.DialogControl);
+                    }
                 }
             }
         }
