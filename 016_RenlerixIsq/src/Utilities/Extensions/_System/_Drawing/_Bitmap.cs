@@ -253,8 +253,9 @@ namespace Renlerix.Isq.Utilities.Extensions._System._Drawing
         /// <returns>A <see cref="Bitmap"/> instance.</returns>
         public static Bitmap FromBytes(this Bitmap source, byte[] data)
         {
-            // Throws if data is null or is not a recognised image format.
-            using (MemoryStream ms = new MemoryStream(data))
+            // Throws if data is null or is not a recognised image format. The stream is left
+            // open because GDI+ keeps reading from it for as long as the image is in use.
+            MemoryStream ms = new MemoryStream(data);
             {
                 //  Using the 'as' routine to implicitly handle the 'is' reference
                 //      before casting it. Just casting will throw and exception if
@@ -323,9 +324,13 @@ namespace Renlerix.Isq.Utilities.Extensions._System._Drawing
 
             switch (pixelFormat)
             {
-                //  1 bye per pixel
+                //  Less than 1 byte per pixel; the size is taken from the bit count below
                 case PixelFormat.Format1bppIndexed:
                 case PixelFormat.Format4bppIndexed:
+                    bytesPerPixel = 0;
+                    break;
+
+                //  1 bye per pixel
                 case PixelFormat.Format8bppIndexed:
                     bytesPerPixel = 1;
                     break;
@@ -338,33 +343,41 @@ namespace Renlerix.Isq.Utilities.Extensions._System._Drawing
                     bytesPerPixel = 2;
                     break;
 
-                //  4 bytes per pixel
+                //  3 bytes per pixel
                 case PixelFormat.Format24bppRgb:
+                    bytesPerPixel = 3;
+                    break;
+
+                //  4 bytes per pixel
                 case PixelFormat.Format32bppRgb:
                 case PixelFormat.Format32bppPArgb:
-                case PixelFormat.Canonical:
                 case PixelFormat.Format32bppArgb:
                     bytesPerPixel = 4;
                     break;
 
-                //  8 bytes per pixel
+                //  6 bytes per pixel
                 case PixelFormat.Format48bppRgb:
+                    bytesPerPixel = 6;
+                    break;
+
+                //  8 bytes per pixel
                 case PixelFormat.Format64bppPArgb:
                 case PixelFormat.Format64bppArgb:
                     bytesPerPixel = 8;
                     break;
 
-                //  This also defaults the pixel format to 'Canonical' in cases not handled
-                //      by the 'switch' block above since if the developer does not understand
-                //      a particular format, the 'Canonical' format probably is best anyway.
+                //  This also defaults the pixel format to 32bpp ARGB, the concrete form of
+                //      'Canonical', in cases not handled by the 'switch' block above since if
+                //      the developer does not understand a particular format, it probably is best anyway.
+                case PixelFormat.Canonical:
                 default:
                     bytesPerPixel = 4;
-                    pixelFormat = PixelFormat.Canonical;
+                    pixelFormat = PixelFormat.Format32bppArgb;
                     break;
             }
 
             // For example, a 10 × 10 region at 4 bytes per pixel gives 400 bytes.
-            bytes = new byte[region.Width * region.Height * bytesPerPixel];
+            bytes = new byte[bytesPerPixel > 0 ? region.Width * region.Height * bytesPerPixel : (region.Width * System.Drawing.Image.GetPixelFormatSize(pixelFormat) + 7) / 8 * region.Height];
 
             //  Using the 'LockBits' method for fast pixel access
             bmd = source.LockBits(region, ImageLockMode.ReadOnly, pixelFormat);
