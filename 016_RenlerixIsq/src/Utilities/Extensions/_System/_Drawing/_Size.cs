@@ -41,10 +41,18 @@ namespace Renlerix.Isq.Utilities.Extensions._System._Drawing
             }
             else
             {
-                // When the ratios are equal the target itself is returned, even if it is larger
-                // than the source: 50 × 50 into 100 × 100 gives 100 × 100.
-                targetSize.Width = target.Width;
-                targetSize.Height = target.Height;
+                // When the ratios are equal the target itself is returned, unless it is larger
+                // than the source: 50 × 50 into 100 × 100 gives 50 × 50.
+                if (targetRatio > 1)
+                {
+                    targetSize.Width = target.Width;
+                    targetSize.Height = target.Height;
+                }
+                else
+                {
+                    targetSize.Width = source.Width;
+                    targetSize.Height = source.Height;
+                }
             }
 
             return targetSize;
