@@ -70,15 +70,22 @@ namespace Renlerix.Utility.Options
           return 1;
         }
 
-        // Arrays are compared by reference, so two arrays with equal bytes that are distinct
-        // objects return -1, never 1.
+        // Arrays are compared byte by byte, and then by length when one is a prefix of the other.
         if (mValue.Equals(theOption.mValue))
         {
           return 0;
         }
         else
         {
-          return -1;
+          int count = Math.Min(mValue.Length, theOption.mValue.Length);
+          for (int i = 0; i < count; i++)
+          {
+            if (mValue[i] != theOption.mValue[i])
+            {
+              return mValue[i].CompareTo(theOption.mValue[i]);
+            }
+          }
+          return mValue.Length.CompareTo(theOption.mValue.Length);
         }
       }
       else if (o is DefaultOption)
