@@ -199,7 +199,7 @@ namespace Renlerix.Utility.Options {
 		/// </summary>
 		public IOption Clone() {
 			DefaultOption theCopy = new DefaultOption(this.mDefaultable);
-			IOption theCopyOption = this.NewOption.Clone();
+			IOption theCopyOption = this.ReturnOption.Clone();
 			theCopy.ReadOnly = this.ReadOnly;
 			if(IsModified){
 				theCopy.ChangeName(this.mNewName);
