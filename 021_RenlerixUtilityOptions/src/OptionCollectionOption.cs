@@ -86,6 +86,10 @@ namespace Renlerix.Utility.Options
 
     public override string ToString()
     {
+      if (mString == null && mValue != null)
+      {
+        GetString();
+      }
       return mString;
     }
 
@@ -103,6 +107,7 @@ namespace Renlerix.Utility.Options
         if (value.GetType() == typeof(OptionCollection))
         {
           mValue = (OptionCollection)value;
+          GetString();
         }
       }
     }
