@@ -207,7 +207,7 @@ namespace Renlerix.Utility.Options
             if (destinationType == typeof(string) && value is StringListOption)
             {
                 StringListOption option = (StringListOption)value;
-                return option.ObjectValue.ToString();
+                return option.ObjectValue == null ? string.Empty : option.ObjectValue.ToString();
             }
             return base.ConvertTo(context, culture, value, destinationType);
         }
