@@ -36,7 +36,9 @@ namespace Renlerix.Utility.Options
     {
       ID = info.GetString(TableIDName);
       TableName = info.GetString(TableNameString);
-      ColumnData = (Hashtable)info.GetValue(ColumnDataName, typeof(Hashtable));
+      // Stored as the hashtable's value collection; that hashtable is filled only after the
+      // whole graph is read, so the columns are copied in on first use.
+      mStoredColumnData = (ICollection)info.GetValue(ColumnDataName, typeof(ICollection));
     }
 
     public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
@@ -67,12 +69,25 @@ namespace Renlerix.Utility.Options
       }
     }
 
+    ICollection mStoredColumnData;
     Hashtable mColumnData = new Hashtable();
+    Hashtable Columns
+    {
+      get
+      {
+        if (mStoredColumnData != null)
+        {
+          ColumnData = mStoredColumnData;
+        }
+        return mColumnData;
+      }
+    }
+
     public void AddColumnData(IColumnData theData)
     {
       // Columns are keyed by name, so a later option with the same column name replaces the
       // earlier one.
-      mColumnData[theData.DataColumnName] = theData;
+      Columns[theData.DataColumnName] = theData;
     }
 
     #region ITableFactory Members
@@ -94,11 +109,12 @@ namespace Renlerix.Utility.Options
       get
       {
         // Hashtable order is not defined, so columns are added in no set order.
-        return mColumnData.Values;
+        return Columns.Values;
       }
       set
       {
         // Assigning replaces every existing column; null leaves the table with none.
+        mStoredColumnData = null;
         mColumnData = new Hashtable();
         if (value == null)
         {
