@@ -486,7 +486,8 @@ namespace Renlerix.Playlist
 			// target, triggers or flags.
 			if (item == null)
 				return theCopy;
-			item.SetTarget(this.Target);
+			if (this.Target != null)
+				item.SetTarget(this.Target);
 			// The copy already holds the immediate trigger from its constructor; adding any other
 			// trigger removes it again.
 			foreach (PlaylistTrigger theTrigger in this.Triggers)
