@@ -149,8 +149,8 @@ namespace Renlerix.Playlist
 		{
 			get
 			{
-				// mTargets is only null if the constructor was bypassed, for example by the
-				// deserialization constructor, because the field is not serialized.
+				// Both constructors create the table, so it is null only for an object built
+				// without either.
 				if (mTargets != null)
 					return mTargets.Values;
 
@@ -733,8 +733,8 @@ namespace Renlerix.Playlist
 			}
 			else
 			{
-				// This path re-creates both tables, for example after deserialization where they
-				// are not restored. A target added here drops any triggers already held.
+				// Re-creates both tables if they are missing; a target added here drops any
+				// triggers already held.
 				mTargets = Hashtable.Synchronized(new Hashtable());
 				mTriggers = Hashtable.Synchronized(new Hashtable());
 				mTargets.Add( theTarget.ID, theTarget);
@@ -804,6 +804,9 @@ namespace Renlerix.Playlist
 		private Playlist(SerializationInfo info, StreamingContext context)
 			:base (info, context)
 		{
+			// Targets and triggers are not serialized, so both tables start empty here.
+			mTargets = Hashtable.Synchronized( new Hashtable() );
+			mTriggers = Hashtable.Synchronized( new Hashtable() );
 			// Each field is read separately and logged on failure, so data saved without one of
 			// these values still loads. The missing field keeps its default.
 			try
