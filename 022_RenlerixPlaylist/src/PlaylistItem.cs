@@ -379,7 +379,7 @@ namespace Renlerix.Playlist
 
 		/// <summary>
 		/// The transition type is not serialized. After deserialization it stays null until it is
-		/// set, and SerializeTransitionType then throws.
+		/// set, and SerializeTransitionType then returns null.
 		/// </summary>
 		[NonSerialized]
 		protected ITransitionType mTransitionType;
@@ -442,11 +442,11 @@ namespace Renlerix.Playlist
 		/// </summary>
 		public string SerializeTransitionType
 		{
-			// Reading this throws while TransitionType is null. The setter ignores input, so the
+			// Reading this returns null while TransitionType is null. The setter ignores input, so the
 			// value only goes out, for XML.
 			get
 			{
-				return TransitionType.ToString();
+				return TransitionType == null ? null : TransitionType.ToString();
 			}
 			set
 			{
@@ -467,7 +467,9 @@ namespace Renlerix.Playlist
 		/// </summary>
 		protected override IDefiner CreateNew()
 		{
-			return new PlaylistMediaItem( PlayableItem, ID );
+			PlaylistMediaItem copy = new PlaylistMediaItem( PlayableItem, ID );
+			copy.TransitionType = TransitionType;
+			return copy;
 		}
 
 		protected override IDefiner CreateCopy( IDefiner theCopy )
