@@ -23,15 +23,15 @@ namespace Renlerix.Playlist
 		private ITransitionType mTransition = null;
 
 		/// <summary>
-		/// Copy constructor: clones the definer and shares the transition instance, but starts with
-		/// empty options, so the source's options are not copied.
+		/// Copy constructor: clones the definer and the source's options, and shares the transition
+		/// instance.
 		/// </summary>
 		public PlaylistTarget(PlaylistTarget theTarget)
 		{
 			if (theTarget == null)
 				throw new Exception("Target may not be null");
 
-			mOptions = new OptionCollection( );
+			mOptions = theTarget.Options.Clone( );
 			mTarget = theTarget.TargetDefiner.Clone( ) as TargetDefiner;
 
 			Transition = theTarget.Transition;
@@ -113,7 +113,7 @@ namespace Renlerix.Playlist
 		{
 			if (theOption != null)
 			{
-				if (theOption.OptionId.ToString() != "5FD7635D-60A4-4517-BE5D-D34BC2FA5AA6")
+				if (!string.Equals(theOption.OptionId.ToString(), "5FD7635D-60A4-4517-BE5D-D34BC2FA5AA6", StringComparison.OrdinalIgnoreCase))
 					Options[theOption.OptionId] = theOption;
 			}
 		}
