@@ -26,7 +26,7 @@ namespace Renlerix.Playlist.PlaylistService
 
 				if (currentTakeStage != null
 					&& currentTakeStage.ID == "ECAF2072-B8A9-446f-95B7-362317BF8257"
-					&& outputState.ID != OutputState.OnAirId)
+					&& (outputState == null || outputState.ID != OutputState.OnAirId))
 				{
 					lastItemWithActiveOutput = playlist.FindItemByID(itemStatus.Location.PlaylistItemID);
 				}
