@@ -218,8 +218,9 @@ namespace Renlerix.Playlist.PlaylistService
                     if (Current != null)
                     {
                         // If the cursor has changed, add the current cursor to history
-                        if (mLastCursorNull == false && !mCursorHistory.Contains(Current))
+                        if (mLastCursorNull == false)
                         {
+                            mCursorHistory.Remove(Current);
                             mCursorHistory.Add(Current);
                             // Drops the oldest entry, so the history keeps the 10 most recent
                             // distinct items.
