@@ -312,53 +312,56 @@ namespace Renlerix.Playlist.PlaylistService
 		/// <param name="playlist">The playlist to replace ours with</param>
 		public void SwapPlaylist(IPlaylist playlist)
 		{
-			// create new status collection, plugging in existing statuses where
-			// they seem to apply
-			ArrayList statusCollection = new ArrayList(PlaylistItemStatus.CreateStatusList(playlist));
-
-			// FindStatus here still reads the old playlist and old status list, because both are
-			// replaced only after the loop.
-			for (int i = 0; i < playlist.NumItems; i++)
+			lock(mStatusUpdateLock)
 			{
-				IPlaylistItem item = playlist[i];
-				PlaylistItemStatus oldStatus = FindStatus(item.ID);
-				if (oldStatus != null)
+				// create new status collection, plugging in existing statuses where
+				// they seem to apply
+				ArrayList statusCollection = new ArrayList(PlaylistItemStatus.CreateStatusList(playlist));
+
+				// FindStatus here still reads the old playlist and old status list, because both are
+				// replaced only after the loop.
+				for (int i = 0; i < playlist.NumItems; i++)
 				{
-					PlaylistItemStatus newStatus = (PlaylistItemStatus)statusCollection[i];
-					if (oldStatus.ItemStateStatus != null)
+					IPlaylistItem item = playlist[i];
+					PlaylistItemStatus oldStatus = FindStatus(item.ID);
+					if (oldStatus != null)
 					{
-						newStatus.UpdateStatus(PlaylistItemState.ItemStatusCollection.ID, oldStatus.ItemStateStatus);
-					}
-					if (oldStatus.NextTakeStage != null)
-					{
-						newStatus.UpdateStatus(TakeStage.NextTakeStageCollection.ID, oldStatus.NextTakeStage);
-					}
-					if (oldStatus.CurrentTakeStage != null)
-					{
-						newStatus.UpdateStatus(TakeStage.CurrentTakeStageCollection.ID, oldStatus.CurrentTakeStage);
-					}
-					if (oldStatus.GetStatus(AssetStatus.AssetStatusCollection.ID, "1CD3F3AA-87F0-4135-8C76-E19073856FD3") != null)
-					{
-						newStatus.UpdateStatus(AssetStatus.AssetStatusCollection.ID, oldStatus.GetStatus(AssetStatus.AssetStatusCollection.ID, "1CD3F3AA-87F0-4135-8C76-E19073856FD3"));
-					}
-					if (oldStatus.GetStatus(OutputState.OutputStateStatusCollection.ID, OutputState.OutputStateStatusTypeId) != null)
-					{
-						newStatus.UpdateStatus(OutputState.OutputStateStatusCollection.ID, oldStatus.GetStatus(OutputState.OutputStateStatusCollection.ID, OutputState.OutputStateStatusTypeId));
-					}
-					if (oldStatus.GetStatus("C9593E09-0AFF-480f-A810-3B1B03376D54", "64647AA5-5B41-43cd-8F30-9926A54E466D") != null)
-					{
-						newStatus.UpdateStatus("C9593E09-0AFF-480f-A810-3B1B03376D54", oldStatus.GetStatus("C9593E09-0AFF-480f-A810-3B1B03376D54", "64647AA5-5B41-43cd-8F30-9926A54E466D"));
-					}
-					if (oldStatus.GetStatus("B9936A27-ACC5-4917-83DC-1FBF9004F332", "64647AA5-5B41-43cd-8F30-9926A54E466D") != null)
-					{
-						newStatus.UpdateStatus("B9936A27-ACC5-4917-83DC-1FBF9004F332", oldStatus.GetStatus("B9936A27-ACC5-4917-83DC-1FBF9004F332", "64647AA5-5B41-43cd-8F30-9926A54E466D"));
+						PlaylistItemStatus newStatus = (PlaylistItemStatus)statusCollection[i];
+						if (oldStatus.ItemStateStatus != null)
+						{
+							newStatus.UpdateStatus(PlaylistItemState.ItemStatusCollection.ID, oldStatus.ItemStateStatus);
+						}
+						if (oldStatus.NextTakeStage != null)
+						{
+							newStatus.UpdateStatus(TakeStage.NextTakeStageCollection.ID, oldStatus.NextTakeStage);
+						}
+						if (oldStatus.CurrentTakeStage != null)
+						{
+							newStatus.UpdateStatus(TakeStage.CurrentTakeStageCollection.ID, oldStatus.CurrentTakeStage);
+						}
+						if (oldStatus.GetStatus(AssetStatus.AssetStatusCollection.ID, "1CD3F3AA-87F0-4135-8C76-E19073856FD3") != null)
+						{
+							newStatus.UpdateStatus(AssetStatus.AssetStatusCollection.ID, oldStatus.GetStatus(AssetStatus.AssetStatusCollection.ID, "1CD3F3AA-87F0-4135-8C76-E19073856FD3"));
+						}
+						if (oldStatus.GetStatus(OutputState.OutputStateStatusCollection.ID, OutputState.OutputStateStatusTypeId) != null)
+						{
+							newStatus.UpdateStatus(OutputState.OutputStateStatusCollection.ID, oldStatus.GetStatus(OutputState.OutputStateStatusCollection.ID, OutputState.OutputStateStatusTypeId));
+						}
+						if (oldStatus.GetStatus("C9593E09-0AFF-480f-A810-3B1B03376D54", "64647AA5-5B41-43cd-8F30-9926A54E466D") != null)
+						{
+							newStatus.UpdateStatus("C9593E09-0AFF-480f-A810-3B1B03376D54", oldStatus.GetStatus("C9593E09-0AFF-480f-A810-3B1B03376D54", "64647AA5-5B41-43cd-8F30-9926A54E466D"));
+						}
+						if (oldStatus.GetStatus("B9936A27-ACC5-4917-83DC-1FBF9004F332", "64647AA5-5B41-43cd-8F30-9926A54E466D") != null)
+						{
+							newStatus.UpdateStatus("B9936A27-ACC5-4917-83DC-1FBF9004F332", oldStatus.GetStatus("B9936A27-ACC5-4917-83DC-1FBF9004F332", "64647AA5-5B41-43cd-8F30-9926A54E466D"));
+						}
 					}
 				}
-			}
 
-			// This swap is done outside mStatusUpdateLock.
-			mPlaylist = playlist;
-			mPlaylistItemStatuses = statusCollection;
+				// This swap is done inside mStatusUpdateLock.
+				mPlaylist = playlist;
+				mPlaylistItemStatuses = statusCollection;
+			}
 		}
 
 		/// <summary>
