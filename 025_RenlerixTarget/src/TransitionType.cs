@@ -49,6 +49,7 @@ namespace Renlerix.Target
 		    DurationPrototype.OptionValue = 0;
 
 		    DirectionProperty = new StringListOption(typeof(TransitionDirection));
+		    DirectionProperty.OptionId = new Guid(TransitionDirectionID);
 		    DirectionProperty.Name = "Direction";
 		    DirectionProperty.Description = "The direction of the transition";
 			DirectionProperty.ObjectValue = TransitionDirection.LeftToRight;
