@@ -231,10 +231,9 @@ namespace Renlerix.Time
 				mLoopThread = Thread.CurrentThread;
 				CurrentState = StartState;
 				
-				// Exchanging the field with itself acts as a fenced read, so a Stopping or
-				// Disposed value set by another thread ends the loop after the current state
-				// returns.
-				while( Interlocked.Exchange( ref mStarted, mStarted ) == (int) StateMachineState.Started  )
+				// A volatile read of the field sees a Stopping or Disposed value set by another
+				// thread, which ends the loop after the current state returns.
+				while( Thread.VolatileRead( ref mStarted ) == (int) StateMachineState.Started  )
 				{
 					string currentStateString = Enum.GetName( mStateEnumerationType, CurrentState );
 					Logger.LogInfo( "BeforeExecuteState: " + currentStateString );
@@ -251,8 +250,9 @@ namespace Renlerix.Time
 			finally
 			{
 				mLoopThread = null;
-				// Only Stopping goes back to Stopped; a Disposed value is left in place so Start
-				// stays refused.
+				// Only Stopping, or Started left by an exception, goes back to Stopped; a Disposed
+				// value is left in place so Start stays refused.
+				Interlocked.CompareExchange( ref mStarted, (int) StateMachineState.Stopped, (int) StateMachineState.Started );
 				Interlocked.CompareExchange( ref mStarted, (int) StateMachineState.Stopped, (int) StateMachineState.Stopping );
 			}
 		}
@@ -275,7 +275,7 @@ namespace Renlerix.Time
 		#region Accessors
 		protected bool Started
 		{
-			get	{ return( Interlocked.Exchange( ref mStarted, mStarted ) == (int) StateMachineState.Started ); }
+			get	{ return( Thread.VolatileRead( ref mStarted ) == (int) StateMachineState.Started ); }
 		}
 
 		protected int CurrentState
@@ -357,7 +357,7 @@ namespace Renlerix.Time
 		#region Dispose
 		private bool Disposed
 		{
-			get { return Interlocked.Exchange( ref mStarted, mStarted ) == (int) StateMachineState.Disposed; }
+			get { return Thread.VolatileRead( ref mStarted ) == (int) StateMachineState.Disposed; }
 		}
 
 		public void Dispose()
