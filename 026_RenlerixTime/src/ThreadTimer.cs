@@ -131,6 +131,11 @@ namespace Renlerix.Time
 			{
 				//probably already been disposed
 			}
+			catch( System.Exception )
+			{
+				Interlocked.Exchange( ref mStopInterlocked, 0 );
+				throw;
+			}
 			
 			Interlocked.Exchange( ref mStopInterlocked, 0 );			
 		}
