@@ -110,8 +110,12 @@ namespace Renlerix.Utility.Heartbeat.HeartbeatService
 		{
 			// Snapshot the receiver list so registering or unregistering during the loop cannot
 			// throw from inside the enumeration.
-			IHeartbeatReceiver[] receivers = new IHeartbeatReceiver[mHeartbeatReceivers.Count];
-			mHeartbeatReceivers.CopyTo(receivers);
+			IHeartbeatReceiver[] receivers;
+			lock(mHeartbeatReceivers)
+			{
+				receivers = new IHeartbeatReceiver[mHeartbeatReceivers.Count];
+				mHeartbeatReceivers.CopyTo(receivers);
+			}
 
 			foreach(IHeartbeatReceiver receiver in receivers)
 			{
@@ -125,13 +129,15 @@ namespace Renlerix.Utility.Heartbeat.HeartbeatService
 		public void UnregisterHeartbeatReceiver(IHeartbeatReceiver receiver)	
 		{
 			if(receiver != null)
-				mHeartbeatReceivers.Remove(receiver);
+				lock(mHeartbeatReceivers)
+					mHeartbeatReceivers.Remove(receiver);
 		}
 
 		public void RegisterHeartbeatReceiver(IHeartbeatReceiver receiver)	
 		{
 			if(receiver != null)
-				mHeartbeatReceivers.Add(receiver);
+				lock(mHeartbeatReceivers)
+					mHeartbeatReceivers.Add(receiver);
 		}
 
 		public void Ping()
