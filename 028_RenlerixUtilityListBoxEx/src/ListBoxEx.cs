@@ -59,6 +59,9 @@ public class ListBoxEx : UserControl
 	protected System.Windows.Forms.ToolTip toolTip;
 	private System.Windows.Forms.Button btnAddEdit;
 	private System.ComponentModel.IContainer components;
+	private bool removeHidden;
+	private bool upHidden;
+	private bool downHidden;
     #endregion
 
     #region constructors and destructor
@@ -134,10 +137,11 @@ public class ListBoxEx : UserControl
             btnRemove.Enabled = value;
             btnRemove.Visible = value;
             // Hiding Remove shifts Add right by one button width, closing the gap. The shift is
-            // applied on every false assignment, so setting false twice shifts Add twice.
-            if (!value)
+            // applied only when the state changes, and showing Remove again shifts Add back.
+            if (value == removeHidden)
             {
-                int width = btnRemove.Width;
+                removeHidden = !value;
+                int width = value ? -btnRemove.Width : btnRemove.Width;
                 int newX = btnAddEdit.Location.X + width;
                 btnAddEdit.Location = new Point(newX, ButtonYPosition);
             }
@@ -156,9 +160,10 @@ public class ListBoxEx : UserControl
             btnUp.Visible = value;
             // Hiding Up shifts Remove and Add right by Up's width. With 24-pixel buttons, Add
             // moves from 0 to 24.
-            if (!value)
+            if (value == upHidden)
             {
-                int width = btnUp.Width;
+                upHidden = !value;
+                int width = value ? -btnUp.Width : btnUp.Width;
                 int newX = btnRemove.Location.X + width;
                 btnRemove.Location = new Point(newX, ButtonYPosition);
                 newX = btnAddEdit.Location.X + width;
@@ -179,9 +184,10 @@ public class ListBoxEx : UserControl
             btnDown.Visible = value;
             // Hiding Down shifts every button left of it right by Down's width, keeping the
             // toolbar flush against the right side.
-            if (!value)
+            if (value == downHidden)
             {
-                int width = btnDown.Width;
+                downHidden = !value;
+                int width = value ? -btnDown.Width : btnDown.Width;
                 int newX = btnUp.Location.X + width;
                 btnUp.Location = new Point(newX, ButtonYPosition);
                 newX = btnRemove.Location.X + width;
