@@ -20,7 +20,14 @@ namespace Renlerix.Utility.ListBoxEx
             // row reselected.
             if (e.KeyChar == (char)(Keys.Return))
             {
-                SetItem(Text);
+                if (Text.Trim() == string.Empty)
+                {
+                    SetToDefault();
+                }
+                else
+                {
+                    SetItem(Text);
+                }
             }
             if (e.KeyChar == (char)(Keys.Escape))
             {
