@@ -152,9 +152,11 @@ namespace Renlerix.Utility.ListBoxEx
         /// </summary>
         public void HighlightNext()
         {
-            // There is no bounds check: going past the last item or before -1 makes the
-            // SelectedIndex setter throw.
-            this.SelectedIndex++;            
+            // Stays on the last item instead of stepping past it.
+            if (this.SelectedIndex < this.Items.Count - 1)
+            {
+                this.SelectedIndex++;
+            }
         }
 
         /// <summary>
@@ -162,7 +164,11 @@ namespace Renlerix.Utility.ListBoxEx
         /// </summary>
         public void HighlightPrevious()
         {
-            this.SelectedIndex--;
+            // With no selection (-1) nothing changes; going before -1 makes the setter throw.
+            if (this.SelectedIndex > -1)
+            {
+                this.SelectedIndex--;
+            }
         }
 
 		/// <param name="e">KeyEventArgs</param>
@@ -245,9 +251,8 @@ namespace Renlerix.Utility.ListBoxEx
 		public void MoveSelectedDown()
 		{
 			int index = this.SelectedIndex;
-			// With no selection the index is -1, so this check passes, and RemoveAt(-1) then
-			// throws.
-			if ((index+1) < Items.Count)
+			// With no selection the index is -1 and nothing is moved.
+			if (index >= 0 && (index+1) < Items.Count)
 			{
 				object item = this.SelectedItem;
                 Items.RemoveAt(index);
