@@ -79,10 +79,9 @@ namespace Renlerix.Utility.ListBoxEx
         /// <param name="displayName">the name to display</param>
         public ListItem(string name, string displayName)
         {
-            // The fields are assigned directly here, so null arguments stay null instead of
-            // becoming empty strings.
-            mName = name;
-            mShowName = displayName;
+            // The properties are assigned here, so null arguments become empty strings.
+            Name = name;
+            ShowName = displayName;
         }
         /// <summary>
         /// Constructor
