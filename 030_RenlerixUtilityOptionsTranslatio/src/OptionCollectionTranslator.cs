@@ -175,10 +175,10 @@ namespace Renlerix.Utility.Options.Translation
                     retValue.Name = optionRows[0]["Name"].ToString();
                     retValue.Description = optionRows[0]["Description"].ToString();
                 }
-                // The mapping's ReadOnly value is written straight into TableEdit. A value
+                // The negated ReadOnly value from the mapping is written into TableEdit. A value
                 // bool.Parse rejects goes to the outer catch, which returns the option as it
                 // stands at that point.
-                retValue.ColumnData.TableEdit = bool.Parse(optionRows[0]["ReadOnly"].ToString());
+                retValue.ColumnData.TableEdit = !bool.Parse(optionRows[0]["ReadOnly"].ToString());
 
                 // Get the table data for the currently selected api from the option rows
                 DataRow[] tableRows = optionRows[0].GetChildRows("Option_OptionTables");
