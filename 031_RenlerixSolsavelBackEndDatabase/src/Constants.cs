@@ -494,7 +494,7 @@ namespace Renlerix.Solsavel.BackEnd.Database
         /// <returns>the column data structure including the columns index</returns>
         static internal ColumnData GetColumnData(SqlDataReader r, string col)
         {
-            ColumnData colData = new ColumnData();
+            ColumnData colData = new ColumnData(col);
 
             // The name is recorded before the lookup, so it is kept even when the column is not
             // found.
