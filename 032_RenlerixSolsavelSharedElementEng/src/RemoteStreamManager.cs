@@ -46,9 +46,9 @@ namespace Renlerix.Solsavel.Shared.ElementEngineCommon {
                 mDefaultStream = mStreams[ manager.DefaultStream.StreamConfigurationCopy.ID ] as IStream;
             }else{
                 mStreams.Clear( );
-                mSortedStreams.Clear( );
+                if( mSortedStreams != null ) mSortedStreams.Clear( );
                 // After a null manager the sorted list is null, so a later DisableStreams call
-                // fails at mSortedStreams.Contains.
+                // skips the sorted list.
                 mSortedStreams = null;
                 return;
             }
@@ -70,7 +70,7 @@ namespace Renlerix.Solsavel.Shared.ElementEngineCommon {
                 if( mStreams.Contains( streamID ) ) {
                     // The stream is removed from both the lookup and the sorted list so the two
                     // stay consistent.
-                    if( mSortedStreams.Contains( mStreams[ streamID ] ) )
+                    if( mSortedStreams != null && mSortedStreams.Contains( mStreams[ streamID ] ) )
                         mSortedStreams.Remove( mStreams[ streamID ] );
 
                     mStreams.Remove( streamID );
