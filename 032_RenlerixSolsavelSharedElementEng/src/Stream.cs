@@ -729,6 +729,7 @@ namespace Renlerix.Solsavel.Shared.ElementEngineCommon
 			playArgs.StartFrame = args.StartFrame;
 			playArgs.StopFrame = args.StopFrame;
 			playArgs.ToAir = args.ToAir;
+			playArgs.DoNotShowFirstFrameOnCue = args.DoNotShowFirstFrameOnCue;
 			playArgs.OverrideGroupLoopOptions = args.OverrideGroupLoopOptions;
             // The global cue option overrides the group's own first-frame and ID flags, except
             // during standby. Standby cues set ShowIDOnCue themselves, and that setting must
