@@ -82,7 +82,13 @@ namespace Renlerix.Solsavel.Shared.ElementEngineCommon
 		/// </summary>
 		public IList Streams
 		{
-			get	{ return lstStreams.Items; }
+			get
+			{
+				ArrayList streams = new ArrayList();
+				foreach( StreamListData data in mStreams )
+					streams.Add( data.Stream );
+				return streams;
+			}
 
 			set { UpdateList(value);
 				// Selecting the first item raises SelectedIndexChanged, which shows that stream's
@@ -275,6 +281,7 @@ namespace Renlerix.Solsavel.Shared.ElementEngineCommon
 
 		private void UpdateList(IList values )
 		{
+			mPreviousIndex = -1;
 			mStreams.Clear();
 			lstStreams.Items.Clear();
 			foreach( Stream stream in values ) 
