@@ -48,6 +48,7 @@ namespace Renlerix.Solsavel.Shared.ElementEngineCommon {
 				// Pending edits go to the outgoing stream before it is replaced.
 				if( mStream != null ) {
 					GetControlValues( );
+                    mStream.StreamConfiguration.ConfigurationChanged -= new EmptyDelegate(StreamConfiguration_ConfigurationChanged);
 				}
 
 				mStream = value;
