@@ -97,8 +97,7 @@ namespace Renlerix.Solsavel.Shared.ElementEngineCommon
 			{
 				mStream.RegisterTransitionInfoListener(this);
 			}
-			// The configuration handler is attached only here, never removed, and not moved across
-			// when UpdateStream switches streams.
+			// The configuration handler is moved across by UpdateStream and removed on Dispose.
 			mStream.StreamConfiguration.ConfigurationChanged+=new EmptyDelegate(StreamConfiguration_ConfigurationChanged);
 		}
 
@@ -175,7 +174,7 @@ namespace Renlerix.Solsavel.Shared.ElementEngineCommon
 
 		public void UpdateStream(IStream newStream,bool unRegisterWithPrevious)
 		{
-			if (!(newStream is Stream))
+			if ((newStream!=null)&&!(newStream is Stream))
 			{
 				throw new ArgumentException("Stream Listener only works on Stream Objects");
 			}
@@ -184,6 +183,7 @@ namespace Renlerix.Solsavel.Shared.ElementEngineCommon
 			{
 				if (mStream!=null)
 				{
+					mStream.StreamConfiguration.ConfigurationChanged-=new EmptyDelegate(StreamConfiguration_ConfigurationChanged);
 			
 					if (unRegisterWithPrevious)
 					{
@@ -216,6 +216,7 @@ namespace Renlerix.Solsavel.Shared.ElementEngineCommon
 				this.ListenToSpeed(true);
 				this.ListenToFrameRate(true);
 				this.ListenToTransitionInfo(true);
+				mStream.StreamConfiguration.ConfigurationChanged+=new EmptyDelegate(StreamConfiguration_ConfigurationChanged);
 			}
 
 		}
@@ -305,7 +306,7 @@ namespace Renlerix.Solsavel.Shared.ElementEngineCommon
 			try
 			{
 				//Stream may be pulled at any time and not return a valid object.
-				this.UpdateStream(null,false);
+				this.UpdateStream(null,true);
 			}
 			catch (Exception )
 			{
