@@ -173,7 +173,11 @@ namespace Renlerix.Solsavel.Shared.ElementEngineCommon
         /// </summary>
         public void UpdateChannel(string channelID, string pathToParentKey)
         {
-            if (pathToParentKey != this.PathToParentKey)
+            string oldPath = mPathToParentKey;
+            this.PathToParentKey = pathToParentKey;
+            bool pathChanged = mPathToParentKey != oldPath;
+            mPathToParentKey = oldPath;
+            if (pathChanged)
                 this.RemoveFromConfiguration();
             mChannelID = channelID;
             this.PathToParentKey = pathToParentKey;  // pathToParentKey can be null (but not channelID)
