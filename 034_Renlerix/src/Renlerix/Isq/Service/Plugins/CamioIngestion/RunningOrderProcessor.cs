@@ -132,7 +132,10 @@ namespace Renlerix.Isq.Service.Plugins.CamioIngestion
                     if (this.runningOrderQueue.Count == 0)
                     {
                         // this will release our lock and block us until signaled
-                        Monitor.Wait(this.runningOrderQueueLock);
+                        if (this.keepProcessing)
+                        {
+                            Monitor.Wait(this.runningOrderQueueLock);
+                        }
                     }
                     else
                     {
