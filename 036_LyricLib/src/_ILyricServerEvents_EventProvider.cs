@@ -435,10 +435,33 @@ namespace LyricLib
         }
         public void Dispose()
         {
-            this.Finalize();
-            // After the explicit call above, this keeps the garbage collector from running
-            // finalization on this object again.
+            this.ReleaseSinks();
+            // After the sinks are released above, this keeps the garbage collector from running
+            // finalization on this object.
             GC.SuppressFinalize(this);
+        }
+        private void ReleaseSinks()
+        {
+            System.Threading.Monitor.Enter(this);
+            try
+            {
+                if (this.m_ConnectionPoint != null)
+                {
+                    int count = this.m_aEventSinkHelpers.Count;
+                    for (int index = 0; index < count; index++)
+                    {
+                        _ILyricServerEvents_SinkHelper helper = (_ILyricServerEvents_SinkHelper)this.m_aEventSinkHelpers[index];
+                        this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                    }
+                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                    this.m_ConnectionPoint = null;
+                    this.m_aEventSinkHelpers = null;
+                }
+            }
+            finally
+            {
+                System.Threading.Monitor.Exit(this);
+            }
         }
     }
 }
