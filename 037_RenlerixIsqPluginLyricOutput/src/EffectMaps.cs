@@ -40,11 +40,10 @@ namespace Renlerix.Isq.Plugin.LyricOutput
                 // Create a serializer for the whole map so it is written with the Mappings/Map
                 // layout set by the attributes.
                 XmlSerializer serializer = new XmlSerializer(typeof(EffectMapXML));
-                TextWriter writer = new StreamWriter(filepath);
-                serializer.Serialize(writer, this);
-                // The writer is not closed when Serialize throws, so the file handle stays open
-                // until finalization.
-                writer.Close();
+                using (TextWriter writer = new StreamWriter(filepath))
+                {
+                    serializer.Serialize(writer, this);
+                }
                 return true;
             }
             catch (Exception)
@@ -65,11 +64,13 @@ namespace Renlerix.Isq.Plugin.LyricOutput
             try
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(EffectMapXML));
-                TextReader reader = new StreamReader(filepath);
-                // A root element of another type gives null, the same result as a parse failure.
-                EffectMapXML ret = serializer.Deserialize(reader) as EffectMapXML;
-                reader.Close();
-                return ret;
+                using (TextReader reader = new StreamReader(filepath))
+                {
+                    // A root element of another type gives null, the same result as a parse failure.
+                    EffectMapXML ret = serializer.Deserialize(reader) as EffectMapXML;
+                    reader.Close();
+                    return ret;
+                }
             }
             catch (Exception)
             {
