@@ -292,6 +292,14 @@ namespace Renlerix.Isq.Plugin.LyricOutput
             // target and method.
             mShowLyricUIQuickButton.Click -= new EventHandler(ConfigurationDialog_General_ShowLyricUI_Click);
 
+            if (mHealthPoller != null)
+            {
+                mHealthPoller.Stop();
+                mHealthPoller.Elapsed -= new ElapsedEventHandler(mHealthPoller_Tick);
+                mHealthPoller.Dispose();
+                mHealthPoller = null;
+            }
+
             if (sConfigurationDialog != null)
             {
                 // The configuration is saved only if the dialog was ever created.
