@@ -148,8 +148,7 @@ namespace Renlerix.Isq.Plugin.LyricOutput
 
         /// <summary>
         /// Returns the first scene whose stored Name matches exactly, or null when none matches or
-        /// Lyric throws. A scene with no stored Name throws on ToString, and that ends the whole
-        /// search with null.
+        /// Lyric throws. A scene with no stored Name is passed over.
         /// </summary>
         public ISceneProxy GetSceneByName(string sceneName, FrameBufferScenesType scenesType)
         {
@@ -160,7 +159,7 @@ namespace Renlerix.Isq.Plugin.LyricOutput
                 {
                     var properties = (ICustPropsProxy)tsp.Properties("ISQLyricServer::ISQ");
                     object value = properties.GetValue("Name");
-                    if (value.ToString() == sceneName)
+                    if (value != null && value.ToString() == sceneName)
                     {
                         return tsp;
                     }
@@ -183,7 +182,7 @@ namespace Renlerix.Isq.Plugin.LyricOutput
                 {
                     var properties = (ICustPropsProxy)tsp.Properties("ISQLyricServer::ISQ");
                     object value = properties.GetValue("FileName");
-                    if (value.ToString() == fileName)
+                    if (value != null && value.ToString() == fileName)
                     {
                         return tsp;
                     }
