@@ -45,7 +45,7 @@ namespace Renlerix.Isq.Plugin.LyricOutput
 		{
 			lock (mWatchedFiles)
 			{
-				if (File.Exists(path))
+				if (File.Exists(path) || (path != null && path.LastIndexOf("\\") > -1 && File.Exists(CheckMessageExist(path, path, path.Substring(0, path.LastIndexOf("\\"))))))
 				{
 					// Only one file is watched at a time: each new item replaces the earlier
 					// reloads and watched files.
