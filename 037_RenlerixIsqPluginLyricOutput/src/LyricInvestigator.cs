@@ -271,8 +271,9 @@ namespace Renlerix.Isq.Plugin.LyricOutput
                 ISQLyricPlugin.WaitingForLyricToReturn = false;
 
                 // If state data has changed, publish event to data consumers
-                if (HasSceneSnapshotsChanged(oldSnapshots) && lyricPolledEventHandler != null)
-                    lyricPolledEventHandler(this, EventArgs.Empty);
+                EventHandler handler = lyricPolledEventHandler;
+                if (HasSceneSnapshotsChanged(oldSnapshots) && handler != null)
+                    handler(this, EventArgs.Empty);
 
                 // Reset the polling flag if ~2 seconds have passed since the last polling event.
                 if (DateTime.Now.Subtract(LastPollEventTime).TotalMilliseconds > 2000)
