@@ -208,6 +208,13 @@ namespace iSQXClypsPlugin
             {
                 this.mTargetAgent.ClosePlugin();
             }
+            if (mHealthPoller != null)
+            {
+                mHealthPoller.Stop();
+                mHealthPoller.Elapsed -= mHealthPoller_Elapsed;
+                mHealthPoller.Dispose();
+                mHealthPoller = null;
+            }
             return true;
         }
 
