@@ -116,8 +116,8 @@ namespace iSQXClypsPlugin
             // Configures the socket
             mNetStream = stream;
 
-            // Keyed by channel number as a string; ConfigureChannel uses Add, so a second
-            // ChannelDetails response for the same channel throws.
+            // Keyed by channel number as a string; ConfigureChannel overwrites the entry when a
+            // second ChannelDetails response for the same channel arrives.
             mChannelType = new Dictionary<string, bool>();
 
             // Lock guarding the channel view
@@ -612,7 +612,7 @@ namespace iSQXClypsPlugin
                     isTransitionChannel = false;
                 }
                 mChannel = new ChannelView(isTransitionChannel);
-                mChannelType.Add(channel.ToString(), isTransitionChannel);
+                mChannelType[channel.ToString()] = isTransitionChannel;
             }
         }
         #region Wait Commands
@@ -624,12 +624,12 @@ namespace iSQXClypsPlugin
         /// </summary>
         public void WaitWhileClipPlaying(int channel)
         {
-            // Checked before taking the wait lock, so a pulse that lands in between is missed and
-            // the caller waits for the next one.
-            if (HasPlayingClip(channel))
+            // Checked while holding the wait lock, so a pulse cannot land between the check and
+            // the wait.
+            lock (mPlayingWaitLock)
             {
                 // Wait
-                lock (mPlayingWaitLock)
+                if (HasPlayingClip(channel))
                 {
                     // Has no timeout; returns only when ReadPort pulses after reading data.
                     Monitor.Wait(mPlayingWaitLock);
