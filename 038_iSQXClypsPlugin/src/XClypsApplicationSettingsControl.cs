@@ -311,7 +311,7 @@ namespace iSQXClypsPlugin {
         #region Methods
         /// <summary>
         /// Any exception ends the save quietly, and the caller gets no result telling whether the
-        /// file was written.
+        /// file was written; the cached fields keep their previous values when it was not.
         /// </summary>
         public void SaveConfig() {
             try {
@@ -330,6 +330,12 @@ namespace iSQXClypsPlugin {
 
                 // XClypsRecoverySettings
                 SettingsKey XClypsRecoverySettings = HostSettings.CreateSubKey("XClypsRecovery");
+                XClypsRecoverySettings.StoreSetting("Restart", this.enableRecoveryCheckBox.Checked);
+                XClypsRecoverySettings.StoreSetting("Retries", this.retryNumeric.Value);
+                XClypsRecoverySettings.StoreSetting("RestartDelay", this.restartDelayNumeric.Value);
+                XClypsRecoverySettings.StoreSetting("GracePeriod", this.graceTimeNumeric.Value);
+                XClypsRecoverySettings.StoreSetting("PollInterval", this.pollIntervalNumeric.Value);
+                SettingsFile.Update();
                 // The cached fields are refreshed only on save, so the public properties change
                 // when the settings are saved.
                 this.mRestartXClyps = this.enableRecoveryCheckBox.Checked;
@@ -337,12 +343,6 @@ namespace iSQXClypsPlugin {
                 this.mRestartDelay = (int)this.restartDelayNumeric.Value;
                 this.mGracePeriod = (int)this.graceTimeNumeric.Value;
                 this.mPollInterval = (int)this.pollIntervalNumeric.Value;
-                XClypsRecoverySettings.StoreSetting("Restart", this.mRestartXClyps);
-                XClypsRecoverySettings.StoreSetting("Retries", this.retryNumeric.Value);
-                XClypsRecoverySettings.StoreSetting("RestartDelay", this.restartDelayNumeric.Value);
-                XClypsRecoverySettings.StoreSetting("GracePeriod", this.graceTimeNumeric.Value);
-                XClypsRecoverySettings.StoreSetting("PollInterval", this.pollIntervalNumeric.Value);
-                SettingsFile.Update();
             }
             catch (System.Exception e) {
             }
