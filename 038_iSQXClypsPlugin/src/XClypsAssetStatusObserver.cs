@@ -68,8 +68,8 @@ namespace iSQXClypsPlugin
 
             mTimer = new ThreadTimer();
             // Spreads a 10 second sweep over the playlist, for example 10000 / 4 items = 2500 ms
-            // per tick; an empty playlist divides by zero here.
-            mTimer.Duration = TimerDurationBase / mPlaylist.NumItems;
+            // per tick; an empty playlist is treated as one item.
+            mTimer.Duration = TimerDurationBase / Math.Max(1, mPlaylist.NumItems);
             mTimer.Tick += new Tick(mTimer_Tick);
             mTimer.Start();
 
@@ -180,6 +180,10 @@ namespace iSQXClypsPlugin
         private void mTimer_Tick()
         {
             VerifyNextIndex();
+            if (mPlaylist.NumItems == 0)
+            {
+                return;
+            }
             IPlaylistItem item = mPlaylist.PlaylistItems[mNextIndex] as IPlaylistItem;
             mNextIndex++;
 
