@@ -232,9 +232,13 @@ namespace iSQXClypsPlugin
             {
                 // Start is sent only when the engine actually reports the pause stage; the stage
                 // is compared as its string name.
-                if (mInvestigator.ActualView.OnAirAreaSnapshot.TakeStage == TakeStage.PauseStage.ToString()) //interface::: Circumvents a bug requiring an unpause command to initiate graphic
+                ChannelAreaSnapshot onAir = mInvestigator.ActualView.OnAirAreaSnapshot;
+                if (onAir.TakeStage == TakeStage.PauseStage.ToString()) //interface::: Circumvents a bug requiring an unpause command to initiate graphic
                 {
                     mRemoteStream.StartPlay();
+                    // Unpause carries "-1" as its IDs, so the paused on-air item is the one expected.
+                    mInvestigator.AssignExpectedOnAirSnapshot(onAir.ItemID, onAir.FileID, TakeStage.StartedStage);
+                    mInvestigator.SnapshotIsUpdated = false;
                     mLogger.LogInfo(String.Format("Successfully Completed Command: Unpause, Channel: {0}", mInvestigator.Channel));
                 }
             }
