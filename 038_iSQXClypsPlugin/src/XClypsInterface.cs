@@ -59,8 +59,8 @@ namespace iSQXClypsPlugin
 
 			mServerAddress = serverAddress;
 
-			// Only two investigators are allocated, so an engine reporting more than two streams
-			// makes InitializeRemoteStreams throw an index error.
+			// Two investigators are allocated here; InitializeRemoteStreams resizes the array
+			// to the stream count reported by the engine.
 			mInvestigators = new XClypsStreamInvestigator[2];
 
 			databaseInfoRetriever = new DatabaseInformationRetriever();
@@ -122,6 +122,7 @@ namespace iSQXClypsPlugin
 				ArrayList iStreamList = iStreamManager.Streams;
 
 				mRemoteStreams = new RemoteStream[mNumChannels];
+				mInvestigators = new XClypsStreamInvestigator[mNumChannels];
 				for (int i = 0; i < mNumChannels; i++)
 				{
 					IStream iStream = (IStream)iStreamList[i];
