@@ -241,10 +241,17 @@ namespace iSQXClypsPlugin
                     if (dialog.RestartXClypsResult == true)
                     {
                         mLogger.LogInfo("Attempting to restart XClyps.");
-                        ProcessStartInfo psi = new ProcessStartInfo(this.mXClypsPath);
-                        psi.WorkingDirectory = System.IO.Path.GetDirectoryName(this.mXClypsPath);
-                        Process.Start(psi);
-                        XClypsStartedByService = true;
+                        try
+                        {
+                            ProcessStartInfo psi = new ProcessStartInfo(this.mXClypsPath);
+                            psi.WorkingDirectory = System.IO.Path.GetDirectoryName(this.mXClypsPath);
+                            Process.Start(psi);
+                            XClypsStartedByService = true;
+                        }
+                        catch (Exception exp)
+                        {
+                            this.mLogger.LogException( exp );
+                        }
                         /// wait the grace time
                         System.Threading.Thread.Sleep(mGraceTime);
                         dialog.Dispose();
