@@ -143,15 +143,15 @@ namespace iSQXClypsPlugin
             mExpectedView = new ChannelView(mStreamPoller.TransitionEnabledChannel);
             #endregion
 
-            // Fire up the polling thread
-            mStreamPoller.Start();
-
             // Set up thread lock objects
             mPlayingWaitLock = new object();
             mTransitioningWaitLock = new object();
 
             mSnapshotLock = new object();
             mUpdateMapCounter = 0;
+
+            // Fire up the polling thread
+            mStreamPoller.Start();
         }
 
         /// <summary>
@@ -773,8 +773,14 @@ namespace iSQXClypsPlugin
                 // Stopping and restarting around the read keeps the poller's own thread from
                 // updating the status at the same moment.
                 mStreamPoller.Stop();
-                mStreamPoller.UpdateStatus();
-                mStreamPoller.Start();
+                try
+                {
+                    mStreamPoller.UpdateStatus();
+                }
+                finally
+                {
+                    mStreamPoller.Start();
+                }
                 // A completed transition still counts as playing, so waiters stay blocked until
                 // the status moves on.
                 if (mStreamPoller.Status == StreamStatus.PLAYING ||
@@ -804,8 +810,14 @@ namespace iSQXClypsPlugin
             try
             {
                 mStreamPoller.Stop();
-                mStreamPoller.UpdateStatus();
-                mStreamPoller.Start();
+                try
+                {
+                    mStreamPoller.UpdateStatus();
+                }
+                finally
+                {
+                    mStreamPoller.Start();
+                }
                 if (mStreamPoller.Status == StreamStatus.TRANSITIONING)
                 {
                     return true;
