@@ -119,7 +119,8 @@ namespace iSQXClypsPlugin
 		public void ClosePlugin()
 		{
 			mXClypsInterface.Disconnect();
-			mXClypsTransportQueue.Shutdown();
+			if (mXClypsTransportQueue != null)
+				mXClypsTransportQueue.Shutdown();
 			mRecoveryManager.Shutdown();
 		}
 
