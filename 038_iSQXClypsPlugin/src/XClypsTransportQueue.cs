@@ -134,8 +134,9 @@ namespace iSQXClypsPlugin
 		///<param name="channel">The channel that the action takes place</param>
 		public void SetCommand(string XClypsCommand, string itemID, string fileID, int channel)
 		{
-			mArgsList = new CommandArgs(XClypsCommand, itemID, fileID, channel);
-			EnqueueCommand(mArgsList);
+			CommandArgs newArgs = new CommandArgs(XClypsCommand, itemID, fileID, channel);
+			mArgsList = newArgs;
+			EnqueueCommand(newArgs);
 		}
 
 		/// <summary>
@@ -190,6 +191,8 @@ namespace iSQXClypsPlugin
 					}
 				}
 				mLogger.LogInfo("Sending following command to transport: " + myArgs.XClypsCommand);
+				try
+				{
 				switch (myArgs.XClypsCommand)
 				{
 					case "ActivateTransition:":
@@ -221,6 +224,11 @@ namespace iSQXClypsPlugin
 							mXClypsTransport.LoadItem(myArgs.ItemID, myArgs.FileID, myArgs.Channel);
 						}
 						break;
+				}
+				}
+				catch (Exception ex)
+				{
+					mLogger.LogInfo("Transport command failed: " + myArgs.XClypsCommand + ", " + ex.Message);
 				}
 			}
 		}
