@@ -75,6 +75,8 @@ namespace Renlerix.Isq.Service
             
             // One NumericUpDown serves both modes. It is moved beside the checked button and
             // loaded with that mode's frequency.
+            if (!mEventPolling.Checked)
+                return;
             this.mInterval.Top = mEventPolling.Top;
             this.mInterval.Value = PlaylistServiceConfiguration.Instance.TargetPoller_EventPollingFrequency;
             this.mMilliseconds.Top = mEventPolling.Top + 4;
@@ -101,6 +103,8 @@ namespace Renlerix.Isq.Service
                 PlaylistServiceConfiguration.Instance.TargetPoller_UseEventBasedPolling = !mIntervalPolling.Checked;
             }
 
+            if (!mIntervalPolling.Checked)
+                return;
             this.mInterval.Top = mIntervalPolling.Top;
             this.mInterval.Value = PlaylistServiceConfiguration.Instance.TargetPoller_IntervalPollingFrequency;
             this.mMilliseconds.Top = mIntervalPolling.Top + 4;
