@@ -481,6 +481,7 @@ namespace Renlerix.TimeCode
   private System.Windows.Forms.ToolTip toolTip1;
   protected long mSamples = 0;
   private int oldRemainder = 0;
+  private bool mShowingSamples = false;
 
   public TimeCodeSampleEditor()
   {
@@ -689,17 +690,17 @@ namespace Renlerix.TimeCode
 
   public bool ShowingSamplesDisplay
   {
-   get{return numSamples.Visible;}
+   get{return mShowingSamples;}
    set
    {
     if(value == true)
     {
-     if(!numSamples.Visible)
+     if(!mShowingSamples)
       this.ToggleDisplay();
     }
     else
     {
-     if(!Editor.Visible)
+     if(mShowingSamples)
       this.ToggleDisplay();
     }
    }
@@ -797,15 +798,16 @@ namespace Renlerix.TimeCode
    mTimeCode.FrameRate = this.TCFrameRateToFrameRates(this.FrameRate);
    // The sample rate is fixed at 48 kHz, and the frame rate is re-read on each toggle.
    mTimeCode.SampleRate = 48000;
-   if(this.Editor.Visible)
+   if(!mShowingSamples)
    {
     UpdateInternalSampleValueFromDisplay();
     // The remainder has already been folded into mSamples, so the sample box shows the exact
     // count. The flag is cleared because the frame view is being left.
     oldRemainder = 0;
-    // The sample box must be visible before UpdateSampleFrameButton runs, so the tooltip offers
+    // The sample box must be marked shown before UpdateSampleFrameButton runs, so the tooltip offers
     // the switch back to frames.
     numSamples.Visible = true;
+    mShowingSamples = true;
     numSamples.Location = Editor.Location;
     numSamples.Size = new System.Drawing.Size(Editor.Width, this.Height);
     UpdateSampleFrameButton();
@@ -816,6 +818,7 @@ namespace Renlerix.TimeCode
    {
     UpdateInternalSampleValueFromDisplay();
     numSamples.Visible=false;
+    mShowingSamples = false;
     Editor.Visible=true;
     UpdateDisplayFromInternalSample();
     // Recorded after Editor.Frame is written so the check in UpdateInternalSampleValueFromDisplay
