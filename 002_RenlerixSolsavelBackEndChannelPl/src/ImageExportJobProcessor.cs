@@ -311,7 +311,12 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 						{
 							byte[] tImageBytes = (byte[])mAltitudeImporter.GetThumbFromLTVAndReturnJPG(mJobProcessing.VideoFile, (float)theCurrentFrameNumber, false, 60, (short)192, (short)108, 0);
 							MemoryStream tStream = new MemoryStream(tImageBytes);
-							Bitmap tImage = new Bitmap(tStream);
+							Bitmap tImage;
+							using (Bitmap tStreamImage = new Bitmap(tStream))
+							{
+								// Copy so the thumbnail no longer depends on the stream, which is closed below.
+								tImage = new Bitmap(tStreamImage);
+							}
 							ImageExportJob.ImageExportJobStatusObject tStatusObject = (ImageExportJob.ImageExportJobStatusObject)mLatestStatus.StatusObject;
 							tStatusObject.Thumb = tImage;
 							tStream.Close();
