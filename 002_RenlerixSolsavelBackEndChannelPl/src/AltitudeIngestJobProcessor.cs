@@ -418,12 +418,12 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
                     // SD set these.
                     case VideoStandard.VS525_NTSC:
                         mVideoElementCreated.MediaType = AltitudeChannelDefiner.StandardLtvFormat;
-                        mVideoElementCreated.IsProgressive = true;
+                        mVideoElementCreated.IsProgressive = false;
                         mVideoElementCreated.FrameRate = FrameRates.FR29_97;
                         break;
                     case VideoStandard.VS625_PAL:
                         mVideoElementCreated.MediaType = AltitudeChannelDefiner.StandardLtvFormat;
-                        mVideoElementCreated.IsProgressive = true;
+                        mVideoElementCreated.IsProgressive = false;
                         mVideoElementCreated.FrameRate = FrameRates.FR25;
                         break;
                     case VideoStandard.VS720x486_23PSF:
@@ -615,7 +615,11 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
                         { // Altitude puts the thumbnail at c:\injest.jpg.
                             FileStream ingestFile = new FileStream(filepath, FileMode.Open, FileAccess.Read);
                             AltitudeIngestJobStatusObject statusObject = (AltitudeIngestJobStatusObject)mLatestStatus.StatusObject;
-                            statusObject.Thumb = Image.FromStream(ingestFile);
+                            using (Image streamImage = Image.FromStream(ingestFile))
+                            {
+                                // Copy so the thumbnail no longer depends on the file, which is closed below.
+                                statusObject.Thumb = new Bitmap(streamImage);
+                            }
                             ingestFile.Close();
                             File.Delete(filepath);
 
