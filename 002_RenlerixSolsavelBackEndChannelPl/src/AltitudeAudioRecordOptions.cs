@@ -260,7 +260,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 
 		protected override void LoadInfo(SettingsKey key)
 		{
-			int numInputs = key.GetSetting("Inputs", 0);
+			int numInputs = Math.Min(key.GetSetting("Inputs", 0), lstElements.Items.Count);
 
 			int i;
 			// A missing "Inputs" entry gives zero and leaves every input unchanged.
@@ -269,8 +269,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 				string path = "Input" + i;
 				SettingsKey inputKey = key.CreateSubKey(path);
 
-				// Entries are read by position, so this assumes the list holds at least as many
-				// inputs as were saved; a larger stored count would index past the list.
+				// Entries are read by position; the count above is limited to the list size.
 				if (lstElements.Items[i] is AltitudeAudioRecordBundle)
 				{
 					((AudioElement) (((AltitudeAudioRecordBundle)lstElements.Items[i]).Element)).Name = inputKey.GetSetting("Name", "");

@@ -149,8 +149,9 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 
 		protected override void LoadInfo(SettingsKey key)
 		{
-			// With no stored "Inputs" value the count is 0 and nothing is loaded.
-			int numInputs = key.GetSetting("Inputs", 0);
+			// With no stored "Inputs" value the count is 0 and nothing is loaded. The stored count
+			// is limited to the current list size; extra stored inputs are ignored.
+			int numInputs = Math.Min(key.GetSetting("Inputs", 0), lstElements.Items.Count);
 
 			for (int x=0; x < numInputs; x++)
 			{
