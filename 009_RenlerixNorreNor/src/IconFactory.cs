@@ -191,9 +191,8 @@ namespace Renlerix.NorreNor
 				using (MemoryStream memory = new MemoryStream())
 				{
 					icon.Save(memory);
-					// GetBuffer returns the stream's internal buffer, which can be longer than the
-					// written data; trailing bytes may follow the icon.
-					return memory.GetBuffer();
+					// ToArray returns only the written bytes, so the array holds just the icon.
+					return memory.ToArray();
 				}
 			}
 			catch (Exception e)

@@ -191,8 +191,8 @@ namespace Renlerix.Utility.Options
         // Any image format the dialog loads is converted to BMP before storing.
         bitmap.Save(output, ImageFormat.Bmp);
         bitmap.Dispose();
-        // GetBuffer returns the whole internal buffer, which can be longer than the written data.
-        return output.GetBuffer();
+        // ToArray returns only the written bytes, so the array holds just the bitmap.
+        return output.ToArray();
       }
       // A cancelled dialog leaves the value unchanged.
       return base.EditValue(context, provider, value);
