@@ -213,10 +213,10 @@ namespace Renlerix.Playlist.PlaylistService
 
 			// Only an item already loaded is taken to air; on-air and every other state reload it
 			// instead, which re-cues rather than re-airs it.
-			if (takeStatus.ID == OutputState.OnAirId) {
+			if (takeStatus != null && takeStatus.ID == OutputState.OnAirId) {
 				Take(itemToTake, "AC7FAEF1-25A9-4cba-A502-D26DD6698D75");
 			}
-			else if (takeStatus.ID == OutputState.LoadedStatusId) {
+			else if (takeStatus != null && takeStatus.ID == OutputState.LoadedStatusId) {
 				Take(itemToTake, TakeStage.StartedStage.ID);
 			}
 			else {
@@ -386,7 +386,7 @@ namespace Renlerix.Playlist.PlaylistService
 			foreach (PlaylistItemStatus playlistItemStatus in statuses) {
 				var outputStateStatus = playlistItemStatus.GetStatus(OutputState.OutputStateStatusCollection.ID, OutputState.OutputStateStatusTypeId);
 				var oldPlaylistItem = playlist[playlistItemStatus.Location.Index];
-				if (outputStateStatus.ID == OutputState.OnAirId && !playlistMonitor.ContainsItem(oldPlaylistItem.ID)) {
+				if (outputStateStatus != null && outputStateStatus.ID == OutputState.OnAirId && !playlistMonitor.ContainsItem(oldPlaylistItem.ID)) {
 					IPlaylistItem previousItem = null;
 					var previousItemIndex = playlistItemStatus.Location.Index;
 					do {
