@@ -163,7 +163,9 @@ namespace Renlerix.Lyric.Playlist
         /// </summary>
         protected override IDefiner CreateNew()
         {
-            return new LyricPlaylistItem(PlayableItem as LyricMessage);
+            LyricPlaylistItem copy = new LyricPlaylistItem(PlayableItem as LyricMessage);
+            copy.TransitionType = TransitionType;
+            return copy;
         }
         protected override IDefiner CreateCopy(IDefiner theCopy)
         {
