@@ -753,7 +753,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
         protected void JobCompleted()
         {
             // Check to see if we're done processing. If so, then move to a saving state.
-            if (Interlocked.Exchange(ref mProcessingInterlocking, mProcessingInterlocking) != Saving)
+            if (Thread.VolatileRead(ref mProcessingInterlocking) != Saving)
             {
                 Logger.LogWarning("Saving in JobCompleted when not in saving state");
                 return;

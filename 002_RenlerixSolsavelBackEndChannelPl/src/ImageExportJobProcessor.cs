@@ -406,9 +406,9 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 
 		protected void JobCompleted()
 		{
-			// Exchanging the field with its own value acts as a read of the current state. Audio
-			// and settings are written only while in the Saving state.
-			if(Interlocked.Exchange(ref mProcessingInterlocking, mProcessingInterlocking) != Saving)
+			// A volatile read of the current state, which writes nothing back. Audio and settings
+			// are written only while in the Saving state.
+			if(Thread.VolatileRead(ref mProcessingInterlocking) != Saving)
 			{
 				Logger.LogWarning( "Saving in JobCompleted when not in saving state");
 				return;

@@ -207,10 +207,9 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 
 		protected void JobCompleted()
 		{
-            // Exchanging the field with its own value is used here only as an atomic read.
-            // Completion runs only when the importer callback has already moved the state to
-            // Saving.
-            if ( Interlocked.Exchange(ref mProcessingInterlocking, mProcessingInterlocking) != Saving )
+            // A volatile read of the current state, which writes nothing back. Completion runs
+            // only when the importer callback has already moved the state to Saving.
+            if ( Thread.VolatileRead(ref mProcessingInterlocking) != Saving )
             {
                 Logger.LogWarning("Saving in JobCompleted when not in saving state");
                 return;

@@ -212,7 +212,7 @@ namespace Renlerix.Command.CommandServer
 
 		protected bool Started
 		{
-			get{return System.Threading.Interlocked.Exchange(ref mStarted, mStarted) == 1;}
+			get{return Thread.VolatileRead(ref mStarted) == 1;}
 		}
 
 		/// <summary>
