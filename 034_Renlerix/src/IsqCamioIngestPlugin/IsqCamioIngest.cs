@@ -245,6 +245,13 @@ namespace IsqCamioIngestPlugin
             mEnabled = false;
             mCamioTranslator.Stop();
             mCamioTranslator.ReceivedPlaylistEvent -= new CamioPlaylistService.PlaylistReceivedDelegate(mCamioTranslator_ReceivedPlaylistEvent);
+            if (mHeartbeatCheckTimer != null)
+            {
+                mHeartbeatCheckTimer.Stop();
+                mHeartbeatCheckTimer.Elapsed -= new ElapsedEventHandler(mHeartbeatCheckTimer_Elapsed);
+                mHeartbeatCheckTimer.Dispose();
+                mHeartbeatCheckTimer = null;
+            }
 
             availablePlaylistNotifier.Stop();
         }
