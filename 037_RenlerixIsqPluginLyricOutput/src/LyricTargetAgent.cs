@@ -556,7 +556,8 @@ namespace Renlerix.Isq.Plugin.LyricOutput
 		/// </summary>
 		public void ClosePlugin()
 		{
-            mLyricTransportQueue.Shutdown();
+            if (mLyricTransportQueue != null)
+                mLyricTransportQueue.Shutdown();
             mLyricInterface.Disconnect();
         }
 
@@ -733,9 +734,10 @@ namespace Renlerix.Isq.Plugin.LyricOutput
         private void mLyricInterface_LyricPolled( object sender, EventArgs e )
         {
             // raise the DataUpdated event
-            if ( DataUpdated != null )
+            EventHandler handler = DataUpdated;
+            if ( handler != null )
             {
-                DataUpdated( this, EventArgs.Empty );
+                handler( this, EventArgs.Empty );
             }
         }
 
