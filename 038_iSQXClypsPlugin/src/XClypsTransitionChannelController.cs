@@ -216,9 +216,13 @@ namespace iSQXClypsPlugin
             //sent if the previous onAir view was on a pause state. If there was no onAir view then unpause will not do anything anyway
             try
             {
-                if (mInvestigator.ActualView.OnAirAreaSnapshot.TakeStage == TakeStage.PauseStage.ToString())
+                ChannelAreaSnapshot onAir = mInvestigator.ActualView.OnAirAreaSnapshot;
+                if (onAir.TakeStage == TakeStage.PauseStage.ToString())
                 {
                     mRemoteStream.StartPlay();
+                    // Unpause carries "-1" as its IDs, so the paused on-air item is the one expected.
+                    mInvestigator.AssignExpectedOnAirSnapshot(onAir.ItemID, onAir.FileID, TakeStage.StartedStage);
+                    mInvestigator.SnapshotIsUpdated = false;
                     mLogger.LogInfo(String.Format("Successfully Completed Command: Unpause, Channel: {0}", mInvestigator.Channel));
                 }
             }
