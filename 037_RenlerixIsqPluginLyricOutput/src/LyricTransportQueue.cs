@@ -116,8 +116,9 @@ namespace Renlerix.Isq.Plugin.LyricOutput
         //**********************************************************************
         public void SetCommand(String LyricCommands, String theItem, int pauseCount, string file, int Channel)
         {
-            mArgsList = new CommandArgs(LyricCommands, theItem, pauseCount, file, Channel);
-            QueueCommand(mArgsList);
+            CommandArgs newArgs = new CommandArgs(LyricCommands, theItem, pauseCount, file, Channel);
+            mArgsList = newArgs;
+            QueueCommand(newArgs);
 
         }// End of SetCommand()
 
@@ -127,8 +128,9 @@ namespace Renlerix.Isq.Plugin.LyricOutput
         public void SetCommand(String LyricCommands, String theItem, int pauseCount, string file, int Channel, string theTransitionNameVal)
         {
 
-            mArgsList = new CommandArgs(LyricCommands, theItem, pauseCount, file, Channel, theTransitionNameVal);
-            QueueCommand(mArgsList);
+            CommandArgs newArgs = new CommandArgs(LyricCommands, theItem, pauseCount, file, Channel, theTransitionNameVal);
+            mArgsList = newArgs;
+            QueueCommand(newArgs);
 
         }// End of SetCommand()
 
@@ -138,8 +140,9 @@ namespace Renlerix.Isq.Plugin.LyricOutput
         public void SetCommand(String LyricCommands, String theItem, int pauseCount, string file, int Channel,
             String inTransition, String outTransition, int inSpeed, int outSpeed)
         {
-            mArgsList = new CommandArgs(LyricCommands, theItem, pauseCount, file, Channel, inTransition, outTransition, inSpeed, outSpeed);
-            QueueCommand(mArgsList);
+            CommandArgs newArgs = new CommandArgs(LyricCommands, theItem, pauseCount, file, Channel, inTransition, outTransition, inSpeed, outSpeed);
+            mArgsList = newArgs;
+            QueueCommand(newArgs);
 
         }// End of SetCommand() with transition.
 
@@ -259,6 +262,8 @@ namespace Renlerix.Isq.Plugin.LyricOutput
 
                 // Command names are case-sensitive literals; an unknown name is consumed without
                 // doing anything.
+                try
+                {
                 switch (args.LyricCommand)
                 {
                     case "Take":
@@ -357,6 +362,12 @@ namespace Renlerix.Isq.Plugin.LyricOutput
                             }
                             break;
                         }
+                }
+                }
+                catch (Exception ex)
+                {
+                    // A failed command is logged and the worker goes on to the next one.
+                    MasterLogger.Instance.LogWarning("Transport command failed: " + args.LyricCommand + ", " + ex.Message);
                 }
             }
         }
