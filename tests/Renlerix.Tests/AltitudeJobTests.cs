@@ -252,6 +252,36 @@ namespace Renlerix.Tests
 		}
 
 		/// <summary>
+		/// A one-frame ingest's source file, named relative to its job folder, is deleted, or
+		/// moved into the move folder, once the job is done, as its source file action says.
+		/// </summary>
+		[Fact]
+		public void SingleFileIngestDeletesOrMovesItsSourceFile()
+		{
+			string jobFolder = Path.Combine(mFixture.Folder, "single");
+			string moveFolder = Directory.CreateDirectory(Path.Combine(mFixture.Folder, "moved")).FullName;
+			string[] frames = mFixture.MakeSequence(jobFolder, "Still_", 2);
+			foreach (string action in new string[] { "delete", "move" })
+			{
+				string frame = Path.GetFileName(frames[action == "delete" ? 0 : 1]);
+				OptionCollection options = new OptionCollection();
+				options.AddOption(Text(OptionTypeGuids.NameGuid, "Still " + action));
+				options.AddOption(Text(OptionTypeGuids.JobFolderGuid, jobFolder));
+				options.AddOption(Text(OptionTypeGuids.StartFileGuid, frame));
+				options.AddOption(Text(OptionTypeGuids.EndFileGuid, frame));
+				AltitudeIngestJob job = (AltitudeIngestJob)mFixture.Factories.GetFactory(JobTypeGuids.AltitudeIngestJobGuid).BuildJob(options);
+				job.SourceFileAction = action;
+				job.MoveFolder = moveFolder;
+				new JobListAgent(mFixture.Jobs).AddPrioritizedJob(job);
+				JobStatus status = mFixture.WaitForEnd(job.JobId);
+
+				Assert.True(status.ProcessState == ProcessState.Done, status.ProcessState + ": " + status.Message);
+				Assert.False(File.Exists(Path.Combine(jobFolder, frame)), action);
+			}
+			Assert.True(File.Exists(Path.Combine(moveFolder, Path.GetFileName(frames[1]))));
+		}
+
+		/// <summary>
 		/// Exporting a saved group, as the export dialog queues it, writes one Targa file a frame
 		/// and copies the group's audio file, stored by its name on the audio drive, as Audio0.wav.
 		/// </summary>
