@@ -1,4 +1,6 @@
+using System;
 using System.Drawing;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinExplorerBar;
@@ -40,6 +42,41 @@ namespace Renlerix.Tests
 				Assert.NotNull(dialog.Network.Parent);
 				Assert.Null(dialog.General.Parent);
 			}
+		}
+
+		private enum TestSetting { Name, Broken }
+
+		private class TestConfiguration : Configuration<TestSetting>
+		{
+			public void Set(TestSetting setting, object value) { SetSetting(setting, value); }
+		}
+
+		private class Unwritable
+		{
+			public override string ToString() { throw new IOException("disk full"); }
+		}
+
+		/// <summary>
+		/// A save that fails part way returns false and leaves the saved file as it was, with no
+		/// temporary file behind.
+		/// </summary>
+		[Fact]
+		public void FailedSaveKeepsTheSavedFile()
+		{
+			string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".cfg");
+			TestConfiguration config = new TestConfiguration();
+			config.FileName = file;
+			config.Set(TestSetting.Name, "first");
+			Assert.True(config.Save());
+			string saved = File.ReadAllText(file);
+
+			config.Set(TestSetting.Name, "second");
+			config.Set(TestSetting.Broken, new Unwritable());
+
+			Assert.False(config.Save());
+			Assert.Equal(saved, File.ReadAllText(file));
+			Assert.False(File.Exists(file + ".tmp"));
+			File.Delete(file);
 		}
 
 		private static UltraExplorerBar FindBar(Control parent)
