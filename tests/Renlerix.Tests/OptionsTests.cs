@@ -59,6 +59,7 @@ namespace Renlerix.Tests
 			StringListOption theSpeed = Add(theOptions, new StringListOption(typeof(Speed)), "Speed", "Fast");
 			FileGroupOption theFiles = Add(theOptions, new FileGroupOption(), "Files", "/tmp/a.wav");
 			ArrayListOption theGroups = Add(theOptions, new ArrayListOption(), "Groups", "1,2");
+			Add(theOptions, new ByteArrayOption(), "Logo", new byte[] { 1, 2, 3 });
 			theOptions.OptionCollectionType = "Playlist";
 
 			OptionCollection theClone = theOptions.Clone();
