@@ -13,7 +13,7 @@ namespace LyricPlugin.Tests
 	{
 		/// <summary>
 		/// Records each command; a take queues the next item's load at once, as the playlist
-		/// service sends them.
+		/// service sends them, and a take of "Lost" fails.
 		/// </summary>
 		private class RecordingTransport : ILyricTransportTool
 		{
@@ -25,6 +25,8 @@ namespace LyricPlugin.Tests
 			public void Take(string theItem, int channel)
 			{
 				Record("Take " + theItem);
+				if (theItem == "Lost")
+					throw new System.InvalidOperationException("The scene is gone");
 				Queue.SetCommand("LoadItem", "Weather", 0, "Weather.lyr", channel);
 			}
 
@@ -64,6 +66,21 @@ namespace LyricPlugin.Tests
 			string[] calls = WaitForCalls(transport, 3);
 			queue.Shutdown();
 			Assert.Equal(new[] { "Take Headline", "LoadItem Weather", "Stop Headline" }, calls);
+		}
+
+		[Fact]
+		public void ACommandThatFailsLeavesTheWorkerForTheNextCommand()
+		{
+			RecordingTransport transport = new RecordingTransport();
+			LyricTransportQueue queue = new LyricTransportQueue(transport);
+			transport.Queue = queue;
+
+			queue.SetCommand("Take", "Lost", 0, null, 0);
+			queue.SetCommand("Stop", "Headline", 0, null, 0);
+
+			string[] calls = WaitForCalls(transport, 2);
+			queue.Shutdown();
+			Assert.Equal(new[] { "Take Lost", "Stop Headline" }, calls);
 		}
 	}
 }
