@@ -418,12 +418,12 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
                     // SD set these.
                     case VideoStandard.VS525_NTSC:
                         mVideoElementCreated.MediaType = AltitudeChannelDefiner.StandardLtvFormat;
-                        mVideoElementCreated.IsProgressive = true;
+                        mVideoElementCreated.IsProgressive = false;
                         mVideoElementCreated.FrameRate = FrameRates.FR29_97;
                         break;
                     case VideoStandard.VS625_PAL:
                         mVideoElementCreated.MediaType = AltitudeChannelDefiner.StandardLtvFormat;
-                        mVideoElementCreated.IsProgressive = true;
+                        mVideoElementCreated.IsProgressive = false;
                         mVideoElementCreated.FrameRate = FrameRates.FR25;
                         break;
                     case VideoStandard.VS720x486_23PSF:
@@ -615,7 +615,11 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
                         { // Altitude puts the thumbnail at c:\injest.jpg.
                             FileStream ingestFile = new FileStream(filepath, FileMode.Open, FileAccess.Read);
                             AltitudeIngestJobStatusObject statusObject = (AltitudeIngestJobStatusObject)mLatestStatus.StatusObject;
-                            statusObject.Thumb = Image.FromStream(ingestFile);
+                            using (Image streamImage = Image.FromStream(ingestFile))
+                            {
+                                // Copy so the thumbnail no longer depends on the file, which is closed below.
+                                statusObject.Thumb = new Bitmap(streamImage);
+                            }
                             ingestFile.Close();
                             File.Delete(filepath);
 
@@ -722,6 +726,20 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
             catch (Exception e)
             {
                 mLogger.LogException(e);
+                lock (mAgent)
+                {
+                    mIngesting = false;
+                    mVideoElementCreated = null;
+                    mVideoElementCreated2 = null;
+                    mJobProcessing = null;
+                    if (mLatestStatus != null)
+                    {
+                        mLatestStatus.ProcessState = ProcessState.Invalid;
+                        mLatestStatus.Message = e.Message;
+                        mAgent.UpdateStatus(mLatestStatus.JobId, mLatestStatus.Clone());
+                        mLatestStatus = null;
+                    }
+                }
             }
             finally
             {
@@ -735,7 +753,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
         protected void JobCompleted()
         {
             // Check to see if we're done processing. If so, then move to a saving state.
-            if (Interlocked.Exchange(ref mProcessingInterlocking, mProcessingInterlocking) != Saving)
+            if (Thread.VolatileRead(ref mProcessingInterlocking) != Saving)
             {
                 Logger.LogWarning("Saving in JobCompleted when not in saving state");
                 return;
@@ -1033,6 +1051,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
                         foreach (string loopPath in newFilePathsList)
                         {
                             File.Copy(file, loopPath);
+                            File.SetAttributes(loopPath, File.GetAttributes(loopPath) & ~FileAttributes.ReadOnly);
                         }
 
                         // Check to see if we can write to the primary file.
@@ -1137,10 +1156,10 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
                         else
                         {
                             // String for the new file path
-                            string newFilePath = mJobProcessing.MoveFolder + mJobProcessing.StartFile.Substring(mJobProcessing.StartFile.LastIndexOf('\\'));
+                            string newFilePath = Path.Combine(mJobProcessing.MoveFolder, Path.GetFileName(mJobProcessing.StartFile));
                             // A single source file is moved into MoveFolder and keeps its file
                             // name.
-                            File.Move(mJobProcessing.StartFile, newFilePath);
+                            File.Move(Path.Combine(mJobProcessing.JobFolder, mJobProcessing.StartFile), newFilePath);
                         }
                         break;
                     case "delete":
@@ -1154,7 +1173,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
                         else
                         {
                             // Just delete a single file.
-                            File.Delete(mJobProcessing.StartFile);
+                            File.Delete(Path.Combine(mJobProcessing.JobFolder, mJobProcessing.StartFile));
                         }
                         break;
                 }                

@@ -23,6 +23,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 		protected const string DataRateXML = "DataRate";
 		protected const string BitDepthXML = "BitDepth";
 		protected const string ThumbnailFrameXML = "ThumbnailFrame";
+		protected const string CompressVideoXML = "CompressVideo";
 
 		#endregion
 
@@ -139,6 +140,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 					subKey.StoreSetting(DataRateXML, rb.DataRate);
 					subKey.StoreSetting(BitDepthXML, rb.BitDepth);
 					subKey.StoreSetting(ThumbnailFrameXML, rb.ThumbnailFrame);
+					subKey.StoreSetting(CompressVideoXML, rb.CompressVideo ? 1 : 0);
 				}				
 			}
 			// Written out once, after all inputs are stored.
@@ -147,8 +149,9 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 
 		protected override void LoadInfo(SettingsKey key)
 		{
-			// With no stored "Inputs" value the count is 0 and nothing is loaded.
-			int numInputs = key.GetSetting("Inputs", 0);
+			// With no stored "Inputs" value the count is 0 and nothing is loaded. The stored count
+			// is limited to the current list size; extra stored inputs are ignored.
+			int numInputs = Math.Min(key.GetSetting("Inputs", 0), lstElements.Items.Count);
 
 			for (int x=0; x < numInputs; x++)
 			{
@@ -165,6 +168,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 					((AltitudeRecordBundle)this.lstElements.Items[x]).DataRate		 = subKey.GetSetting(DataRateXML, ((AltitudeRecordBundle)this.lstElements.Items[x]).DataRate);
 					((AltitudeRecordBundle)this.lstElements.Items[x]).BitDepth		 = subKey.GetSetting(BitDepthXML, ((AltitudeRecordBundle)this.lstElements.Items[x]).BitDepth);
 					((AltitudeRecordBundle)this.lstElements.Items[x]).ThumbnailFrame = subKey.GetSetting(ThumbnailFrameXML, ((AltitudeRecordBundle)this.lstElements.Items[x]).ThumbnailFrame);
+					((AltitudeRecordBundle)this.lstElements.Items[x]).CompressVideo	 = subKey.GetSetting(CompressVideoXML, ((AltitudeRecordBundle)this.lstElements.Items[x]).CompressVideo ? 1 : 0) != 0;
 					
 					// Order matters: the control must hold the loaded values before its Item is
 					// taken back as the bundle's element.

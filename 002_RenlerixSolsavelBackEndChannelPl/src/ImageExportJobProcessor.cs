@@ -311,7 +311,12 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 						{
 							byte[] tImageBytes = (byte[])mAltitudeImporter.GetThumbFromLTVAndReturnJPG(mJobProcessing.VideoFile, (float)theCurrentFrameNumber, false, 60, (short)192, (short)108, 0);
 							MemoryStream tStream = new MemoryStream(tImageBytes);
-							Bitmap tImage = new Bitmap(tStream);
+							Bitmap tImage;
+							using (Bitmap tStreamImage = new Bitmap(tStream))
+							{
+								// Copy so the thumbnail no longer depends on the stream, which is closed below.
+								tImage = new Bitmap(tStreamImage);
+							}
 							ImageExportJob.ImageExportJobStatusObject tStatusObject = (ImageExportJob.ImageExportJobStatusObject)mLatestStatus.StatusObject;
 							tStatusObject.Thumb = tImage;
 							tStream.Close();
@@ -401,9 +406,9 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 
 		protected void JobCompleted()
 		{
-			// Exchanging the field with its own value acts as a read of the current state. Audio
-			// and settings are written only while in the Saving state.
-			if(Interlocked.Exchange(ref mProcessingInterlocking, mProcessingInterlocking) != Saving)
+			// A volatile read of the current state, which writes nothing back. Audio and settings
+			// are written only while in the Saving state.
+			if(Thread.VolatileRead(ref mProcessingInterlocking) != Saving)
 			{
 				Logger.LogWarning( "Saving in JobCompleted when not in saving state");
 				return;

@@ -165,7 +165,12 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
                         {
                             byte[] theByteArray = (byte[])mAltitudeImporter.GetThumbFromLTVAndReturnJPG(mJobProcessing.VideoFile, theCurrentFrameNumber, false, 60, 192, 108, 0);
                             MemoryStream theMemoryStream = new MemoryStream(theByteArray);
-                            Bitmap img = new Bitmap(theMemoryStream);
+                            Bitmap img;
+                            using (Bitmap theStreamImage = new Bitmap(theMemoryStream))
+                            {
+                                // Copy so the thumbnail no longer depends on the stream, which is closed below.
+                                img = new Bitmap(theStreamImage);
+                            }
                             MovieExportJobStatusObject theJobStatus = (MovieExportJobStatusObject)mLatestStatus.StatusObject;
                             theJobStatus.Thumb = img;
                             theMemoryStream.Close();
@@ -202,10 +207,9 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 
 		protected void JobCompleted()
 		{
-            // Exchanging the field with its own value is used here only as an atomic read.
-            // Completion runs only when the importer callback has already moved the state to
-            // Saving.
-            if ( Interlocked.Exchange(ref mProcessingInterlocking, mProcessingInterlocking) != Saving )
+            // A volatile read of the current state, which writes nothing back. Completion runs
+            // only when the importer callback has already moved the state to Saving.
+            if ( Thread.VolatileRead(ref mProcessingInterlocking) != Saving )
             {
                 Logger.LogWarning("Saving in JobCompleted when not in saving state");
                 return;

@@ -70,15 +70,22 @@ namespace Renlerix.Utility.Options
           return 1;
         }
 
-        // Arrays are compared by reference, so two arrays with equal bytes that are distinct
-        // objects return -1, never 1.
+        // Arrays are compared byte by byte, and then by length when one is a prefix of the other.
         if (mValue.Equals(theOption.mValue))
         {
           return 0;
         }
         else
         {
-          return -1;
+          int count = Math.Min(mValue.Length, theOption.mValue.Length);
+          for (int i = 0; i < count; i++)
+          {
+            if (mValue[i] != theOption.mValue[i])
+            {
+              return mValue[i].CompareTo(theOption.mValue[i]);
+            }
+          }
+          return mValue.Length.CompareTo(theOption.mValue.Length);
         }
       }
       else if (o is DefaultOption)
@@ -184,8 +191,8 @@ namespace Renlerix.Utility.Options
         // Any image format the dialog loads is converted to BMP before storing.
         bitmap.Save(output, ImageFormat.Bmp);
         bitmap.Dispose();
-        // GetBuffer returns the whole internal buffer, which can be longer than the written data.
-        return output.GetBuffer();
+        // ToArray returns only the written bytes, so the array holds just the bitmap.
+        return output.ToArray();
       }
       // A cancelled dialog leaves the value unchanged.
       return base.EditValue(context, provider, value);
