@@ -48,7 +48,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 			mMediaType = MediaType.WaveAudio;
 		}
 
-		public AudioElement(AudioElement e) : base((Element)e)
+		public AudioElement(AudioElement e) : base(e)
 		{
 			mSamples = e.Samples;
 			mSamplesPerSecond = e.SamplesPerSecond;

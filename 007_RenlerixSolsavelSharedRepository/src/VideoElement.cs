@@ -209,7 +209,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 		}
 
 		
-		public VideoElement( VideoElement e ):base((Element)e)
+		public VideoElement( VideoElement e ):base(e)
 		{
 			this.mThumbFrame = e.ThumbFrame;
 			this.mThumbnail = e.Thumbnail;
