@@ -113,7 +113,7 @@ namespace Renlerix.Playlist
 		{
 			if (theOption != null)
 			{
-				if (!string.Equals(theOption.OptionId.ToString(), "5FD7635D-60A4-4517-BE5D-D34BC2FA5AA6", StringComparison.OrdinalIgnoreCase))
+				if (!string.Equals(theOption.OptionId.ToString(), TransitionType.TransitionID, StringComparison.OrdinalIgnoreCase))
 					Options[theOption.OptionId] = theOption;
 			}
 		}
