@@ -21,11 +21,11 @@ namespace Renlerix.Playlist.PlaylistService
 
 			foreach (PlaylistItemStatus itemStatus in statuses)
 			{
-				IStatus currentTakeStage = itemStatus.GetStatus("C9593E09-0AFF-480f-A810-3B1B03376D54", "64647AA5-5B41-43cd-8F30-9926A54E466D");
+				IStatus currentTakeStage = itemStatus.GetStatus(PlaylistItemStatus.PlaylistStatusCollectionID, PlaylistItemStatus.PlaylistStatusID);
 				IStatus outputState = itemStatus.GetStatus(OutputState.OutputStateStatusCollection.ID, OutputState.OutputStateStatusTypeId);
 
 				if (currentTakeStage != null
-					&& currentTakeStage.ID == "ECAF2072-B8A9-446f-95B7-362317BF8257"
+					&& currentTakeStage.ID == PlaylistItemStatus.CurrentID
 					&& (outputState == null || outputState.ID != OutputState.OnAirId))
 				{
 					lastItemWithActiveOutput = playlist.FindItemByID(itemStatus.Location.PlaylistItemID);

@@ -214,13 +214,13 @@ namespace Renlerix.Playlist.PlaylistService
 			// Only an item already loaded is taken to air; on-air and every other state reload it
 			// instead, which re-cues rather than re-airs it.
 			if (takeStatus != null && takeStatus.ID == OutputState.OnAirId) {
-				Take(itemToTake, "AC7FAEF1-25A9-4cba-A502-D26DD6698D75");
+				Take(itemToTake, TakeStage.LoadedStageID);
 			}
 			else if (takeStatus != null && takeStatus.ID == OutputState.LoadedStatusId) {
 				Take(itemToTake, TakeStage.StartedStage.ID);
 			}
 			else {
-				Take(itemToTake, "AC7FAEF1-25A9-4cba-A502-D26DD6698D75");
+				Take(itemToTake, TakeStage.LoadedStageID);
 			}
 		}
 
@@ -340,7 +340,7 @@ namespace Renlerix.Playlist.PlaylistService
 		/// </summary>
 		private void Take(IPlaylistItem theItem, string expectedTakeStageID)
 		{
-			if (expectedTakeStageID.Equals("AC7FAEF1-25A9-4cba-A502-D26DD6698D75")) {
+			if (expectedTakeStageID.Equals(TakeStage.LoadedStageID)) {
 				if (mUseDefaultEffects) {
 					targetAgent.SubmitCommand("LoadItem", theItem);
 				}
@@ -354,7 +354,7 @@ namespace Renlerix.Playlist.PlaylistService
 				targetAgent.SubmitCommand("Take", theItem);
 
 				if (playlistCursor.MoveNext() && !PlaylistServiceConfiguration.Instance.IsTwoStageTakeEnabled) {
-					Take(playlistCursor.Current, "AC7FAEF1-25A9-4cba-A502-D26DD6698D75");
+					Take(playlistCursor.Current, TakeStage.LoadedStageID);
 				}
 			}
 		}
@@ -426,7 +426,7 @@ namespace Renlerix.Playlist.PlaylistService
 		private void UnpauseItems(IPlaylist playlist, IList statuses)
 		{
 			foreach (PlaylistItemStatus playlistItemStatus in statuses) {
-				if (playlistItemStatus.CurrentTakeStage.ID == "C75FDEF9-38AD-4a89-BE08-9F5E845A2026") {
+				if (playlistItemStatus.CurrentTakeStage.ID == TakeStage.PauseStageID) {
 					var oldPlaylistItem = playlist[playlistItemStatus.Location.Index];
 					if (!playlistMonitor.ContainsItem(oldPlaylistItem.ID)) {
 						ReleasePause(oldPlaylistItem);

@@ -58,25 +58,25 @@ namespace Renlerix.Playlist.PlaylistService
 			// Dispatch is by exact, case-sensitive string match on the command ID; an ID with
 			// different letter case falls to the default branch.
 			switch (PTC.CommandID) {
-				case "FAABE7C7-2B02-46ce-9F10-DA69EB59EC41":
+				case PlaylistTransportCommand.TakeCommand:
 					if (TakeRequested != null)
 						TakeRequested(PTC.PlaylistId, PTC.CurrentItemID);
 					break;
-				case "E74858C6-BFE2-4bb9-8BA3-482BB1E39BD3":
+				case PlaylistTransportCommand.StopCommand:
 					if (StopRequested != null)
 						StopRequested(PTC.PlaylistId, PTC.CurrentItemID);
 					break;
-				case "0DE1B2ED-CD75-428e-82B5-5693B21E80C9":
+				case PlaylistTransportCommand.OperationDirectionCommand:
 					if (DirectionChangeRequested != null)
 						DirectionChangeRequested(PTC.PlaylistId, PTC.Direction);
 					break;
-				case "4C2A9D5D-2D92-4ad1-A480-15F9E9F59D4C":
+				case PlaylistTransportCommand.LoopEnabledCommand:
 					if (LoopToggleRequested != null)
 						LoopToggleRequested(PTC.PlaylistId, PTC.LoopEnabled);
 					break;
 				// Only the first element of UnpauseCount is passed on; an empty collection throws
 				// here before any handler runs.
-				case "7487D12F-983B-4608-8B35-D4EF60F75841":
+				case PlaylistTransportCommand.UnpauseCommand:
 					if (ReleasePauseRequested != null)
 						ReleasePauseRequested(PTC.PlaylistId, (IPlaylistItem)PTC.UnpauseCount[0]);
 					break;

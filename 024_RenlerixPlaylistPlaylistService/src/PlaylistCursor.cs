@@ -139,21 +139,21 @@ namespace Renlerix.Playlist.PlaylistService
                 if (currentLocation.Index == nextLocation.Index)
                 {
                     this.mPlaylistMonitor.UpdateCursorStatus(
-                        new PlaylistStatusChangeArgs(this, currentLocation, "C9593E09-0AFF-480f-A810-3B1B03376D54",
+                        new PlaylistStatusChangeArgs(this, currentLocation, PlaylistItemStatus.PlaylistStatusCollectionID,
                                                      PlaylistItemStatus.CurrentItemStatus),
-                        new PlaylistStatusChangeArgs(this, currentLocation, "B9936A27-ACC5-4917-83DC-1FBF9004F332",
+                        new PlaylistStatusChangeArgs(this, currentLocation, PlaylistItemState.ItemStatusCollection.ID,
                                                      PlaylistItemStatus.CurrentItemStatus));
                 }
                 else
                 {
                     this.mPlaylistMonitor.UpdateCursorStatus(
-                        new PlaylistStatusChangeArgs(this, currentLocation, "C9593E09-0AFF-480f-A810-3B1B03376D54",
+                        new PlaylistStatusChangeArgs(this, currentLocation, PlaylistItemStatus.PlaylistStatusCollectionID,
                                                      PlaylistItemStatus.CurrentItemStatus),
-                        new PlaylistStatusChangeArgs(this, currentLocation, "B9936A27-ACC5-4917-83DC-1FBF9004F332",
+                        new PlaylistStatusChangeArgs(this, currentLocation, PlaylistItemState.ItemStatusCollection.ID,
                                                      PlaylistItemStatus.CurrentItemStatus),
-                        new PlaylistStatusChangeArgs(this, nextLocation, "C9593E09-0AFF-480f-A810-3B1B03376D54",
+                        new PlaylistStatusChangeArgs(this, nextLocation, PlaylistItemStatus.PlaylistStatusCollectionID,
                                                      PlaylistItemStatus.NextItemStatus),
-                        new PlaylistStatusChangeArgs(this, nextLocation, "B9936A27-ACC5-4917-83DC-1FBF9004F332",
+                        new PlaylistStatusChangeArgs(this, nextLocation, PlaylistItemState.ItemStatusCollection.ID,
                                                      PlaylistItemStatus.NextItemStatus));
                 }
             }

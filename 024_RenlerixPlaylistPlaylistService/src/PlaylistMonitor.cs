@@ -290,8 +290,8 @@ namespace Renlerix.Playlist.PlaylistService
 					continue;
 				}
 
-				status.UpdateStatus("C9593E09-0AFF-480f-A810-3B1B03376D54", null);
-				status.UpdateStatus("B9936A27-ACC5-4917-83DC-1FBF9004F332", null);
+				status.UpdateStatus(PlaylistItemStatus.PlaylistStatusCollectionID, null);
+				status.UpdateStatus(PlaylistItemState.ItemStatusCollection.ID, null);
 			}
 		}
 
@@ -339,21 +339,21 @@ namespace Renlerix.Playlist.PlaylistService
 						{
 							newStatus.UpdateStatus(TakeStage.CurrentTakeStageCollection.ID, oldStatus.CurrentTakeStage);
 						}
-						if (oldStatus.GetStatus(AssetStatus.AssetStatusCollection.ID, "1CD3F3AA-87F0-4135-8C76-E19073856FD3") != null)
+						if (oldStatus.GetStatus(AssetStatus.AssetStatusCollection.ID, AssetStatus.AssetStatusTypeID) != null)
 						{
-							newStatus.UpdateStatus(AssetStatus.AssetStatusCollection.ID, oldStatus.GetStatus(AssetStatus.AssetStatusCollection.ID, "1CD3F3AA-87F0-4135-8C76-E19073856FD3"));
+							newStatus.UpdateStatus(AssetStatus.AssetStatusCollection.ID, oldStatus.GetStatus(AssetStatus.AssetStatusCollection.ID, AssetStatus.AssetStatusTypeID));
 						}
 						if (oldStatus.GetStatus(OutputState.OutputStateStatusCollection.ID, OutputState.OutputStateStatusTypeId) != null)
 						{
 							newStatus.UpdateStatus(OutputState.OutputStateStatusCollection.ID, oldStatus.GetStatus(OutputState.OutputStateStatusCollection.ID, OutputState.OutputStateStatusTypeId));
 						}
-						if (oldStatus.GetStatus("C9593E09-0AFF-480f-A810-3B1B03376D54", "64647AA5-5B41-43cd-8F30-9926A54E466D") != null)
+						if (oldStatus.GetStatus(PlaylistItemStatus.PlaylistStatusCollectionID, PlaylistItemStatus.PlaylistStatusID) != null)
 						{
-							newStatus.UpdateStatus("C9593E09-0AFF-480f-A810-3B1B03376D54", oldStatus.GetStatus("C9593E09-0AFF-480f-A810-3B1B03376D54", "64647AA5-5B41-43cd-8F30-9926A54E466D"));
+							newStatus.UpdateStatus(PlaylistItemStatus.PlaylistStatusCollectionID, oldStatus.GetStatus(PlaylistItemStatus.PlaylistStatusCollectionID, PlaylistItemStatus.PlaylistStatusID));
 						}
-						if (oldStatus.GetStatus("B9936A27-ACC5-4917-83DC-1FBF9004F332", "64647AA5-5B41-43cd-8F30-9926A54E466D") != null)
+						if (oldStatus.GetStatus(PlaylistItemState.ItemStatusCollection.ID, PlaylistItemStatus.PlaylistStatusID) != null)
 						{
-							newStatus.UpdateStatus("B9936A27-ACC5-4917-83DC-1FBF9004F332", oldStatus.GetStatus("B9936A27-ACC5-4917-83DC-1FBF9004F332", "64647AA5-5B41-43cd-8F30-9926A54E466D"));
+							newStatus.UpdateStatus(PlaylistItemState.ItemStatusCollection.ID, oldStatus.GetStatus(PlaylistItemState.ItemStatusCollection.ID, PlaylistItemStatus.PlaylistStatusID));
 						}
 					}
 				}
@@ -379,7 +379,7 @@ namespace Renlerix.Playlist.PlaylistService
 					// Assumes every status has an asset collection; GetStatusCollection is used
 					// without a null check.
 					IStatus lastAssetStatus = status.GetStatusCollection(AssetStatus.AssetStatusCollection.ID)
-						.GetStatus("1CD3F3AA-87F0-4135-8C76-E19073856FD3");
+						.GetStatus(AssetStatus.AssetStatusTypeID);
 					// Items absent from the dictionary are treated as available and have any
 					// stored asset status cleared.
 					if (unavailableItems.ContainsKey(status.Location.PlaylistItemID))

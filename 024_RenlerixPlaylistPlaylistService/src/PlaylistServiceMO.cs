@@ -94,7 +94,7 @@ namespace Renlerix.Playlist.PlaylistService
             // The ID passed here must match the MOID property, or every call would create and
             // register another instance.
             var playlistServiceMO =
-                ManagedObjectRepository.Instance.GetManagedObjectByID("PlaylistServices", "F8408C33-181F-4379-8CA8-76B7684CDFD8") as PlaylistServiceMO;
+                ManagedObjectRepository.Instance.GetManagedObjectByID("PlaylistServices", PlaylistUtility.PlaylistMOID) as PlaylistServiceMO;
             if (playlistServiceMO == null)
             {
                 playlistServiceMO = new PlaylistServiceMO();
@@ -171,7 +171,7 @@ namespace Renlerix.Playlist.PlaylistService
 		
 		public string MOID
 		{
-			get { return "F8408C33-181F-4379-8CA8-76B7684CDFD8"; }
+			get { return PlaylistUtility.PlaylistMOID; }
 		}
 		
 		public bool Local

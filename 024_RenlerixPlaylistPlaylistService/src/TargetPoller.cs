@@ -246,7 +246,7 @@ namespace Renlerix.Playlist.PlaylistService
 					changeArgs = new PlaylistStatusChangeArgs(
 						this,
 						itemLocation,
-						"24BA560F-A729-4dee-B7B5-4D8A592C5952",
+						TakeStage.NextTakeStageID,
 						TakeStage.StartedStage);
 					break;
 				case "": 
@@ -261,7 +261,7 @@ namespace Renlerix.Playlist.PlaylistService
 						changeArgs = new PlaylistStatusChangeArgs(
 							this,
 							itemLocation,
-							"24BA560F-A729-4dee-B7B5-4D8A592C5952",
+							TakeStage.NextTakeStageID,
 							TakeStage.StartedStage);
 					}
 					else
@@ -269,7 +269,7 @@ namespace Renlerix.Playlist.PlaylistService
 						changeArgs = new PlaylistStatusChangeArgs(
 							this,
 							itemLocation,
-							"24BA560F-A729-4dee-B7B5-4D8A592C5952",
+							TakeStage.NextTakeStageID,
 							TakeStage.LoadedStage);
 					}
 					break; 
@@ -278,7 +278,7 @@ namespace Renlerix.Playlist.PlaylistService
 					changeArgs = new PlaylistStatusChangeArgs(
 						this,
 						itemLocation,
-						"24BA560F-A729-4dee-B7B5-4D8A592C5952",
+						TakeStage.NextTakeStageID,
 						TakeStage.CompletedStage);
 					break; 
 										
@@ -286,7 +286,7 @@ namespace Renlerix.Playlist.PlaylistService
 					changeArgs = new PlaylistStatusChangeArgs(
 						this,
 						itemLocation,
-						"24BA560F-A729-4dee-B7B5-4D8A592C5952",
+						TakeStage.NextTakeStageID,
 						TakeStage.UnknownStage);
 					break; 
 
@@ -294,7 +294,7 @@ namespace Renlerix.Playlist.PlaylistService
 					changeArgs = new PlaylistStatusChangeArgs(
 						this,
 						itemLocation,
-						"24BA560F-A729-4dee-B7B5-4D8A592C5952",
+						TakeStage.NextTakeStageID,
 						TakeStage.UnknownStage);
 					break; 
 			}
@@ -318,7 +318,7 @@ namespace Renlerix.Playlist.PlaylistService
 
 			Location itemLocation = mPlaylistMonitor.LocationOf(playlistItemID);
 			// If item not found or index is -1, item is not current cue
-			if (itemLocation == null || itemLocation.Index == -1)
+			if (itemLocation == null || itemLocation.Index == Location.NoIndex)
 			{
 				return null;
 			}
@@ -332,7 +332,7 @@ namespace Renlerix.Playlist.PlaylistService
 					changeArgs = new PlaylistStatusChangeArgs(
 						this, 
 						itemLocation,
-						"B9936A27-ACC5-4917-83DC-1FBF9004F332",
+						PlaylistItemState.ItemStatusCollection.ID,
 						PlaylistItemState.StartedStatus);
 					break;
 
@@ -340,7 +340,7 @@ namespace Renlerix.Playlist.PlaylistService
 					changeArgs = new PlaylistStatusChangeArgs(
 						this,
 						itemLocation,
-						"B9936A27-ACC5-4917-83DC-1FBF9004F332",
+						PlaylistItemState.ItemStatusCollection.ID,
 						PlaylistItemState.LoadedStatus);
 					break;
 			}
@@ -377,7 +377,7 @@ namespace Renlerix.Playlist.PlaylistService
 					changeArgs = new PlaylistStatusChangeArgs(
 						this,
 						itemLocation,
-						"BF16AFD7-C163-43a7-A7C9-148B15BAE924",
+						TakeStage.CurrentTakeStageID,
 						TakeStage.PauseStage);
 					break;
 
@@ -385,7 +385,7 @@ namespace Renlerix.Playlist.PlaylistService
 					changeArgs = new PlaylistStatusChangeArgs(
 							this,
 							itemLocation,
-							"BF16AFD7-C163-43a7-A7C9-148B15BAE924",
+							TakeStage.CurrentTakeStageID,
 							TakeStage.StartedStage);
 					break;
 
@@ -393,7 +393,7 @@ namespace Renlerix.Playlist.PlaylistService
 					changeArgs = new PlaylistStatusChangeArgs(
 							this,
 							itemLocation,
-							"BF16AFD7-C163-43a7-A7C9-148B15BAE924",
+							TakeStage.CurrentTakeStageID,
 							TakeStage.AbortedStage);
 					break;
 
@@ -401,7 +401,7 @@ namespace Renlerix.Playlist.PlaylistService
 					changeArgs = new PlaylistStatusChangeArgs(
 							this,
 							itemLocation,
-							"BF16AFD7-C163-43a7-A7C9-148B15BAE924",
+							TakeStage.CurrentTakeStageID,
 							TakeStage.ErrorStage);
 					break;
 
@@ -409,7 +409,7 @@ namespace Renlerix.Playlist.PlaylistService
 					changeArgs = new PlaylistStatusChangeArgs(
 							this,
 							itemLocation,
-							"BF16AFD7-C163-43a7-A7C9-148B15BAE924",
+							TakeStage.CurrentTakeStageID,
 							TakeStage.LoadedStage);
 					break;
 
@@ -417,7 +417,7 @@ namespace Renlerix.Playlist.PlaylistService
 					changeArgs = new PlaylistStatusChangeArgs(
 							this,
 							itemLocation,
-							"BF16AFD7-C163-43a7-A7C9-148B15BAE924",
+							TakeStage.CurrentTakeStageID,
 							TakeStage.CompletedStage);
 					break;
 
@@ -425,7 +425,7 @@ namespace Renlerix.Playlist.PlaylistService
 					changeArgs = new PlaylistStatusChangeArgs(
 							this,
 							itemLocation,
-							"BF16AFD7-C163-43a7-A7C9-148B15BAE924",
+							TakeStage.CurrentTakeStageID,
 							TakeStage.NextStage);
 					break;
 
@@ -433,7 +433,7 @@ namespace Renlerix.Playlist.PlaylistService
 					changeArgs = new PlaylistStatusChangeArgs(
 							this,
 							itemLocation,
-							"BF16AFD7-C163-43a7-A7C9-148B15BAE924",
+							TakeStage.CurrentTakeStageID,
 							TakeStage.ReloadedStage);
 					break;
 
@@ -441,7 +441,7 @@ namespace Renlerix.Playlist.PlaylistService
 					changeArgs = new PlaylistStatusChangeArgs(
 							this,
 							itemLocation,
-							"BF16AFD7-C163-43a7-A7C9-148B15BAE924",
+							TakeStage.CurrentTakeStageID,
 							TakeStage.NoStage);
 					break;
 
@@ -449,7 +449,7 @@ namespace Renlerix.Playlist.PlaylistService
 					changeArgs = new PlaylistStatusChangeArgs(
 							this,
 							itemLocation,
-							"BF16AFD7-C163-43a7-A7C9-148B15BAE924",
+							TakeStage.CurrentTakeStageID,
 							TakeStage.UnknownStage);
 					break;
 			}
