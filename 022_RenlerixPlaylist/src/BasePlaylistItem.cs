@@ -48,8 +48,8 @@ namespace Renlerix.Playlist
         /// Compared as plain strings against TriggerDefiner.ID, so the letter case must match that
         /// ID exactly.
         /// </summary>
-        private const string ImmediateTriggerUUID = "FD0661D5-AA85-470d-AB4D-709C4D1894F0";
-        private const string ManualTriggerID = "C77DEA56-F9D5-4baf-9513-DDE0CDB8E66B";
+        private const string ImmediateTriggerUUID = TriggerDefiner.ImmediateTriggerID;
+        private const string ManualTriggerID = TriggerDefiner.WaitTriggerID;
 
         public static readonly IntOption AlignmentIndexOption;
         public static readonly BoolOption TwoStageTakeOption;

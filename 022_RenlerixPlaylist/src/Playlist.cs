@@ -44,7 +44,7 @@ namespace Renlerix.Playlist
 			mTargets = Hashtable.Synchronized( new Hashtable() );
 			mTriggers = Hashtable.Synchronized( new Hashtable() );
 			// Selects which option collection type this playlist's options are built from.
-			OptionCollectionType = "C66DD7A2-B1FE-4747-A166-52A00E0EDFEF";
+			OptionCollectionType = PlaylistUtility.PlaylistType;
 			m_DeviceChannelMap = new NameValueCollection();
 
 			//Add in hardcoded options for the Playlist Option Collection just in case something 

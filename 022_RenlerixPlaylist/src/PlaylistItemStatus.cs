@@ -116,7 +116,7 @@ namespace Renlerix.Playlist
 		{
 			get
 			{
-				return((mStatusCollections[PlaylistItemState.ItemStatusCollection.ID] as StatusCollection).GetStatus("B9936A27-ACC5-4917-83DC-1FBF9004F332"));
+				return((mStatusCollections[PlaylistItemState.ItemStatusCollection.ID] as StatusCollection).GetStatus(PlaylistItemState.PlaylistItemStatusTypeID));
 			}
 		}
 
@@ -124,7 +124,7 @@ namespace Renlerix.Playlist
 		{
 			get
 			{
-				return((mStatusCollections[TakeStage.NextTakeStageCollection.ID] as StatusCollection).GetStatus("77347BC9-DBBB-4bc2-8ED0-8E3CF3DE483E") as TakeStage);
+				return((mStatusCollections[TakeStage.NextTakeStageCollection.ID] as StatusCollection).GetStatus(TakeStage.TakeActionTypeID) as TakeStage);
 			}
 		}
 
@@ -132,7 +132,7 @@ namespace Renlerix.Playlist
 		{
 			get
 			{
-				return((mStatusCollections[TakeStage.CurrentTakeStageCollection.ID] as StatusCollection).GetStatus("77347BC9-DBBB-4bc2-8ED0-8E3CF3DE483E") as TakeStage);
+				return((mStatusCollections[TakeStage.CurrentTakeStageCollection.ID] as StatusCollection).GetStatus(TakeStage.TakeActionTypeID) as TakeStage);
 			}
 		}
 

@@ -17,7 +17,7 @@ namespace Renlerix.Playlist
 		{
 			// Fixed identifier that commands of this type are matched by. Changing it breaks that
 			// matching.
-			get { return "74B26DE2-AA09-4f5f-9AD6-EEFC9300A5CA"; }
+			get { return PlaylistTransportCommand.PlaylistTransportCommandID; }
 		}
 
 		public ICommandFactory CommandFactory
