@@ -30,7 +30,7 @@ namespace Renlerix.Lyric
 			mLyricMessageMediaTypes.AddType(lyricMessageMediaType);
 		
 			IntOption lengthOption = new IntOption();
-			lengthOption.OptionId = new Guid("3E1DD83E-9CB0-419d-A46C-4CDDB1818058");
+			lengthOption.OptionId = new Guid(BasePlayableItem.LengthID);
 			// A new message reports a Length of -1 until a value is set.
 			lengthOption.Value = -1;
 			lengthOption.Name = "Length";
@@ -61,7 +61,7 @@ namespace Renlerix.Lyric
 			UpdateOption(KnownOptions.CreateOption(BasePlayableItem.ThumbnailGuid));
 			// This GUID must match the Length prototype's OptionId and the key used by the Length
 			// property, or the indexer finds no option.
-			UpdateOption(KnownOptions.CreateOption("3E1DD83E-9CB0-419d-A46C-4CDDB1818058"));
+			UpdateOption(KnownOptions.CreateOption(BasePlayableItem.LengthID));
 			UpdateOption(KnownOptions.CreateOption(HasClipOptionID));
 		}
 
@@ -84,8 +84,8 @@ namespace Renlerix.Lyric
 		
 		public int Length
 		{
-			get { return (int)Options["3E1DD83E-9CB0-419d-A46C-4CDDB1818058"].OptionValue; }
-			set { Options["3E1DD83E-9CB0-419d-A46C-4CDDB1818058"].OptionValue = value; }
+			get { return (int)Options[BasePlayableItem.LengthID].OptionValue; }
+			set { Options[BasePlayableItem.LengthID].OptionValue = value; }
 		}
 
 		public static MediaTypeCollection MessageMediaTypes

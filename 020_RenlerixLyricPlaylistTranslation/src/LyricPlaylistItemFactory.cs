@@ -22,10 +22,10 @@ namespace Renlerix.Lyric.Playlist.Translation
 			mOptionIDs.Add(KnownOptions.DescriptionGuid,OptionCategories.Message);
 			mOptionIDs.Add(BasePlayableItem.FilenameGuid,OptionCategories.Message);
 			mOptionIDs.Add(BasePlayableItem.ThumbnailGuid,OptionCategories.Message);
-			mOptionIDs.Add(new Guid("3E1DD83E-9CB0-419d-A46C-4CDDB1818058"),OptionCategories.Message);
-			mOptionIDs.Add(new Guid("8DB3B5AF-9ECC-49c6-963F-01F18697CC32"),OptionCategories.Message);
-			mOptionIDs.Add(new Guid("A64CD140-32D0-4961-A06B-3E9090D034FE"),OptionCategories.Message);
-			mOptionIDs.Add(new Guid("B52E628F-F4BF-467f-9F60-574E8F9101FD"),OptionCategories.Transition);
+			mOptionIDs.Add(new Guid(BasePlayableItem.LengthID),OptionCategories.Message);
+			mOptionIDs.Add(new Guid(LyricMessage.HasClipOptionID),OptionCategories.Message);
+			mOptionIDs.Add(new Guid(LyricMessage.MessageIDOptionID),OptionCategories.Message);
+			mOptionIDs.Add(new Guid(TransitionType.TransitionDurationID),OptionCategories.Transition);
 		}
 		private static OptionCategories GetCategory(IOption theOption)
 		{
@@ -124,7 +124,7 @@ namespace Renlerix.Lyric.Playlist.Translation
 			if(theOption != null)
 			{
 				theOptions.Remove(theOption);
-				if( theOption.OptionValue.ToString() == "FD0661D5-AA85-470d-AB4D-709C4D1894F0")
+				if( theOption.OptionValue.ToString() == Renlerix.Playlist.TriggerDefiner.ImmediateTriggerID)
 					theItem.AddTrigger(Renlerix.Playlist.TriggerDefiner.CreateImmediateTrigger());
 				else
 					theItem.AddTrigger(Renlerix.Playlist.TriggerDefiner.CreateWaitTrigger());
@@ -143,7 +143,7 @@ namespace Renlerix.Lyric.Playlist.Translation
 		private LyricPlaylistItem GetLyricPlaylistItem(OptionCollection  theOptions)
 		{
 			string storyID = null ;
-			IOption theOption = theOptions["A64CD140-32D0-4961-A06B-3E9090D034FE"];
+			IOption theOption = theOptions[LyricMessage.MessageIDOptionID];
 			if(theOption!= null)
 			{
 				storyID = theOption.OptionValue.ToString();
