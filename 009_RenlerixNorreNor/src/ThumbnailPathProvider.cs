@@ -65,7 +65,7 @@ namespace Renlerix.NorreNor
 		{
 			// The option is looked up by the same key CreateProviderOptions uses for the file
 			// path, so collections built there always reach the abstract overload.
-			IOption fileOption = theOptions["CAA9CE43-FC8A-438d-887E-A6F96017B0CD"];
+			IOption fileOption = theOptions[ThumbnailProviderRegistry.ThumbFilePathOptionID];
 
 			if (fileOption == null)
 				return null;
@@ -101,7 +101,7 @@ namespace Renlerix.NorreNor
 
             // The file path option is added before the source type and before AddOptions, so
             // subclasses see both already present.
-            fileOption = KnownOptions.CreateOption("CAA9CE43-FC8A-438d-887E-A6F96017B0CD");
+            fileOption = KnownOptions.CreateOption(ThumbnailProviderRegistry.ThumbFilePathOptionID);
             fileOption.OptionValue = path;
 
 			options.AddOption(fileOption);
@@ -111,7 +111,7 @@ namespace Renlerix.NorreNor
 
             // The source type value comes from the constructor argument and is also what
             // GetObjectData stores.
-            sourceOption = KnownOptions.CreateOption("A709FA56-1B7E-43fb-AB26-B9ADB040ECF5");
+            sourceOption = KnownOptions.CreateOption(ThumbnailProviderRegistry.ThumbnailSourceTypeOption);
             sourceOption.OptionValue = this.ThumbnailSourceType;
 
             options.AddOption(sourceOption);
