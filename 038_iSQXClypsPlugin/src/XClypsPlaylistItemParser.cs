@@ -13,9 +13,9 @@ namespace iSQXClypsPlugin
         {
             OptionCollection options = item.OptionCollection;
             //Get the FileID
-            OptionCollectionOption xclypsProfile = (OptionCollectionOption)options["8B3064B4-6950-4215-9F30-3E335E0D6A74"];
+            OptionCollectionOption xclypsProfile = (OptionCollectionOption)options[PlaylistMediaItem.PlayableItemOptionID];
             OptionCollection goodies = xclypsProfile.Value;
-            StringOption fileIDOption = (StringOption)goodies["9170b2fc-a901-44db-a4e2-7694e371adc4"];
+            StringOption fileIDOption = (StringOption)goodies[Renlerix.Asset.BasePlayableItem.FilenameGuid];
             return fileIDOption.Value;
         }
     }

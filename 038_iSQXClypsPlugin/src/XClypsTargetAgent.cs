@@ -99,9 +99,9 @@ namespace iSQXClypsPlugin
 			Renlerix.Utility.Options.OptionCollection itemOptions = item.OptionCollection;
 			// Both option keys must exist with these types; a missing one ends in a cast or null
 			// reference exception.
-			Renlerix.Utility.Options.OptionCollectionOption fileOptions = (Renlerix.Utility.Options.OptionCollectionOption)itemOptions["8b3064b4-6950-4215-9f30-3e335e0d6a74"];
+			Renlerix.Utility.Options.OptionCollectionOption fileOptions = (Renlerix.Utility.Options.OptionCollectionOption)itemOptions[PlaylistMediaItem.PlayableItemOptionID];
 			Renlerix.Utility.Options.OptionCollection fileOptionValues = fileOptions.Value;
-			Renlerix.Utility.Options.StringOption fileIDOption = (Renlerix.Utility.Options.StringOption)fileOptionValues["9170b2fc-a901-44db-a4e2-7694e371adc4"];
+			Renlerix.Utility.Options.StringOption fileIDOption = (Renlerix.Utility.Options.StringOption)fileOptionValues[Renlerix.Asset.BasePlayableItem.FilenameGuid];
 			return fileIDOption.Value;
 		}
 		#region ITargetAgent Members
