@@ -588,7 +588,7 @@ namespace Renlerix.Solsavel.BackEnd.SolsavelServer
 				destFile = new MediaStream(ptr, FileAccess.Write, true, bytesPerSector);
 				((MediaStream)destFile).Filename = newElement.Filename;
 
-				mSocketReceiver.PrepareToReceive(8867);
+				mSocketReceiver.PrepareToReceive(RemotingConsts.DefaultSocketPort);
 				double fileSize = mSManager.PrepareToSend(elementToGet,AppMOFactory.AppMO.IPAddress, mSocketReceiver.IPInfo.Port);
 				long expectedFileSize = (long)fileSize;
 				if(expectedFileSize % SectorSize != 0)

@@ -889,7 +889,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 				bool hasAlpha	= !(mImporter.HasVideoData(theFile));
 				// Files with no video data are read as alpha-only, hence hasAlpha. The fixed
 				// arguments ask for a 192x108 JPEG at quality 75. Any failure gives null.
-				byte[] image	= (byte[])mImporter.GetThumbFromLTVAndReturnJPG(theFile, theFrame, hasAlpha, 75, 192, 108, 1);
+				byte[] image	= (byte[])mImporter.GetThumbFromLTVAndReturnJPG(theFile, theFrame, hasAlpha, 75, VideoElement.ThumbWidth, VideoElement.ThumbHeight, 1);
 				return image;
 			}
 			catch(System.Exception e)

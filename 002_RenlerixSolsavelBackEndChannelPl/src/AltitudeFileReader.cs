@@ -180,7 +180,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
             // The last arguments are fixed: 75 is passed as the quality argument, and 192 by 108
             // as the thumbnail size, a 16:9 shape. The frame number is narrowed to float, so very
             // large frame numbers lose precision.
-            return (byte[])mAltitudeImporter.GetThumbFromLTVAndReturnJPG(theFile, (float)theFrame, isAlphaOrMatteOnly, (short)75, (short)192, (short)108, 1);
+            return (byte[])mAltitudeImporter.GetThumbFromLTVAndReturnJPG(theFile, (float)theFrame, isAlphaOrMatteOnly, (short)75, (short)VideoElement.ThumbWidth, (short)VideoElement.ThumbHeight, 1);
         }
     }
 }

@@ -478,7 +478,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 			{
 				// Values outside 0..255 are ignored. Assigning a new value raises
 				// HorizontalPositionChangedEvent through the NumericUpDown handler.
-				if (value >= 0 && value <= MaxVgaHorizontalPosition)
+				if (value >= MinVgaHorizontalPosition && value <= MaxVgaHorizontalPosition)
 				{
 					this.trkHorizontalPosition.Value = value;
 					this.nudHorizontalPosition.Value = value;
@@ -493,7 +493,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 			{
 				// Values outside 0..256 are ignored. Assigning a new value raises
 				// HorizontalScaleChangedEvent through the NumericUpDown handler.
-				if (value >= 0 && value <= MaxVgaHorizontalScale)
+				if (value >= MinVgaHorizontalScale && value <= MaxVgaHorizontalScale)
 				{
 					this.trkHorizontalScale.Value = value;
 					this.nudHorizontalScale.Value = value;
@@ -525,7 +525,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 			{
 				// Values outside 0..255 are ignored. Assigning a new value raises
 				// VerticalPositionChangedEvent through the NumericUpDown handler.
-				if (value >= 0 && value <= MaxVgaVerticalPosition)
+				if (value >= MinVgaVerticalPosition && value <= MaxVgaVerticalPosition)
 				{
 					this.trkVerticalPosition.Value = value;
 					this.nudVerticalPosition.Value = value;

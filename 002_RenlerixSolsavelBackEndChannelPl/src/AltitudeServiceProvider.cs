@@ -148,7 +148,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 				// Agents, the repository client and the ingest start happen only when the job list
 				// exists; otherwise the processors stay without an agent and ingest is never
 				// started.
-				JobList jobList = (JobList) mo.GetManagedObjectByID("JobList List", "2333658B-79AD-485c-BE0A-5063696CFD95" );
+				JobList jobList = (JobList) mo.GetManagedObjectByID(JobList.ListName, JobList.ID );
 				if( jobList != null ) {
 					JobListAgent agent = new JobListAgent( jobList );
 					mAltitudeIngestJobProcessor.Agent = agent;
@@ -160,7 +160,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 
 					// All processors share one client connected over TCP to the local machine on
 					// port 8866.
-					String tcpUrl = RemotingUrlBuilder.TCPUrl( "127.0.0.1", "8866" );
+					String tcpUrl = RemotingUrlBuilder.TCPUrl( "127.0.0.1", RemotingConsts.DefaultTCPPort );
 
 					RemotingRepositoryObjectFactory rvf = new RemotingRepositoryObjectFactory( tcpUrl );
 					RepositoryClient MOClient = new RepositoryClient( rvf, true );
@@ -175,7 +175,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 					mAltitudeIngestJobProcessor.Start();
 				}
 				JobProgressUpdaterFactoryMap progressUpdaterFactoryMap = 
-					(JobProgressUpdaterFactoryMap) mo.GetManagedObjectByID( "JobProgressUpdaterFactoryMap List","4C420966-47C1-417f-936F-09D4B8A82EDC" );
+					(JobProgressUpdaterFactoryMap) mo.GetManagedObjectByID( JobProgressUpdaterFactoryMap.ListName, JobProgressUpdaterFactoryMap.ID );
 				progressUpdaterFactoryMap.RegisterFactory( JobTypeGuids.AltitudeIngestJobGuid,	new AltitudeJobProgressFactory() );
 				progressUpdaterFactoryMap.RegisterFactory( JobTypeGuids.AltitudeMovieJobGuid,	new AltitudeMovieJobProgressFactory() );
 				progressUpdaterFactoryMap.RegisterFactory( JobTypeGuids.ImageExportJobGuid,		new ImageExportJobProgressFactory() );
@@ -186,7 +186,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 
 				// Only four job factories are registered here; the two proxy job types get
 				// progress factories but no job factory from this method.
-				JobFactoryMap jobFactoryMap = (JobFactoryMap) mo.GetManagedObjectByID("JobFactoryMap List", "86B105DA-3653-4cb2-9634-0DFE461AC27E" );
+				JobFactoryMap jobFactoryMap = (JobFactoryMap) mo.GetManagedObjectByID(JobFactoryMap.ListName, JobFactoryMap.ID );
 				jobFactoryMap.RegisterFactory( JobTypeGuids.AltitudeIngestJobGuid,	new AltitudeIngestJobFactory() );
 				jobFactoryMap.RegisterFactory( JobTypeGuids.AltitudeMovieJobGuid,	new AltitudeMovieJobFactory() );
 				jobFactoryMap.RegisterFactory( JobTypeGuids.ImageExportJobGuid,		new ImageExportJobFactory() );

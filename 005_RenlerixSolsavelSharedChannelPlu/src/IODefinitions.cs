@@ -6,7 +6,7 @@ namespace Renlerix.Solsavel.Shared.ChannelPlugIn
 		{
 			// Each subclass fixes its own ID and default description; the base constructor leaves
 			// both unset.
-			mID = "B992B4F0-E79B-40ad-9713-F0CDA03760E7";
+			mID = IOTypes.AudioElement;
 			mDescription = "Audio Element";
 		}
 	}
@@ -15,7 +15,7 @@ namespace Renlerix.Solsavel.Shared.ChannelPlugIn
 	{
 		public VideoElementIO(string [] inputNames, string [] outputNames) : base(inputNames, outputNames)
 		{
-			mID = "B1868896-0D29-4f47-93F8-8C6E12992960";
+			mID = IOTypes.VideoElement;
 			mDescription = "HD Video Element";
 		}
 	}

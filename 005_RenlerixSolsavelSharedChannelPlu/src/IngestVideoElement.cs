@@ -129,7 +129,7 @@ namespace Renlerix.Solsavel.Shared.ChannelPlugIn
 			mLogger = EmptyLoggerFactory.GetFromMORepo().CreateNewLogger("ChannelPlugin","IngestVideoElement");
 
             //Set Up Repository client
-            string repositoryUrl = RemotingUrlBuilder.TCPUrl("127.0.0.1","8866");
+            string repositoryUrl = RemotingUrlBuilder.TCPUrl("127.0.0.1",RemotingConsts.DefaultTCPPort);
             RemotingRepositoryObjectFactory factory = new RemotingRepositoryObjectFactory(repositoryUrl);
             mRepoClient = new RepositoryClient(factory,true);  
 		}

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Net;
+using Renlerix.Solsavel.Shared.AppUtility;
 using Renlerix.Solsavel.Shared.RepositoryCommon;
 
 namespace Renlerix.Solsavel.Shared.PublicStreams
@@ -557,7 +558,7 @@ namespace Renlerix.Solsavel.Shared.PublicStreams
                 if (!ServerOnline)return null;
                 //Systems use port 8866
                 string tUrl = string.Format("tcp://{0}:{1}/", ServerIPAddress,
-                    "8866");
+                    RemotingConsts.DefaultTCPPort);
                 // The URL ends with a slash so the object name can be appended.
                 return new RemotingPublicStreamObjectFactory(tUrl);
             }

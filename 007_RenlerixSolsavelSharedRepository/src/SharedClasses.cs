@@ -590,7 +590,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 			get
 			{
 				// Zero and negative counts all read back as InfiniteIterations (-1).
-				return mNumLoopIterations > 0 ? mNumLoopIterations : -1;
+				return mNumLoopIterations > 0 ? mNumLoopIterations : InfiniteIterations;
 			}
 		}
 

@@ -255,7 +255,7 @@ namespace Renlerix.Solsavel.Shared.RepositoryCommon
 				double CropFactor = 0;
 				// Off the top means a lower-third clip, so the thumbnail is cropped to 720/1080,
 				// about 0.667 of the frame.
-				if (mY != 0) CropFactor = (double)720.0 / (double)1080.0;
+				if (mY != 0) CropFactor = (double)LowerThirdY / (double)FrameHeight;
 
 				int AspectRatio = 3;
 				// FullScreen always returns true, so the ratio passed here is 1.
