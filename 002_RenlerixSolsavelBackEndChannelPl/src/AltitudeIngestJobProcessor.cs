@@ -763,14 +763,14 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
             {
                 // Save the element into the DB
                 ArrayList failedGroups = new ArrayList();
-                string ftyPath = mVideoElementCreated.Filename;
+                string ltvPath = mVideoElementCreated.Filename;
                 byte[] data;
                 try
                 {
                     // When the file has no fill, the negated HasVideoData flag asks for the alpha
                     // side instead. Any failure here leaves the thumbnail null and the save goes
                     // on.
-                    data = (byte[])mAltitudeImporter.GetThumbFromLTVAndReturnJPG(ftyPath, (float)mThumbnailFrame, !mAltitudeImporter.HasVideoData(ftyPath), (short)75, (short)VideoElement.ThumbWidth, (short)VideoElement.ThumbHeight, 1);   //flag HasVideoData to show alpha if no fill
+                    data = (byte[])mAltitudeImporter.GetThumbFromLTVAndReturnJPG(ltvPath, (float)mThumbnailFrame, !mAltitudeImporter.HasVideoData(ltvPath), (short)75, (short)VideoElement.ThumbWidth, (short)VideoElement.ThumbHeight, 1);   //flag HasVideoData to show alpha if no fill
                 }
                 catch (Exception thumbException)
                 {

@@ -23,10 +23,10 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
         {
             MovieExportJob job = new MovieExportJob();
 
-            StringOption dOption = options[OptionTypeGuids.NameGuid] as StringOption;
-            if (dOption != null)
+            StringOption sName = options[OptionTypeGuids.NameGuid] as StringOption;
+            if (sName != null)
             {
-                job.Name = dOption.Value;
+                job.Name = sName.Value;
             }
             else
             {
@@ -112,12 +112,12 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 
             // For export jobs, a missing content option leaves Content at the job's own default.
             // Unlike the ingest factory, no Normal fallback is set here.
-            StringListOption somgContent = options[OptionTypeGuids.FileContentGuid] as StringListOption;
-            if (somgContent != null)
+            StringListOption sContent = options[OptionTypeGuids.FileContentGuid] as StringListOption;
+            if (sContent != null)
             {
                 // ObjectValue is cast directly. If the option holds something other than an
                 // ElementContent, this throws instead of falling back.
-                job.Content = (ElementContent)somgContent.ObjectValue;
+                job.Content = (ElementContent)sContent.ObjectValue;
             }
 
             StringListOption sVideoStandard = options[OptionTypeGuids.VideoStandardGuid] as StringListOption;
@@ -169,10 +169,10 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
         {
             AltitudeIngestJob job = new AltitudeIngestJob();
 
-            StringOption dOption = options[OptionTypeGuids.NameGuid] as StringOption;
-            if (dOption != null)
+            StringOption sName = options[OptionTypeGuids.NameGuid] as StringOption;
+            if (sName != null)
             {
-                job.Name = dOption.Value;
+                job.Name = sName.Value;
             }
             else
             {
@@ -357,10 +357,10 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
                 job.BitDepth = AltitudeBitDepth.EightBit;
             }
 
-            StringListOption somgContent = options[OptionTypeGuids.FileContentGuid] as StringListOption;
-            if (somgContent != null)
+            StringListOption sContent = options[OptionTypeGuids.FileContentGuid] as StringListOption;
+            if (sContent != null)
             {
-                job.Content = (ElementContent)somgContent.ObjectValue;
+                job.Content = (ElementContent)sContent.ObjectValue;
             }
             else
             {

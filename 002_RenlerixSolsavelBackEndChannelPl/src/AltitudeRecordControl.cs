@@ -28,13 +28,13 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 			mID = theID;
 			mRecordController = theController;
 			mAudioControl = new AltitudeAudioRecordOptions();
-			AltitudeVideoOptions quicktimeOptions = new AltitudeVideoOptions();
+			AltitudeVideoOptions videoOptions = new AltitudeVideoOptions();
 			// The options only read the bundle if RecordInfo is an AltitudeRecordBundle; the cast
 			// yields null otherwise.
-			quicktimeOptions.SetupRecordControl(mRecordController.RecordInfo 
+			videoOptions.SetupRecordControl(mRecordController.RecordInfo 
 				as AltitudeRecordBundle);
 			mVideoControl = new AltitudeVideoRecordOptions(
-				AltitudeChannelDefiner.Instance.MaxVideoRecordElements, quicktimeOptions);
+				AltitudeChannelDefiner.Instance.MaxVideoRecordElements, videoOptions);
 
 			// Runs last, after the audio and video option controls exist.
 			AddControls();

@@ -40,9 +40,9 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 
             // JobFolder, Content and VStandard have no fallback and keep the job's own defaults
             // when their option is absent.
-            StringOption outputFile = options[OptionTypeGuids.JobFolderGuid] as StringOption;
-            if (outputFile != null)
-                job.JobFolder = outputFile.Value;
+            StringOption jobFolder = options[OptionTypeGuids.JobFolderGuid] as StringOption;
+            if (jobFolder != null)
+                job.JobFolder = jobFolder.Value;
 
             ArrayListOption groupID = options[OptionTypeGuids.GroupIdGuid] as ArrayListOption;
             if (groupID != null)
@@ -60,11 +60,11 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
             else
                 job.GroupDescription = " ";
 
-            StringListOption bufferSize = options[OptionTypeGuids.FileContentGuid] as StringListOption;
+            StringListOption content = options[OptionTypeGuids.FileContentGuid] as StringListOption;
             // ObjectValue is cast directly, so it must hold an ElementContent value or the cast
             // throws.
-            if (bufferSize != null)
-                job.Content = (ElementContent)bufferSize.ObjectValue;
+            if (content != null)
+                job.Content = (ElementContent)content.ObjectValue;
 
             StringListOption vstd = options[OptionTypeGuids.VideoStandardGuid] as StringListOption;
             if (vstd != null)

@@ -278,14 +278,14 @@ namespace Renlerix.Solsavel.Shared.ElementEngineCommon
 
         public void StartPlay()
 		{
-			EmptyDelegate pause = new EmptyDelegate(mRemoteStream.StartPlay);
-			pause.BeginInvoke(new AsyncCallback(EmptyCallbackMethod),pause);
+			EmptyDelegate startPlay = new EmptyDelegate(mRemoteStream.StartPlay);
+			startPlay.BeginInvoke(new AsyncCallback(EmptyCallbackMethod),startPlay);
 	    }
 
         public void StartRecord()
 		{
-			EmptyDelegate pause = new EmptyDelegate(mRemoteStream.StartRecord);
-			pause.BeginInvoke(new AsyncCallback(EmptyCallbackMethod),pause);
+			EmptyDelegate startRecord = new EmptyDelegate(mRemoteStream.StartRecord);
+			startRecord.BeginInvoke(new AsyncCallback(EmptyCallbackMethod),startRecord);
 
         }
 
@@ -350,8 +350,8 @@ namespace Renlerix.Solsavel.Shared.ElementEngineCommon
 
         public void UpdatePlaybackSpeed(double playSpeed)
         {
-            UpdatePlaybackSpeedDelegate play = new UpdatePlaybackSpeedDelegate(this.mRemoteStream.UpdatePlaybackSpeed);
-            play.BeginInvoke(playSpeed, new AsyncCallback(UpdatePlaybackSpeedCallbackMethod), play);
+            UpdatePlaybackSpeedDelegate updateSpeed = new UpdatePlaybackSpeedDelegate(this.mRemoteStream.UpdatePlaybackSpeed);
+            updateSpeed.BeginInvoke(playSpeed, new AsyncCallback(UpdatePlaybackSpeedCallbackMethod), updateSpeed);
         }
 
         public void GoToFrame(ElementGroup group, int frame)
