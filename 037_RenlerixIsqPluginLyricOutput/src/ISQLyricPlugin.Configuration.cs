@@ -53,8 +53,8 @@ namespace Renlerix.Isq.Plugin.LyricOutput
         {
             // Advanced mode is set before the modal suppressor is enabled, the order in which the
             // interface receives them from this handler.
-            mISQPlugin.AdvancedMode = true;
-            mISQPlugin.EnableModalSuppressor( true );
+            mTargetAgent.AdvancedMode = true;
+            mTargetAgent.EnableModalSuppressor( true );
         }
 
         private void ConfigurationDialog_VisibleChanged( object sender, EventArgs e )

@@ -68,7 +68,7 @@ namespace Renlerix.Isq.Plugin.LyricOutput
 
         private static bool mLyricIsUnresponsive = false;
 
-        private LyricTargetAgent mISQPlugin;
+        private LyricTargetAgent mTargetAgent;
         private System.Timers.Timer mHealthPoller;
         private System.Windows.Forms.ToolStripMenuItem mShowLyricUIQuickButton;
 
@@ -147,7 +147,7 @@ namespace Renlerix.Isq.Plugin.LyricOutput
 		/// </summary>
 		public ITargetAgent TargetAgent
 		{
-			get { return mISQPlugin; }
+			get { return mTargetAgent; }
 		}
 
 		/// <summary>
@@ -211,15 +211,15 @@ namespace Renlerix.Isq.Plugin.LyricOutput
                 mShowLyricUIQuickButton = new System.Windows.Forms.ToolStripMenuItem("Show Lyric Interface", Resources.LyricMiniIcon.ToBitmap());
                 mShowLyricUIQuickButton.Click += new EventHandler(ConfigurationDialog_General_ShowLyricUI_Click);
 
-				// Initializes Interface mISQPlugin to call the plugin application
-				mISQPlugin = new LyricTargetAgent();
+				// Initializes Interface mTargetAgent to call the plugin application
+				mTargetAgent = new LyricTargetAgent();
 
                 // Set up the new timer object
                 mHealthPoller = new System.Timers.Timer();
                 // The health check runs every 2000 ms on a thread-pool thread, not on the UI
                 // thread.
                 mHealthPoller.Interval = 2000;
-                mHealthPoller.Elapsed += new ElapsedEventHandler(mHealthPoller_Tick);
+                mHealthPoller.Elapsed += new ElapsedEventHandler(mHealthPoller_Elapsed);
 
                 // Start the health poller
                 mHealthPoller.Start();
@@ -234,7 +234,7 @@ namespace Renlerix.Isq.Plugin.LyricOutput
 		}
 
         #region Plugin Health Poll
-        private void mHealthPoller_Tick(object sender, EventArgs e)
+        private void mHealthPoller_Elapsed(object sender, EventArgs e)
         {
             // The state from the last tick is captured so that an event is raised only when the
             // state flips.
@@ -295,7 +295,7 @@ namespace Renlerix.Isq.Plugin.LyricOutput
             if (mHealthPoller != null)
             {
                 mHealthPoller.Stop();
-                mHealthPoller.Elapsed -= new ElapsedEventHandler(mHealthPoller_Tick);
+                mHealthPoller.Elapsed -= new ElapsedEventHandler(mHealthPoller_Elapsed);
                 mHealthPoller.Dispose();
                 mHealthPoller = null;
             }
@@ -306,9 +306,9 @@ namespace Renlerix.Isq.Plugin.LyricOutput
                 Configuration.PluginConfiguration.Instance.Save();
             }
 
-			if (mISQPlugin != null)
+			if (mTargetAgent != null)
 			{
-				mISQPlugin.ClosePlugin();
+				mTargetAgent.ClosePlugin();
 
 				return true;
 			}
@@ -330,7 +330,7 @@ namespace Renlerix.Isq.Plugin.LyricOutput
         /// <param name="channel">Channel</param>
         public void ExecuteMacro( Macro macro, int channel )
         {
-            mISQPlugin.ExecuteMacro( macro, channel );
+            mTargetAgent.ExecuteMacro( macro, channel );
 		}
 
 		/// <summary>

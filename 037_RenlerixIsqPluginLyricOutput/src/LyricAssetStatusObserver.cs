@@ -265,8 +265,8 @@ namespace Renlerix.Isq.Plugin.LyricOutput
                 // it is a template Data Message so we read the text lines of the message 
                 {
                     // Encoding.Default is the system ANSI code page, not always Windows-1252.
-                    Encoding Win1252 = Encoding.Default;
-                    StreamReader sr = new StreamReader(theMessagePath, Win1252);
+                    Encoding ansiEncoding = Encoding.Default;
+                    StreamReader sr = new StreamReader(theMessagePath, ansiEncoding);
                     string message = "";
 
                     try

@@ -72,14 +72,14 @@ namespace Renlerix.Isq.Plugin.LyricOutput
 		{
 			// The load waits on its own thread for the scene to finish animating, so the caller is
 			// not blocked; true only means the thread started, not that the load worked.
-			Thread foo = new Thread(() =>
+			Thread loadThread = new Thread(() =>
 				{
 					mLyricProxy.WaitWhileSceneAnimating(channelIndex);
 					mLyricProxy.LoadFrameBufferMessage(channelIndex, file, itemId);
 				});
 			// Background, so a pending load never keeps the process alive at shutdown.
-			foo.IsBackground = true;
-			foo.Start();
+			loadThread.IsBackground = true;
+			loadThread.Start();
 			return true;
 		}
 
@@ -87,13 +87,13 @@ namespace Renlerix.Isq.Plugin.LyricOutput
 		{
 			// Same as the other LoadItem overload: waits for the animation, then loads, with
 			// nothing reported back to the caller.
-			Thread foo = new Thread(() =>
+			Thread loadThread = new Thread(() =>
 				{
 					mLyricProxy.WaitWhileSceneAnimating(channel);
 					mLyricProxy.LoadFrameBufferMessage(channel, fileName, theItem, theInEffect, theOutEffect, inDuration, outDuration, inDir, outDir);
 				});
-			foo.IsBackground = true;
-			foo.Start();
+			loadThread.IsBackground = true;
+			loadThread.Start();
 		}
 
         public bool LoadItemNumber(int channel, string msgNumber, string itemId)

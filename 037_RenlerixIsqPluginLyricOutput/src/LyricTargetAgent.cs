@@ -329,11 +329,11 @@ namespace Renlerix.Isq.Plugin.LyricOutput
             // nothing.
             if (item is LyricPlaylistItem)
             {
-                LyricPlaylistItem lyriItem = item as LyricPlaylistItem;
+                LyricPlaylistItem lyricItem = item as LyricPlaylistItem;
                 
                 // The board number is used as the channel and converted to a zero-based index
                 // inside LoadItem.
-                LoadItem( lyriItem.Channel.BoardNumber, lyriItem.Message.Filename, lyriItem.ID );
+                LoadItem( lyricItem.Channel.BoardNumber, lyricItem.Message.Filename, lyricItem.ID );
                 
                 return true;
             }

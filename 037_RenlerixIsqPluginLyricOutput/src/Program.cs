@@ -18,7 +18,7 @@ namespace Renlerix.Isq.Plugin.LyricOutput
         /// <summary>
         /// Set only inside Main; GetAgent throws if it is called before Main has built the form.
         /// </summary>
-        private static Form1 form = null;
+        private static PluginForm form = null;
         //************************************************************************
         // Program Method(s)
         //************************************************************************
@@ -32,7 +32,7 @@ namespace Renlerix.Isq.Plugin.LyricOutput
             Application.EnableVisualStyles();
 
             thePlugin = thePluginSet;
-            form = new Form1();
+            form = new PluginForm();
             form.Plugin = thePluginSet;
 
             // Blocks this thread until the form closes.

@@ -55,8 +55,8 @@ namespace Renlerix.Isq.Plugin.LyricOutput.Commands
                 var item = (args[0] as IPlaylistItem);
                 if (item is LyricPlaylistItem)
                 {
-                    LyricPlaylistItem lyrcItem = item as LyricPlaylistItem;
-                    this.LoadItem(lyrcItem.Channel.BoardNumber, lyrcItem.Message.Filename, lyrcItem.ID);
+                    LyricPlaylistItem lyricItem = item as LyricPlaylistItem;
+                    this.LoadItem(lyricItem.Channel.BoardNumber, lyricItem.Message.Filename, lyricItem.ID);
                 }
                 else if (item is SimplePlaylistItem)
                 {

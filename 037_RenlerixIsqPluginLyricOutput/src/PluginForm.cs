@@ -9,7 +9,7 @@ namespace Renlerix.Isq.Plugin.LyricOutput
     /// <summary>
     /// The window Program.Main runs a plugin in; it shows the plugin's name.
     /// </summary>
-    public class Form1 : Form
+    public class PluginForm : Form
     {
         private IISQPlugin mPlugin;
 
