@@ -13,9 +13,9 @@ namespace iSQXClypsPlugin
         {
             OptionCollection options = item.OptionCollection;
             //Get the FileID
-            OptionCollectionOption xclypsProfile = (OptionCollectionOption)options[PlaylistMediaItem.PlayableItemOptionID];
-            OptionCollection goodies = xclypsProfile.Value;
-            StringOption fileIDOption = (StringOption)goodies[Renlerix.Asset.BasePlayableItem.FilenameGuid];
+            OptionCollectionOption fileOptions = (OptionCollectionOption)options[PlaylistMediaItem.PlayableItemOptionID];
+            OptionCollection fileOptionValues = fileOptions.Value;
+            StringOption fileIDOption = (StringOption)fileOptionValues[Renlerix.Asset.BasePlayableItem.FilenameGuid];
             return fileIDOption.Value;
         }
     }

@@ -41,10 +41,10 @@ namespace iSQXClypsPlugin
 			StartPluginApplication();
 			mRecoveryManager = new XClypsRecoveryManager(ISQXClypsPlugin.sConfiguration.RestartXClypsOnCrash, ISQXClypsPlugin.sConfiguration.RestartAttempts, ISQXClypsPlugin.sConfiguration.RestartGracePeriod, ISQXClypsPlugin.sConfiguration.RestartInterval);
 			mRecoveryManager.XClypsProcessUnavailable += new XClypsRecoveryManager.XClypsInformationDelegate(mRecoveryManager_XClypsProcessUnavailable);
-			mRecoveryManager.ReconnectToXClypsRequest += new XClypsRecoveryManager.XClypsInformationDelegate(mRecoveryManager_RestartXClypsRequest);
+			mRecoveryManager.ReconnectToXClypsRequest += new XClypsRecoveryManager.XClypsInformationDelegate(mRecoveryManager_ReconnectToXClypsRequest);
 		}
 
-		private void mRecoveryManager_RestartXClypsRequest(object sender)
+		private void mRecoveryManager_ReconnectToXClypsRequest(object sender)
 		{
 			int attempts = 0;
 
