@@ -121,7 +121,7 @@ namespace Renlerix.Solsavel.BackEnd.SolsavelServer
 			}
 		}
 
-		protected 	void UnregisterTransferCompltedListener(ITransferCompletedListener l)
+		protected 	void UnregisterTransferCompletedListener(ITransferCompletedListener l)
 		{
 			mTransferCompletedListeners.Remove(l);
 		}
@@ -141,7 +141,7 @@ namespace Renlerix.Solsavel.BackEnd.SolsavelServer
 			}
 			foreach(ITransferCompletedListener it in new ArrayList(mTransferCompletedListeners))
 			{
-				UnregisterTransferCompltedListener(it);
+				UnregisterTransferCompletedListener(it);
 			}
 
 		}

@@ -26,7 +26,7 @@ namespace Renlerix.Solsavel.Shared.ChannelPlugIn
 		protected ElementRecordControl mVideoControl;
 		protected GeneralRecordOption mGeneralControl;
 
-		protected delegate void BoolParameterDeleagete(bool value);
+		protected delegate void BoolParameterDelegate(bool value);
 		protected Renlerix.Utility.ILogger mLogger = new Renlerix.Utility.EmptyLogger();
 		private System.Windows.Forms.Button btnStop;
 		private System.Windows.Forms.Button btnCancel;
@@ -793,7 +793,7 @@ namespace Renlerix.Solsavel.Shared.ChannelPlugIn
 		{
 			if(this.InvokeRequired)
 			{
-				BoolParameterDeleagete del = new BoolParameterDeleagete(SetCreateGroupOption);
+				BoolParameterDelegate del = new BoolParameterDelegate(SetCreateGroupOption);
 				this.BeginInvoke(del, new object[]{enabled});
 				return;
 			}

@@ -47,7 +47,7 @@ namespace Renlerix.Utility.Options
         /// <summary>
         /// Builds a column for the given layout. Include and visible flags are kept per layout.
         /// </summary>
-        OptionDataColumn CreateDataColumm(OptionTableType theType); 
+        OptionDataColumn CreateDataColumn(OptionTableType theType); 
         bool GetColumnIncluded(OptionTableType theType);
         bool GetColumnVisible(OptionTableType theType);
         void SetColumnTableInfo(OptionTableType theType, bool included, bool visible);

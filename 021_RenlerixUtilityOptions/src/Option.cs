@@ -296,7 +296,7 @@ namespace Renlerix.Utility.Options
         // This may (or may not) actually exist in
         // the context of a table...
         // For instance - should this be bool readonly??
-        public OptionDataColumn CreateDataColumm(OptionTableType theType)
+        public OptionDataColumn CreateDataColumn(OptionTableType theType)
         {
             // A null return means the option takes no column in that table; callers must check for
             // it.

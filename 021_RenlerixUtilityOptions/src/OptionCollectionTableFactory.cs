@@ -115,7 +115,7 @@ namespace Renlerix.Utility.Options
         // twice.
         if (!theTable.Columns.Contains(columnData.DataColumnName))
         {
-          col = columnData.CreateDataColumm(mTableType);
+          col = columnData.CreateDataColumn(mTableType);
           if (col != null)
           {
             theTable.Columns.Add(col);

@@ -51,7 +51,7 @@ namespace Renlerix.Playlist
 			//went wrong in the option provider. This should protect us from encountering NPEs from
 			//from options that we would expect to be there. The hardcode values will be overwritten 
 			//if something got found in the xml file if one was found and deserialized.
-			AddHardcodedShizzlesIntoOptionCollection();
+			AddHardcodedOptionsIntoOptionCollection();
 		}
 
 		public Playlist(string id)
@@ -67,7 +67,7 @@ namespace Renlerix.Playlist
 		/// Adds the effects list option only if no option with sEffectsListGuid already exists. An
 		/// option set supplied earlier is kept, and calling this twice adds nothing.
 		/// </summary>
-		public void AddHardcodedShizzlesIntoOptionCollection()
+		public void AddHardcodedOptionsIntoOptionCollection()
 		{
 			if (!OptionCollection.OptionExists(sEffectsListGuid))
 			{
@@ -272,7 +272,7 @@ namespace Renlerix.Playlist
 			long count = 0;
 
 			//Get the items already in the playlist.
-			Dictionary<string, PlaylistMediaItem> Items = GetItemsInHastable();
+			Dictionary<string, PlaylistMediaItem> Items = GetItemsByID();
 
 			PlaylistMediaItem playlistMediaItem;
 
@@ -302,11 +302,11 @@ namespace Renlerix.Playlist
 			List<string> newItems = new List<string>(10);
 
 			//Get all the playlistitems in the current list.
-			Dictionary<string, IPlaylistItem> Items = GetItemsInHastable(true);
+			Dictionary<string, IPlaylistItem> Items = GetItemsByID(true);
 			
 			//Get all the playlist items in the old list that we want
 			//to copy the options from.
-			Dictionary<string, IPlaylistItem> oldItems = ((Playlist)theOldList).GetItemsInHastable(true);
+			Dictionary<string, IPlaylistItem> oldItems = ((Playlist)theOldList).GetItemsByID(true);
 
 			IPlaylistItem currentPlaylistItem;
 			IPlaylistItem savedPlaylistItem;
@@ -353,7 +353,7 @@ namespace Renlerix.Playlist
 			Dictionary<string, OptionCollection> options = new Dictionary<string, OptionCollection>(theIDs.Count);
 
 			//Fetch the items as a Key=Value Pair with the PlaylistItemID as the key and the object as the Value.
-			Dictionary<string,PlaylistMediaItem> Items = GetItemsInHastable();
+			Dictionary<string,PlaylistMediaItem> Items = GetItemsByID();
 
 			//If no items were found for this playlist, return nothing.
 			if(Items.Count == 0)
@@ -375,7 +375,7 @@ namespace Renlerix.Playlist
 		/// Every element must be a PlaylistMediaItem with a unique ID. The map is built under the
 		/// list lock, so it reflects one consistent state.
 		/// </summary>
-		private Dictionary<string,PlaylistMediaItem> GetItemsInHastable()
+		private Dictionary<string,PlaylistMediaItem> GetItemsByID()
 		{
 			lock(mPlaylistItems.SyncRoot)
 			{
@@ -392,7 +392,7 @@ namespace Renlerix.Playlist
 		/// <summary>
 		/// Returns null when MakeIPlaylistItems is false. Callers in this class always pass true.
 		/// </summary>
-		private Dictionary<string,IPlaylistItem> GetItemsInHastable(bool MakeIPlaylistItems)
+		private Dictionary<string,IPlaylistItem> GetItemsByID(bool MakeIPlaylistItems)
 		{
 			if(MakeIPlaylistItems)
 			{

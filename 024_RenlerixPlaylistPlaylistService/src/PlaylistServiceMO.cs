@@ -69,7 +69,7 @@ namespace Renlerix.Playlist.PlaylistService
         
         #region events
 
-        public event IngestPluginEnabledRequest IngestSateChanged;
+        public event IngestPluginEnabledRequest IngestStateChanged;
         public event ReloadPlaylistRequestedDelegate ReloadPlaylistRequested;
         public event SendDataForIngestRequest SendIngestDataEvent;
 		public event GetAvailableMacrosDelegate GetAvailableMacrosEvent;
@@ -364,7 +364,7 @@ namespace Renlerix.Playlist.PlaylistService
         /// <param name="enabled"></param>
         public void EnableIngestPlugins(Boolean enabled)
         {
-            if (IngestSateChanged != null)
+            if (IngestStateChanged != null)
             {
                 // The count is taken before the cache is cleared, so subscribers get the number of
                 // rundowns held before enabling. If nothing is subscribed, the cache is left
@@ -379,7 +379,7 @@ namespace Renlerix.Playlist.PlaylistService
                     playlistBmml.Clear(); // clear bmml cache so only "new data" is present 
                 }
                
-                IngestSateChanged(enabled, rundownCount);   
+                IngestStateChanged(enabled, rundownCount);   
             }
         }
         /// <summary>

@@ -49,7 +49,7 @@ namespace Renlerix.Target
 				mSupportedTransitions = Hashtable.Synchronized(supportedTransitions.Clone() as Hashtable);
 
 			//Add In the No Transition which is the default for everybody
-			mSupportedTransitions[TransitionType.NoTransistionID] = TransitionType.CreateNoTransitionInstance();
+			mSupportedTransitions[TransitionType.NoTransitionID] = TransitionType.CreateNoTransitionInstance();
 			// The default must already be a supported transition; the no-transition entry was
 			// added just above, so this assignment always succeeds.
 			SetDefaultTransition(TransitionType.CreateNoTransitionInstance());

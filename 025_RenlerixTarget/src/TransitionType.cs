@@ -23,7 +23,7 @@ namespace Renlerix.Target
  		public const string TransitionDurationID = "B52E628F-F4BF-467f-9F60-574E8F9101FD";
  		public const string TransitionDirectionID = "202B5682-BA83-4ff6-9CE1-9FBC9A6CA02B";
 
-        public const string NoTransistionID =  "82AE29E4-BB6E-499b-B94F-FE844332631D";
+        public const string NoTransitionID =  "82AE29E4-BB6E-499b-B94F-FE844332631D";
 
         const string OptionName = "options";
         const string KnownOptionsName = "knownopts";
@@ -34,7 +34,7 @@ namespace Renlerix.Target
         /// <summary>
         /// Built once in the static constructor, and cloned for every no-transition instance.
         /// </summary>
-        static readonly TransitionType mNoTransistionPrototype;
+        static readonly TransitionType mNoTransitionPrototype;
 
 		public static readonly IntOption DurationPrototype;
 		public static readonly StringListOption DirectionProperty;
@@ -56,16 +56,16 @@ namespace Renlerix.Target
 
             // Must run after the prototypes above are set; it has no known options, so it carries
             // no settings.
-            mNoTransistionPrototype = TransitionType.CreateNewTransitionType(NoTransistionID, "None", "No transition", null);
+            mNoTransitionPrototype = TransitionType.CreateNewTransitionType(NoTransitionID, "None", "No transition", null);
 		}
 
         /// <summary>
         /// A parameterless instance takes the no-transition ID, name and description.
         /// </summary>
-        public TransitionType() : this(TransitionType.NoTransistionID)
+        public TransitionType() : this(TransitionType.NoTransitionID)
         {
-            Name = mNoTransistionPrototype.Name;
-            Description = mNoTransistionPrototype.Description;
+            Name = mNoTransitionPrototype.Name;
+            Description = mNoTransitionPrototype.Description;
         }
 
 		protected TransitionType(string id) : base(id) 
@@ -107,7 +107,7 @@ namespace Renlerix.Target
 
         static public ITransitionType CreateNoTransitionInstance()
         {
-            return mNoTransistionPrototype.Clone() as ITransitionType;
+            return mNoTransitionPrototype.Clone() as ITransitionType;
         }
 
         #region CLASS_PROPERTIES

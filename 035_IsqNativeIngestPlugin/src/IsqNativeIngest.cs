@@ -301,7 +301,7 @@ namespace IsqNativeIngestPlugin
                     // other IPlaylist implementations go straight to the item loop. This runs
                     // before any item is processed, so every item below sees the added entries.
                     if (thePlaylist is Playlist)
-                        (thePlaylist as Playlist).AddHardcodedShizzlesIntoOptionCollection();
+                        (thePlaylist as Playlist).AddHardcodedOptionsIntoOptionCollection();
                     //for each playlist item of given playlist
                     foreach (IPlaylistItem item in thePlaylist.PlaylistItems)
                     {

@@ -617,7 +617,7 @@ namespace Renlerix.Isq.Service
                 // create Playlist service and let it know about our plugins
                 PlaylistServiceMO.GetInstanceFromMORepo().StartHealthMonitoringSystem(mPluginManager.LoadedPlugins);
                 //provide Service interface to our plugins
-                PlaylistServiceMO.GetInstanceFromMORepo().IngestSateChanged += iSQService_IngestSateChanged;
+                PlaylistServiceMO.GetInstanceFromMORepo().IngestStateChanged += iSQService_IngestStateChanged;
                 PlaylistServiceMO.GetInstanceFromMORepo().ReloadPlaylistRequested += iSQService_ReloadPlaylistRequested;
                 PlaylistServiceMO.GetInstanceFromMORepo().SendIngestDataEvent += iSQService_SendIngestDataEvent;
                 PlaylistServiceMO.GetInstanceFromMORepo().GetAvailableMacrosEvent += iSQService_GetAvailableMacrosEvent;
@@ -706,7 +706,7 @@ namespace Renlerix.Isq.Service
             }
         }
 
-        private void iSQService_IngestSateChanged(bool enabled, int numRundowns)
+        private void iSQService_IngestStateChanged(bool enabled, int numRundowns)
         {
             // Enabling ingest is always honoured. Disabling it, which is offline mode, is honoured
             // only if the ingest manager allows offline mode.

@@ -37,7 +37,7 @@ namespace Renlerix.Tests
 		{
 			PlaylistServiceMO service = PlaylistServiceMO.GetInstanceFromMORepo();
 			IngestPluginManager manager = new IngestPluginManager(new List<IIngestPlugin> { mPlugin });
-			service.IngestSateChanged += manager.EnableAllPlugins;
+			service.IngestStateChanged += manager.EnableAllPlugins;
 			mPlugin.ReceivedData += (sender, data) => service.LoadPlaylist((IPlaylist)data);
 			mPlugin.ReceivedMultipleData += (sender, data) => { Groups++; foreach (IPlaylist p in data) service.LoadPlaylist(p); };
 			mPlugin.OutputMessage += (sender, text) => { if (!text.StartsWith("@")) Thread.Sleep(300); };
