@@ -121,7 +121,7 @@ namespace Renlerix.Solsavel.BackEnd.SolsavelServer
 			}
 		}
 
-		protected 	void UnregisterTransferCompltedListener(ITransferCompletedListener l)
+		protected 	void UnregisterTransferCompletedListener(ITransferCompletedListener l)
 		{
 			mTransferCompletedListeners.Remove(l);
 		}
@@ -141,7 +141,7 @@ namespace Renlerix.Solsavel.BackEnd.SolsavelServer
 			}
 			foreach(ITransferCompletedListener it in new ArrayList(mTransferCompletedListeners))
 			{
-				UnregisterTransferCompltedListener(it);
+				UnregisterTransferCompletedListener(it);
 			}
 
 		}
@@ -588,7 +588,7 @@ namespace Renlerix.Solsavel.BackEnd.SolsavelServer
 				destFile = new MediaStream(ptr, FileAccess.Write, true, bytesPerSector);
 				((MediaStream)destFile).Filename = newElement.Filename;
 
-				mSocketReceiver.PrepareToReceive(8867);
+				mSocketReceiver.PrepareToReceive(RemotingConsts.DefaultSocketPort);
 				double fileSize = mSManager.PrepareToSend(elementToGet,AppMOFactory.AppMO.IPAddress, mSocketReceiver.IPInfo.Port);
 				long expectedFileSize = (long)fileSize;
 				if(expectedFileSize % SectorSize != 0)

@@ -1,159 +1,106 @@
-using System;
 using System.Collections;
-using System.Drawing;
-using System.Drawing.Design;
 using System.ComponentModel;
-using ALTITUDEIMPORTERLib;
+using System.Drawing;
+
 using Renlerix.Jobframework;
 using Renlerix.Solsavel.Shared.RepositoryCommon;
 
 namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 {
 	/// <summary>
-	/// Job object for Altitude ingests.
+	/// Summary description for ImageExportJob.
 	/// </summary>
-	[Serializable]
-	public class AltitudeIngestJob : Job
+	[System.Serializable]
+	public class ImageExportJob : Job
 	{
-		/// <summary>
-		/// A new ingest holds its last frame by default and records a user-selected creator.
-		/// </summary>
-		public AltitudeIngestJob()
-		{
-			JobType = JobTypeGuids.AltitudeIngestJobGuid;
-			Status.StatusObject = new AltitudeIngestJobStatusObject();
-            mJobCreator = "User Selected Ingest";
+		protected string mVideoFile, mAlphaFile, mJobFolder, mSequenceFolder, mGroupDescription;
+		protected ArrayList mGroupId;
+		protected ElementContent mContent;
 
-			mHoldLastFrame = true;
+		protected VideoStandard mVideoStandard;
+		protected bool mloopEnabled;
+		protected int mloopInFrame,mloopOutFrame;
+		
+		
+		protected FieldData fieldInfo;
+
+	  
+
+		/// <summary>
+		/// Sets the job type and attaches an ImageExportJobStatusObject, so every job starts with a
+		/// status that can carry a thumbnail.
+		/// </summary>
+		public ImageExportJob()
+		{
+			JobType = JobTypeGuids.ImageExportJobGuid; 
+			Status.StatusObject = new ImageExportJobStatusObject();
 		}
 
 		/// <summary>
-		/// Clone of the job with a shallow copy
+		/// Copies the settings one by one; GroupId, Content and FieldInfo are assigned by
+		/// reference, so the clone shares those objects, while Status and State are cloned.
 		/// </summary>
-		/// <returns>Cloned Job</returns>
 		public override Job Clone()
 		{
-			AltitudeIngestJob retval = new AltitudeIngestJob();
+			ImageExportJob clone = new ImageExportJob();
 
-			retval.JobId = mJobId;
-			retval.JobType = mJobTypeId;
-			retval.Name = mName;
-			retval.Priority = mPriority;
-			retval.Source = mSource;
+			clone.JobId = mJobId;
+			clone.JobType = mJobTypeId;
+			clone.Name = mName;
+			clone.Priority = mPriority;
+			clone.Source = mSource;
+			clone.VideoFile = mVideoFile;
+			clone.AlphaFile = mAlphaFile;
+			// The clone and this job hold the same ArrayList, so adding or removing a group id on
+			// one shows up on the other.
+			clone.GroupId = mGroupId;
 
-			retval.StartFile = mStartFile;
-			retval.EndFile = mEndFile;
-			
-			retval.CreateGroup = mCreateGroup;
-			retval.CamioVirtualChannel = mCamioVirtualChannel;
-			retval.ExpirationDate = mExpirationDate;
-			retval.GroupId = mGroupId;
-			retval.StampFrames = mStampFrames;
-			retval.InvertFields = mInvertFields;
-			retval.JobFolder = mJobFolder;
-			retval.GroupDescription = mGroupDescription;
+			clone.JobFolder = mJobFolder;
+			clone.GroupDescription = mGroupDescription;
+			clone.Content = mContent;
+			clone.VStandard = mVideoStandard;
+			clone.LoopEnabled = mloopEnabled;
+			clone.LoopInFrame = mloopInFrame;
+			clone.LoopOutFrame = mloopOutFrame;
+			clone.SequenceFolder = mSequenceFolder;
+			clone.FieldInfo = fieldInfo;
 
-			retval.AlphaCompression = mAlphaCompression;
-			retval.VideoCompression = mVideoCompression;
-			retval.AlphaInSeperateFile = mAlphaInSeperateFile;
-			retval.CompressionEnabled = mCompressionEnabled;
-			retval.StoreVideoAlphaSide = mStoreVideoAlphaSide;
-			retval.BitDepth = mBitDepth;
-			retval.Content = mContent;
-			retval.VStandard = mVideoStandard;
-			retval.ThumbnailFrame = mThumbnailFrame;
-
-            retval.LoopEnabled = mloopEnabled;
-            retval.LoopInFrame = mloopInFrame;
-            retval.LoopOutFrame = mloopOutFrame;
-
-            retval.SourceFileAction = mSourceFileAction;
-            retval.MoveFolder = mMoveFolder;
-            retval.OutputFolder = mOutputFolder;
-
-            retval.JobCreator = mJobCreator;
-
-            retval.HoldLastFrame = mHoldLastFrame;
-
-            // Status and state are deep-cloned, while GroupId and the other references are shared
-            // with the source job.
-            retval.Status = mStatus.Clone();
-			retval.State = mState.Clone();
-			return retval;
+			clone.Status = mStatus.Clone();
+			clone.State = mState.Clone();
+			return clone;
 		}
 
-		// Data members
-		protected string		mStartFile;
-		protected string		mEndFile;
-		protected string		mJobFolder;
-		protected string		mGroupDescription;
-		protected string		mCamioVirtualChannel;
-		protected DateTime		mExpirationDate;
-		protected bool			mCreateGroup;
-		protected bool			mStampFrames;
-		protected bool			mInvertFields;
-		protected ArrayList		mGroupId;
-		protected int			mAlphaCompression;
-		protected int			mVideoCompression;
-		protected bool			mAlphaInSeperateFile;
-		protected bool			mCompressionEnabled;
-		protected bool			mStoreVideoAlphaSide;
-		protected AltitudeBitDepth	mBitDepth;
-		protected ElementContent		mContent;
-		protected VideoStandard		mVideoStandard;
-		protected long			mThumbnailFrame;
-
-  
-        // Sequence Loop Info
-        private bool mloopEnabled;
-        protected int mloopInFrame;
-        protected int mloopOutFrame;
-
-        // SourceFile Management variables
-        private string mSourceFileAction;
-        private string mMoveFolder;
-        private string mOutputFolder;
-        
-        private string mJobCreator;
-        
-        // Determines if hold last frame.
-        private bool mHoldLastFrame;
-
-		#region Properties
-
-		/// <summary>
-		/// The setters marked this way ignore writes once the job is no longer editable. The
-		/// compression, content, loop and hold-last-frame setters always apply.
-		/// </summary>
-		[Category("Settings")]
-		public string StartFile
+        [Category("Settings")]
+		public string VideoFile
 		{
-			get {return mStartFile;}
-			set
+			get { return mVideoFile; }
+			set 
 			{
-				if(IsEditable)
-					mStartFile = value;
+				// Changes are silently ignored once the job is no longer editable, so a set here
+				// can leave the old value in place without any error.
+				if( IsEditable )
+					mVideoFile = value;
 			}
 		}
 
-		[Category("Settings")]
-		public string EndFile
+        [Category("Settings")]
+		public string AlphaFile
 		{
-			get {return mEndFile;}
-			set
+			get { return mAlphaFile; }
+			set 
 			{
-				if(IsEditable)
-					mEndFile = value;
+				if( IsEditable )
+					mAlphaFile = value;
 			}
 		}
 
 		[Category("Settings")]
 		public string JobFolder
 		{
-			get {return mJobFolder;}
+			get { return mJobFolder; }
 			set
 			{
-				if(IsEditable)
+				if( IsEditable )
 					mJobFolder = value;
 			}
 		}
@@ -161,245 +108,114 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 		[Category("Settings")]
 		public string GroupDescription
 		{
-			get {return mGroupDescription;}
+			get { return mGroupDescription; }
 			set
 			{
-				if(IsEditable)
+				if( IsEditable )
 					mGroupDescription = value;
 			}
 		}
 
 		[Category("Settings")]
-		public string CamioVirtualChannel
-		{
-			get {return mCamioVirtualChannel;}
-			set
-			{
-				if(IsEditable)
-					mCamioVirtualChannel = value;
-			}
-		}
- 
-		[Category("Settings")]
-		public DateTime ExpirationDate
-		{
-			get {return mExpirationDate;}
-			set
-			{
-				if(IsEditable)
-					mExpirationDate = value;
-			}
-		}
-
-		[Category("Settings")]
-		public bool CreateGroup
-		{
-			get {return mCreateGroup;}
-			set
-			{
-				if(IsEditable)
-					mCreateGroup = value;
-			}
-		}
-
-		[Category("Settings")]
-		public bool StampFrames
-		{
-			get {return mStampFrames;}
-			set
-			{
-				if(IsEditable)
-					mStampFrames = value;
-			}
-		}
-
-		[Category("Settings")]
-		public bool InvertFields
-		{
-			get {return mInvertFields;}
-			set
-			{
-				if(IsEditable)
-					mInvertFields = value;
-			}
-		}
-
-		[Category("Settings"), ReadOnly(false)]
-		[Description("This is an array of string")]
-		[Editor(typeof(CustomCollectionEditor), typeof(UITypeEditor))]
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public ArrayList GroupId
 		{
-			get {return mGroupId;}
+			get { return mGroupId; }
 			set
 			{
-				if(IsEditable)
+				if( IsEditable )
 					mGroupId = value;
 			}
 		}
-		[Category("Settings")]
-		public int AlphaCompression
-		{
-			get {return mAlphaCompression;}
-			set { mAlphaCompression = value;}
-		}
-		[Category("Settings")]
-		public int VideoCompression
-		{
-			get {return mVideoCompression;}
-			set { mVideoCompression = value;}
-		}
-		[Category("Settings")]
-		public bool AlphaInSeperateFile
-		{
-			get {return mAlphaInSeperateFile;}
-			set { mAlphaInSeperateFile = value;}
-		}
-		[Category("Settings")]
-		public bool CompressionEnabled
-		{
-			get {return mCompressionEnabled;}
-			set { mCompressionEnabled = value;}
-		}
-		[Category("Settings")]
-		public bool StoreVideoAlphaSide
-		{
-			get {return mStoreVideoAlphaSide;}
-			set { mStoreVideoAlphaSide = value;}
-		}
-		[Category("Settings")]
-		public AltitudeBitDepth BitDepth
-		{
-			get {return mBitDepth;}
-			set { mBitDepth = value;}
-		}
+		
+		/// <summary>
+		/// Unlike the file and folder settings above, this and the loop and standard settings below
+		/// ignore IsEditable and can be changed at any time.
+		/// </summary>
 		[Category("Settings")]
 		public ElementContent Content
 		{
-			get {return mContent;}
-			set { mContent = value;}
+			get {return mContent; }
+			set { mContent = value; }
 		}
+
 		[Category("Settings")]
 		public VideoStandard VStandard
 		{
-			get {return mVideoStandard;}
-			set { mVideoStandard = value;}
+			get { return mVideoStandard; }
+			set { mVideoStandard = value; }
 		}
+
 		[Category("Settings")]
-		public long ThumbnailFrame
+		public bool LoopEnabled
 		{
-			get {return mThumbnailFrame;}
-			set { mThumbnailFrame = value;}
-		}
-		#endregion
-
-        [Category("Settings")]
-        public bool LoopEnabled
-        {
-            get { return mloopEnabled; }
-            set { mloopEnabled = value; }
-        }
-        [Category("Settings")]
-        public int LoopInFrame
-        {
-            get { return mloopInFrame; }
-            set { mloopInFrame = value; }
-        }
-
-        [Category("Settings")]
-        public int LoopOutFrame
-        {
-            get { return mloopOutFrame; }
-            set { mloopOutFrame = value; }
-        }
-
-        #region SourceFile Management Properties
-
-        [Category("Settings")]
-        public string SourceFileAction
-        {
-            get { return mSourceFileAction; }
-            set
-            {
-                if (IsEditable)
-                    mSourceFileAction = value;
-            }
-        }
-
-        [Category("Settings")]
-        public string MoveFolder
-        {
-            get { return mMoveFolder; }
-            set
-            {
-                if (IsEditable)
-                    mMoveFolder = value;
-            }
-        }
-
-        [Category("Settings")]
-        public string OutputFolder
-        {
-            get { return mOutputFolder; }
-            set
-            {
-                if (IsEditable)
-                    mOutputFolder = value;
-            }
-        }
-        #endregion
-
-        [Category("Settings")]
-        public string JobCreator
-        {
-            get { return mJobCreator; }
-            set
-            {
-                if (IsEditable)
-                    mJobCreator = value;
-            }
-        }
-
-        /// <summary>
-        /// Sets if hold last frame for ingest.
-        /// </summary>
-        [Category("Settings")]
-        public bool HoldLastFrame
-        {
-            get { return mHoldLastFrame;}
-            set 
-            {
-                mHoldLastFrame = value;
-            }
-        }
-	}
-
-
-	[Serializable]
-	public class AltitudeIngestJobStatusObject : StatusObject
-	{
-		public AltitudeIngestJobStatusObject()
-		{
+			get { return mloopEnabled; }
+			set { mloopEnabled = value; }
 		}
 
-		protected Image mThumb;
 
-		public Image Thumb
+		[Category("Settings")]
+		public int LoopInFrame
 		{
-			get{ return mThumb;}
-			set{ mThumb = value;}
+			get { return mloopInFrame; }
+			set { mloopInFrame = value; }
 		}
+
+
+		[Category("Settings")]
+		public int LoopOutFrame
+		{
+			get { return mloopOutFrame; }
+			set { mloopOutFrame = value; }
+		}
+		
+		[Category("Settings")]
+		public string SequenceFolder
+		{
+			get { return mSequenceFolder; }
+			set
+			{
+				if( IsEditable )
+					mSequenceFolder = value;
+			}
+		}
+
+		[Category("Settings")]
+		public FieldData FieldInfo
+		{
+			get { return fieldInfo; }
+			set { fieldInfo = value; } 
+		}
+
 
 		/// <summary>
-		/// Only the thumbnail is carried over, as a copy of the image, so the clone can be released
-		/// without touching the original.
+		/// Holds the status of an ImageExportJob
 		/// </summary>
-		public override StatusObject Clone()
+		[System.Serializable]
+		public class ImageExportJobStatusObject : Renlerix.Jobframework.StatusObject
 		{
-			AltitudeIngestJobStatusObject retval = new AltitudeIngestJobStatusObject();
-			if(mThumb != null)
-				retval.Thumb = (Image) mThumb.Clone();
-			return retval;
+			//Image object to hold the thumb
+			protected Image mThumb;
+
+			public Image Thumb
+			{
+				get { return mThumb; }
+				set { mThumb = value; }
+			}
+			/// <summary>
+			/// Only the thumbnail is carried over; when there is no thumbnail the clone's Thumb
+			/// stays null.
+			/// </summary>
+			public override StatusObject Clone()
+			{
+				ImageExportJobStatusObject clone = new ImageExportJobStatusObject();
+				if (mThumb != null)
+				{
+					// The image is cloned rather than shared, so disposing one job's thumbnail
+					// does not break the other's.
+					clone.Thumb = (Image)mThumb.Clone();
+				}
+				return clone;
+			}
 		}
 	}
 }
