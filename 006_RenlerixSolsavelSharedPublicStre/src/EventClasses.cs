@@ -9,13 +9,10 @@ namespace Renlerix.Solsavel.Shared.PublicStreams
     [Serializable()]
     public class StreamUser : MarshalByRefObject, IStreamUser
     {
-        /// <summary>
-        /// These events are private, so nothing outside this class can subscribe to them.
-        /// </summary>
-        private event Pending PrePendingEvent;
-        private event Pending PendingEvent;
-        private event StatusChange StreamStatusEvent;
-        private event TransitionInfoChange TransitionInfoEvent;
+        public event Pending PrePendingEvent;
+        public event Pending PendingEvent;
+        public event StatusChange StreamStatusEvent;
+        public event TransitionInfoChange TransitionInfoEvent;
 
         public StreamUser()
         {
