@@ -179,8 +179,7 @@ namespace Renlerix.Playlist
 			LastUpdate = (DateTime)info.GetValue( LastUpdateString, typeof(DateTime) );
 			mChannel = info.GetInt32( ChannelString );
 			
-			// Read only so the key is required; StatusCount itself is not restored and stays 0.
-			int aStatusCount = info.GetInt32(StatusCountString);
+			StatusCount = info.GetInt32(StatusCountString);
 
 			// Statuses are optional: if absent or unreadable, ItemStatuses stays an empty
 			// ArrayList.
