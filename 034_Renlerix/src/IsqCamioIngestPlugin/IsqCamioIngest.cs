@@ -133,8 +133,9 @@ namespace IsqCamioIngestPlugin
                     PlaylistHelper.LocalService = new Renlerix.Playlist.PlaylistServer.PlaylistRemoteService();
                 }
 
-                int port = 10542;
-                int.TryParse(System.Configuration.ConfigurationManager.AppSettings["CamioPort"], out port);
+                int port;
+                if (!int.TryParse(System.Configuration.ConfigurationManager.AppSettings["CamioPort"], out port))
+                    port = 10542;
                 
                 IServer server = new Renlerix.Camio.ListenerService.Server("CAMIO Listener", port, Encoding.UTF8.GetDecoder());
                 server.AddEndTag(HelloTag);
