@@ -62,7 +62,7 @@ namespace Renlerix.Isq.Service
         private Button btnMinimize;
         private ToolStripSeparator toolStripSeparator1;
 
-        private Dictionary<string, IISQPlugin> mMacroToPlugin;
+        private Dictionary<string, IISQPlugin> mMacroToPlugin = new Dictionary<string, IISQPlugin>();
 
 
         private IngestPluginManager mIngestManager;
@@ -643,9 +643,9 @@ namespace Renlerix.Isq.Service
 
         private void ISQService_ExecuteMacroEvent(Macro macro, int channel)
         {
-            // The map is only created by iSQService_GetAvailableMacrosEvent, so macros can only be
-            // run after a listing request has built it. A macro whose ID is not in the latest
-            // listing is ignored.
+            // The map is filled by iSQService_GetAvailableMacrosEvent, so macros can only be run
+            // after a listing request has built it. A macro whose ID is not in the latest listing
+            // is ignored.
             if (mMacroToPlugin.ContainsKey(macro.ID))
             {
                 var plugin = mMacroToPlugin[macro.ID];
