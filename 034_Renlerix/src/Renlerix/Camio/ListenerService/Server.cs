@@ -41,9 +41,9 @@ namespace Renlerix.Camio.ListenerService
 		private Socket m_socketListener;
 
 		private Decoder m_decoder = null;
-        private static bool mSocketDisposed = false;
+        private bool mSocketDisposed = false;
         private ArrayList mEndTags;
-        private static object mSocketLock;
+        private object mSocketLock;
 
         #region Event Handling
         public event EventHandler ServerStopped;
@@ -99,6 +99,7 @@ namespace Renlerix.Camio.ListenerService
 			try
 			{
 				this.m_socketListener = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                mSocketDisposed = false;
 
 				this.m_socketListener.Bind(new IPEndPoint(IPAddress.Any, this.m_port));
 				this.m_socketListener.Listen(this.m_socketQueueSize);
@@ -222,7 +223,7 @@ namespace Renlerix.Camio.ListenerService
 		}
 
 
-        public static void ShutdownSocket(Socket s)
+        public void ShutdownSocket(Socket s)
         {
             lock (mSocketLock)
             {
