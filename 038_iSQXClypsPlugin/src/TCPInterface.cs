@@ -277,6 +277,8 @@ namespace iSQXClypsPlugin
             command = AppendCRLF( command );
 
             CommandPacket pkt = new CommandPacket( command, expectedResp, expectedResp2, XClypsCommand, itemID, fileID , channel );
+            //Block the next command until the response is returned on TCPInvestigator
+            resetEvent.Reset(); 
             //queue the command only if it was sent successfully
             if( SendCommand( command ) )
             {
@@ -286,10 +288,9 @@ namespace iSQXClypsPlugin
             else 
             {
                 mLogger.LogError( string.Format( "Channel {0}: !!!>>>Failed to Send Command {1}", mChannelNumberStr, command ) );
+                //no response will come for a command that was not sent
+                resetEvent.Set();
             }
-
-            //Block the next command until the response is returned on TCPInvestigator
-            resetEvent.Reset(); 
         }
 
         /// <summary>
