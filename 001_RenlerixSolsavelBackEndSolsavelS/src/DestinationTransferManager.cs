@@ -204,6 +204,11 @@ namespace Renlerix.Solsavel.BackEnd.SolsavelServer
 			catch(Exception e)
 			{
 				mLogger.LogException(e);
+				// The group that threw and those after it were not transferred.
+				for(; groupIndex < mGroups.Count; groupIndex++)
+				{
+					errors.Add(new TransferErrorData((ElementGroup)mGroups[groupIndex],e.ToString(),TransferErrorCause.Exception));
+				}
 			}
 			if(!mCancelled)
 			{
@@ -772,8 +777,11 @@ namespace Renlerix.Solsavel.BackEnd.SolsavelServer
 		{
 			try
 			{
-				mListener.PauseTransferEvent -= new PauseTransfer(mListener_PauseTransferEvent);
-				mListener.StopTransferEvent -= new StopTransfer(mListener_StopTransferEvent);
+				if(mListener != null)
+				{
+					mListener.PauseTransferEvent -= new PauseTransfer(mListener_PauseTransferEvent);
+					mListener.StopTransferEvent -= new StopTransfer(mListener_StopTransferEvent);
+				}
 				AppMOFactory.AppMO.SystemStatusChangeEvent -= new SystemStatusChange(AppMO_SystemStatusChangeEvent);
 				GroupTransferManager.Instance.TransferComplete(this.mArgs.TransferGuid);
 				this.mSManager = null;
