@@ -557,6 +557,11 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 						}
 					}
 				}
+				AudioExportDetails audioData = new AudioExportDetails();
+				audioData.format = mAudioFormat;
+				audioData.frequency = mAudioFrequency;
+				audioData.sampleSize = mAudioSampleSize;
+				audioData.channels = mAudioChannels;
 				for(i = 0; i < groups.Count; ++i)
 				{
 					videoElement = ((ElementGroup)(groups[i])).VideoElements[0] as VideoElement;
@@ -567,7 +572,7 @@ namespace Renlerix.Solsavel.BackEnd.ChannelPlugIns.AltitudePlugIn
 					exportData.height = GetProportionalHeight(videoElement);
 
 					if (!movieProcessor.CreateExportJob((ElementGroup)groups[i], this.exportPath, fileName,
-						exportData, default(AudioExportDetails))) 
+						exportData, audioData)) 
 					{
 						failures.Add((ElementGroup)groups[i]);
 					}
