@@ -261,6 +261,7 @@ namespace Renlerix.Playlist.PlaylistService
 		/// </summary>
 		public void Update(IPlaylist newPlaylist)
 		{
+			var pollerStopped = false;
 			try {
 				if (!newPlaylist.Available) {
 					playlistMonitor.MarkUnavailable();
@@ -275,6 +276,7 @@ namespace Renlerix.Playlist.PlaylistService
 				// Polling is halted while the playlist is swapped, so no poll runs against a
 				// half-merged list; it only restarts if the playlist is active.
 				DisableBackgroundProcesses();
+				pollerStopped = true;
 
 				// The old list and statuses are captured before the swap; retain, unpause and
 				// cue-back all index the old list by each status's location.
@@ -300,6 +302,10 @@ namespace Renlerix.Playlist.PlaylistService
 			}
 			catch (Exception ex) {
 				MasterLogger.Instance.LogException(ex);
+				// A failed merge must not leave the playlist unpolled.
+				if (pollerStopped) {
+					EnableBackgroundProcesses();
+				}
 			}
 		}
 
