@@ -191,9 +191,9 @@ namespace Renlerix.Communications.Services
 		{
 			lock(this)
 			{
-				// Removes the whole provider entry for the service's system, not just this one
-				// service.
-				mServiceProviderFactories.Remove(theFactory.ServiceDefiner.SystemDefiner.ProcessIdentifier);
+				// Only this one service is removed; the provider of its system, and so its other
+				// services, stay reachable.
+				ServiceProvider.Instance.UnregisterService(theFactory);
 			}
 		}
 
