@@ -178,6 +178,48 @@ namespace Renlerix.Tests
 		}
 
 		/// <summary>
+		/// Ingest off and on again stops one listener while another has started; a listener is
+		/// also stopped and started again on its own.
+		/// </summary>
+		[Fact]
+		public void StoppingAListenerLeavesAnotherAndItsOwnRestartAccepting()
+		{
+			int firstPort = FreePort(), secondPort = FreePort();
+			Server first = new Server("first", firstPort, null), second = new Server("second", secondPort, null);
+			AutoResetEvent started = new AutoResetEvent(false), stopped = new AutoResetEvent(false);
+			int messages = 0;
+			foreach (Server server in new[] { first, second })
+			{
+				server.AddEndTag("</hello>");
+				server.ServerStarted += (sender, e) => started.Set();
+				server.ServerStopped += (sender, e) => stopped.Set();
+				server.MessageReceived += data => Interlocked.Increment(ref messages);
+				server.Start();
+				Assert.True(started.WaitOne(5000));
+			}
+			Func<int, bool> accepts = port =>
+			{
+				int before = messages;
+				using (TcpClient client = new TcpClient("127.0.0.1", port))
+				{
+					byte[] hello = Encoding.UTF8.GetBytes("<hello>camio</hello>");
+					client.GetStream().Write(hello, 0, hello.Length);
+					return WaitFor(() => messages > before, 3000);
+				}
+			};
+
+			first.Stop();
+			Assert.True(stopped.WaitOne(5000));
+			Assert.True(accepts(secondPort));
+			second.Stop();
+			Assert.True(stopped.WaitOne(5000));
+			second.Start();
+			Assert.True(started.WaitOne(5000));
+			Assert.True(accepts(secondPort));
+			second.Stop();
+		}
+
+		/// <summary>
 		/// CAMIO is at version 8 of a loaded version 6 while ingest goes off and on: what it
 		/// resends while off is not loaded and not kept, what it resends on enabling comes in as
 		/// the one group the ingest manager waits for.

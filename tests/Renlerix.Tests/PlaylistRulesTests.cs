@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using Renlerix.Asset;
 using Renlerix.Command.CommandServer;
@@ -127,6 +128,23 @@ namespace Renlerix.Tests
 		{
 			Assert.Equal("a,b+,c a,b+,c", mFixture.Side.OrderAfterDroppingOnAirItem());
 		}
+
+		[Fact]
+		public void UpdateThatFailsKeepsThePlaylistPolled()
+		{
+			Assert.True(mFixture.Side.OnAirAfterAFailedUpdate());
+		}
+
+		[Fact]
+		public void OperationStateKeepsItsCountsAcrossABinaryRoundTrip()
+		{
+			OperationState state = new OperationState { StatusCount = 3 };
+			MemoryStream stream = new MemoryStream();
+			new BinaryFormatter().Serialize(stream, state);
+			stream.Position = 0;
+			OperationState copy = (OperationState)new BinaryFormatter().Deserialize(stream);
+			Assert.Equal(3, copy.StatusCount);
+		}
 	}
 
 	public class PlaylistRulesSide : MarshalByRefObject
@@ -197,6 +215,34 @@ namespace Renlerix.Tests
 			parte.Dispose();
 			return string.Join(" ", orders);
 		}
+
+		/// <summary>
+		/// The device refuses an update of the playlist, then reports its second item on air.
+		/// </summary>
+		public bool OnAirAfterAFailedUpdate()
+		{
+			TargetDefiner target = LyricTargetDefiner.GetTargetDefiner("2");
+			DeviceAgent agent = new DeviceAgent(target);
+			PlaylistServiceMO.GetInstanceFromMORepo().RegisterTarget(agent);
+			Renlerix.Playlist.Playlist first = PlaylistRulesTests.NewPlaylist("refused", target, "a", "b");
+			Parte parte = new Parte(first);
+			parte.Activate();
+			IPlaylistState state = parte;
+
+			agent.RefusePlaylist = true;
+			Renlerix.Playlist.Playlist next = new Renlerix.Playlist.Playlist("refused");
+			next.AddTarget(target);
+			next.AddItemsNoTargetChecks(first.Cast<IPlaylistItem>().ToArray());
+			parte.Update(next);
+			agent.Statuses[first[1].ID] = "Started";
+			for (int i = 0; i < 100 && !first[1].IsOnAir(state.ItemStatuses); i++)
+			{
+				Thread.Sleep(50);
+			}
+			bool onAir = first[1].IsOnAir(state.ItemStatuses);
+			parte.Dispose();
+			return onAir;
+		}
 	}
 
 	/// <summary>
@@ -205,6 +251,7 @@ namespace Renlerix.Tests
 	public class DeviceAgent : ITargetAgent
 	{
 		public readonly Dictionary<string, string> Statuses = new Dictionary<string, string>();
+		public bool RefusePlaylist;
 		private readonly TargetDefiner mTarget;
 
 		public DeviceAgent(TargetDefiner target)
@@ -216,7 +263,7 @@ namespace Renlerix.Tests
 		public event EventHandler DataUpdated { add { } remove { } }
 
 		public TargetDefiner[] GetTargetDefinitions() => new[] { mTarget };
-		public bool SetAgentPlaylist(string UniqueChannelName, IPlaylist ThePlaylist) => true;
+		public bool SetAgentPlaylist(string UniqueChannelName, IPlaylist ThePlaylist) => RefusePlaylist ? throw new InvalidOperationException("refused") : true;
 		public Dictionary<string, string> GetItemStatuses(int Channel, int yourUpdateCounter) => new Dictionary<string, string>(Statuses);
 		public Dictionary<string, IStatus> GetUnavailableItems(string PlaylistID) => null;
 		public void SubmitCommand(string commandName, params object[] args) { }
