@@ -100,9 +100,12 @@ namespace Renlerix.Tests
 			Server server = new Server("CAMIO test", port, Encoding.UTF8.GetDecoder());
 			server.AddEndTag("</hello>");
 			server.AddEndTag("</bmml:bmml>");
+			ManualResetEvent listening = new ManualResetEvent(false);
+			server.ServerStarted += (sender, e) => listening.Set();
 			CamioPlaylistService service = new CamioPlaylistService(server);
 			service.ReceivedPlaylistEvent += p => { lock (received) received.Add(p); return true; };
 			service.Start();
+			listening.WaitOne(5000);
 			return service;
 		}
 
