@@ -235,11 +235,6 @@ namespace Renlerix.Solsavel.BackEnd.SolsavelServer
 						mTransferErrorCause = TransferErrorCause.ElementAlreadyExists;
 						return TransferResult.ErrorAlreadyExists;
 					}
-                    mDeletionInfoPacket.Message = String.Format("Initiated on Group {0} (Group Name - {1}) by System {2} through Transfer Group from {3}",
-                        existingGroup.Label, existingGroup.Name,
-                        AppMOFactory.Instance.SystemName, mFactory.Url);
-                    CentralInfoRecorder.Instance.LogMessage(mDeletionInfoPacket);
-					mRepoClient.DeleteElementGroup(existingGroup);
 				}
 				catch(RepositoryException e)
 				{
@@ -275,7 +270,12 @@ namespace Renlerix.Solsavel.BackEnd.SolsavelServer
 		{
 			try
 			{
-				mRepoClient.GetGroupByUserDefinedID(groupToCopy.Label,Renlerix.Utility.TimeCode.FrameRates.Unknown);
+				ElementGroup labelGroup = mRepoClient.GetGroupByUserDefinedID(groupToCopy.Label,Renlerix.Utility.TimeCode.FrameRates.Unknown);
+				// The older version of this group is replaced when the copy is saved.
+				if(currentVersion != null && labelGroup.ID == currentVersion.ID)
+				{
+					return CopyGroup(groupToCopy,currentVersion);
+				}
 				mTransferErrorCause = TransferErrorCause.ElementAlreadyExists;
 				mLastErrorMessage = "A group with the same ID already exists on Destination system";
 				return TransferResult.ErrorException;
@@ -336,6 +336,13 @@ namespace Renlerix.Solsavel.BackEnd.SolsavelServer
                 }
                 try
                 {
+                    if (currentVersion != null)
+                    {
+                        mDeletionInfoPacket.Message = String.Format("Initiated on Group {0} (Group Name - {1}) by System {2} through Transfer Group from {3}",
+                            currentVersion.Label, currentVersion.Name,
+                            AppMOFactory.Instance.SystemName, mFactory.Url);
+                        CentralInfoRecorder.Instance.LogMessage(mDeletionInfoPacket);
+                    }
                     mSavingInfoPacket.Message = String.Format("Initiated on Group {0} (Group Name - {1}) by System {2} through Copy Group from {3}",
                         newGroup.Label, newGroup.Name,
                         AppMOFactory.Instance.SystemName, mFactory.Url);

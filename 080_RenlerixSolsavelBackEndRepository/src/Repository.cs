@@ -395,14 +395,17 @@ namespace Renlerix.Solsavel.BackEnd.Repository
 
 		/// <summary>
 		/// Saves the group with its elements in one transaction: new elements are inserted, added
-		/// ones put in the group, loaded ones updated there, removed ones taken out. The caller
-		/// gets the saved copy, with its IDs, only when the save is committed.
+		/// ones put in the group, loaded ones updated there, removed ones taken out. A group it
+		/// replaces is deleted in the same transaction. The caller gets the saved copy, with its
+		/// IDs, only when the save is committed.
 		/// </summary>
-		private static RepositoryWriterResult SaveGroup(ref ElementGroup theGroup, string insert, params SqlParameter[] keys)
+		private static RepositoryWriterResult SaveGroup(ref ElementGroup theGroup, ElementGroup replaced, string insert, params SqlParameter[] keys)
 		{
 			ElementGroup group = new ElementGroup(theGroup);
 			RepositoryWriterResult result = Write(delegate(SqlTransaction transaction)
 			{
+				if (replaced != null)
+					Run(transaction, RepoDBConstants.DeleteGroup, P(RepoDBConstants.GroupID, replaced.ID));
 				bool existing = group.IsPersisted;
 				if (existing)
 					Run(transaction, RepoDBConstants.UpdateElementGroup, Group(group, P(RepoDBConstants.GroupID, group.ID)));
@@ -450,15 +453,16 @@ namespace Renlerix.Solsavel.BackEnd.Repository
 
 		public RepositoryWriterResult SaveElementGroup(ref ElementGroup theGroup)
 		{
-			return SaveGroup(ref theGroup, RepoDBConstants.CreateGroup, P(RepoDBConstants.Identifier, theGroup.Identifier));
+			return SaveGroup(ref theGroup, null, RepoDBConstants.CreateGroup, P(RepoDBConstants.Identifier, theGroup.Identifier));
 		}
 
 		/// <summary>
-		/// A group copied from another system keeps its GUID and its dates.
+		/// A group copied from another system keeps its GUID and its dates, and replaces its
+		/// previous version, if any.
 		/// </summary>
 		public RepositoryWriterResult SaveCopiedElementGroup(ref ElementGroup theGroup, ElementGroup previousVersion)
 		{
-			return SaveGroup(ref theGroup, RepoDBConstants.InsertCopiedDublin, P(RepoDBConstants.Identifier, theGroup.Identifier),
+			return SaveGroup(ref theGroup, previousVersion, RepoDBConstants.InsertCopiedDublin, P(RepoDBConstants.Identifier, theGroup.Identifier),
 				P(RepoDBConstants.DateCreated, theGroup.DateCreated), P(RepoDBConstants.DateModified, theGroup.DateModified));
 		}
 

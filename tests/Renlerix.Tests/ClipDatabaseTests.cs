@@ -123,6 +123,30 @@ namespace Renlerix.Tests
 			Assert.Equal(saved[1].ID, found.ID);
 		}
 
+		/// <summary>
+		/// A newer version of a group, copied in by a group transfer, takes the place of the one
+		/// the system holds, in the same save.
+		/// </summary>
+		[Fact]
+		public void ACopiedGroupReplacesItsPreviousVersion()
+		{
+			ElementGroup previous = new ElementGroup();
+			previous.Identifier = Guid.NewGuid().ToString();
+			previous.Label = "COPY01";
+			previous.Name = "Version 1";
+			Assert.Equal(RepositoryWriterResult.Success, mRepository.SaveElementGroup(ref previous));
+			ElementGroup newer = new ElementGroup(previous);
+			newer.ResetID();
+			newer.Name = "Version 2";
+			newer.DateCreated = newer.DateModified = DateTime.Now;
+			Assert.Equal(RepositoryWriterResult.Success, mRepository.SaveCopiedElementGroup(ref newer, previous));
+
+			ElementGroup read = null;
+			Assert.Equal(RepositoryReaderResult.Success, mRepository.GetGroupByUserDefinedID(ref read, "COPY01", FrameRates.FR25));
+			Assert.Equal(newer.ID, read.ID);
+			Assert.Equal("Version 2", read.Name);
+		}
+
 		[Fact]
 		public void AnUnknownLabelIsNotFound()
 		{
