@@ -244,8 +244,11 @@ namespace IsqCamioIngestPlugin
         private void Stop()
         {
             mEnabled = false;
-            mCamioTranslator.Stop();
-            mCamioTranslator.ReceivedPlaylistEvent -= new CamioPlaylistService.PlaylistReceivedDelegate(mCamioTranslator_ReceivedPlaylistEvent);
+            if (mCamioTranslator != null)
+            {
+                mCamioTranslator.Stop();
+                mCamioTranslator.ReceivedPlaylistEvent -= new CamioPlaylistService.PlaylistReceivedDelegate(mCamioTranslator_ReceivedPlaylistEvent);
+            }
             if (mHeartbeatCheckTimer != null)
             {
                 mHeartbeatCheckTimer.Stop();
@@ -254,7 +257,8 @@ namespace IsqCamioIngestPlugin
                 mHeartbeatCheckTimer = null;
             }
 
-            availablePlaylistNotifier.Stop();
+            if (availablePlaylistNotifier != null)
+                availablePlaylistNotifier.Stop();
         }
 
         private void SendMessage(string msg)
