@@ -52,6 +52,8 @@ public class ServerAddressControl : System.Windows.Forms.UserControl
 				// Builds a new Connection, so later edits in this control change mConnection, not
 				// the caller's object. A null value keeps the current connection.
 				mConnection = new Connection(value.Address, value.AddressType, value.ComputerName);
+				mConnection.Port = value.Port;
+				txtPortNumber.Text = value.Port.ToString();
 				this.addressType = mConnection.AddressType;
 				UpdateMask();
 			}
