@@ -5,6 +5,8 @@ using System.Drawing;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
+using Renlerix.Communications;
+using Renlerix.Isq.Utilities.Extensions._System._Drawing;
 using Renlerix.Utility.ListBoxEx;
 using Renlerix.Utility.Options;
 using Renlerix.Utility.Options.Translation;
@@ -107,6 +109,27 @@ namespace Renlerix.Tests
 					Assert.Equal(SystemColors.Window.ToArgb(), theImage.GetPixel(theList.Width - 30, 30).ToArgb());
 				}
 			}
+		}
+
+		[Fact]
+		public void ServerAddressPickerKeepsTheGivenPort()
+		{
+			// A caller hands the picker a connection on another port than the box's default.
+			Connection theConnection = new Connection("localhost", AddressType.ServerName);
+			theConnection.Port = 6000;
+			using (ServerAddressControl thePicker = new ServerAddressControl())
+			{
+				thePicker.Connection = theConnection;
+				Assert.Equal(6000, thePicker.Connection.Port);
+			}
+		}
+
+		[Fact]
+		public void ResizeWithoutAnAnchorGivesTheSizeAskedFor()
+		{
+			using (Bitmap theSource = new Bitmap(100, 50))
+			using (Bitmap theResult = theSource.Resize(40, 40, _Bitmap.AspectRatioAnchors.None))
+				Assert.Equal(new Size(40, 40), theResult.Size);
 		}
 
 		[Fact]

@@ -458,9 +458,8 @@ namespace Renlerix.Isq.Utilities.Extensions._System._Drawing
             }
             else
             {
-                // Both width and height bound the result here, and ConstrainTo still keeps the
-                // source aspect ratio.
-                targetSize = currentSize.ConstrainTo(new Size(desiredWidth, desiredHeight));
+                // No anchor: the result is exactly the size asked for.
+                targetSize = new Size(desiredWidth, desiredHeight);
             }
 
             return source.Resize(targetSize.Width, targetSize.Height, interpolationMode);
