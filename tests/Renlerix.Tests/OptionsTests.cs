@@ -133,6 +133,19 @@ namespace Renlerix.Tests
 		}
 
 		[Fact]
+		public void PixelBytesOfARegionLeaveOutTheRowPadding()
+		{
+			// Rows of three 24-bit pixels take 9 bytes, padded to 12 in the bitmap.
+			using (Bitmap theSource = new Bitmap(3, 2, System.Drawing.Imaging.PixelFormat.Format24bppRgb))
+			{
+				theSource.SetPixel(0, 1, Color.FromArgb(10, 20, 30));
+				byte[] theBytes = theSource.GetPixelBytes(System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+				Assert.Equal(18, theBytes.Length);
+				Assert.Equal(new byte[] { 30, 20, 10 }, new byte[] { theBytes[9], theBytes[10], theBytes[11] });
+			}
+		}
+
+		[Fact]
 		public void TranslatorReIdsAndRenamesMappedOptions()
 		{
 			OptionCollection theOptions = new OptionCollection();

@@ -313,8 +313,8 @@ namespace Renlerix.Isq.Utilities.Extensions._System._Drawing
         }
 
         /// <summary>
-        /// The region must lie within the bitmap or LockBits throws. The bytes are copied as one
-        /// block starting at Scan0 of the locked region.
+        /// The region must lie within the bitmap or LockBits throws. The bytes are copied row by
+        /// row from the locked region, without the padding that ends each of its rows.
         /// </summary>
         public static byte[] GetPixelBytes(this Bitmap source, Rectangle region, PixelFormat pixelFormat)
         {
@@ -381,7 +381,9 @@ namespace Renlerix.Isq.Utilities.Extensions._System._Drawing
 
             //  Using the 'LockBits' method for fast pixel access
             bmd = source.LockBits(region, ImageLockMode.ReadOnly, pixelFormat);
-            Marshal.Copy(bmd.Scan0, bytes, 0, bytes.Length);
+            int rowBytes = bytes.Length / region.Height;
+            for (int row = 0; row < region.Height; row++)
+                Marshal.Copy(bmd.Scan0 + row * bmd.Stride, bytes, row * rowBytes, rowBytes);
             // Unlocking is required before the bitmap can be drawn or locked again.
             source.UnlockBits(bmd);
 
