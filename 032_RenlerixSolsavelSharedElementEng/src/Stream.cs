@@ -1227,8 +1227,8 @@ namespace Renlerix.Solsavel.Shared.ElementEngineCommon
         /// This clamps the play window to the primary element. A start frame that is negative, or
         /// before the element's start, becomes the element's start. A stop frame that is negative,
         /// or at or past the element's end, becomes the element's end. Position is clamped to the
-        /// range 0 through StopFrame - StartFrame. For example, with a start of 100, a stop of 400 and a position of 500, the
-        /// position becomes 300.
+        /// range 0 through StopFrame - StartFrame. For example, with a start of 100, a stop of 400
+        /// and a position of 500, the position becomes 300.
         /// </summary>
         private void CheckPlayArguments(ref PlayArguments info, ElementGroup group)
         {
